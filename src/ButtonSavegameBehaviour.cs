@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ButtonSavegameBehaviour : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}

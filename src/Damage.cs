@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Damage
+{
+    public float _damage;
+    public bool _critical;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Gift : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+}

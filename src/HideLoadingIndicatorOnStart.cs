@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HideLoadingIndicatorOnStart : MonoBehaviour
+{
+	private void Awake()
+	{
+		LoadingIndicatorHelper.HideIndicator();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LocalizeOnActivate : MonoBehaviour
+{
+    public void Awake()
+    {
+        SpriteText text = GetComponent<SpriteText>();
+
+        text.Text = Language.Get(text.Text);
+    }
+}

@@ -1,0 +1,2 @@
+public class OnDarkOverlayClicked : EventBase<int> {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class PlaySoundEvent:EventBase<string> {
+    public PlaySoundEvent():base() {}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class ShareDialogueI : MonoBehaviour
+{
+	public abstract void GetFields(ShareViaShareDialogue shareDia);
+}

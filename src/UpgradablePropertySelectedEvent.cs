@@ -1,0 +1,2 @@
+public class UpgradablePropertySelectedEvent : EventBase<int> {
+}

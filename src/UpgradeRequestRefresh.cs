@@ -1,0 +1,2 @@
+public class UpgradeRequestRefresh : EventBase<int> {
+}

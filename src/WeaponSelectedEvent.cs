@@ -1,0 +1,2 @@
+public class WeaponSelectedEvent : EventBase<int> {
+}
