@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine (physics): not the engine. Colliders are axis-aligned boxes or spheres;
+// queries and triggers work on their bounds.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine {
+
+	public class Collider : Component {
+		public bool enabled = true;
+		public bool isTrigger;
+		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+	}
+
+	public class BoxCollider : Collider {
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+		public override Bounds bounds {
+			get {
+				Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
+				for (int i = 0; i < 8; i++) {
+					Vector3 corner = center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+					Vector3 p = transform.TransformPoint(corner);
+					for (int k = 0; k < 3; k++) { min[k] = Mathf.Min(min[k], p[k]); max[k] = Mathf.Max(max[k], p[k]); }
+				}
+				return new Bounds((min + max) * 0.5f, max - min);
+			}
+		}
+	}
+
+	public class SphereCollider : Collider {
+		public Vector3 center;
+		public float radius = 0.5f;
+		public override Bounds bounds {
+			get {
+				Vector3 s = transform.lossyScale;
+				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+				return new Bounds(transform.TransformPoint(center), Vector3.one * (2 * r));
+			}
+		}
+	}
+
+	public class Rigidbody : Component {
+		public Vector3 velocity;
+		public bool isKinematic;
+		public bool useGravity = true;
+		public float mass = 1f;
+		public void AddForce(Vector3 force) { velocity += force / mass; }
+	}
+
+	public static class Physics {
+		static IEnumerable<Collider> All() {
+			return Object.FindObjectsOfType<Collider>().Where(c => c.enabled);
+		}
+		public static Collider[] OverlapSphere(Vector3 position, float radius) {
+			return All().Where(c => (c.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
+			hitInfo = new RaycastHit();
+			bool found = false;
+			foreach (Collider c in All()) {
+				if (!c.bounds.IntersectRay(ray, out float d) || d > maxDistance || (found && d >= hitInfo.distance)) continue;
+				found = true;
+				hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+			}
+			return found;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) {
+			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
+		}
+	}
+}

@@ -1,0 +1,175 @@
+// Stand-in for the Unity engine (rendering, particles, lights, camera, audio): not the engine and no
+// renderer; each keeps the state the game sets (colours, floats, playing) so that it can be read back.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine {
+
+	public class Texture : Object {
+		public int width, height;
+	}
+	public class Texture2D : Texture {
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
+		public byte[] EncodeToPNG() { return new byte[] { 0x89, (byte) 'P', (byte) 'N', (byte) 'G', (byte) width, (byte) height }; }
+	}
+	public enum TextureFormat { RGB24, ARGB32 }
+
+	public class Material : Object {
+		readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
+		readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+		public Shader shader;
+		public Texture mainTexture;
+		public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
+		public Material() { }
+		public Material(Material source) { CopyFrom(source); }
+		internal void CopyFrom(Material m) {
+			foreach (var kv in m._colors) _colors[kv.Key] = kv.Value;
+			foreach (var kv in m._floats) _floats[kv.Key] = kv.Value;
+			shader = m.shader; mainTexture = m.mainTexture; name = m.name;
+			mainTextureOffset = m.mainTextureOffset; mainTextureScale = m.mainTextureScale;
+		}
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public void SetColor(string property, Color c) { _colors[property] = c; }
+		public Color GetColor(string property) { return _colors.TryGetValue(property, out Color c) ? c : Color.white; }
+		public void SetFloat(string property, float f) { _floats[property] = f; }
+		public float GetFloat(string property) { return _floats.TryGetValue(property, out float f) ? f : 0f; }
+		public bool HasProperty(string property) { return _colors.ContainsKey(property) || _floats.ContainsKey(property); }
+	}
+
+	public class Renderer : Component {
+		public bool enabled = true;
+		Material _shared;
+		bool _instanced;
+		public Material sharedMaterial { get { return _shared; } set { _shared = value; _instanced = false; } }
+		/// <summary>As in the engine, the first read gives this renderer its own copy of the shared material.</summary>
+		public Material material {
+			get {
+				if (!_instanced) { _shared = _shared == null ? new Material() : new Material(_shared); _instanced = true; }
+				return _shared;
+			}
+			set { _shared = value; _instanced = true; }
+		}
+		public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
+		public Material[] sharedMaterials { get { return new[] { _shared }; } set { sharedMaterial = value.FirstOrDefault(); } }
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		public int sortingOrder;
+	}
+	public class MeshRenderer : Renderer { }
+
+	public class Mesh : Object {
+		public Vector3[] vertices = new Vector3[0];
+		public Vector2[] uv = new Vector2[0];
+		public int[] triangles = new int[0];
+		public Color[] colors = new Color[0];
+		public Vector3[] normals = new Vector3[0];
+		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
+		public void RecalculateNormals() { }
+		public void RecalculateBounds() { }
+	}
+	public class MeshFilter : Component {
+		public Mesh mesh, sharedMesh;
+	}
+
+	public class ParticleSystem : Component {
+		bool _playing = true;
+		float _startedAt;
+		public bool loop = true;
+		public bool playOnAwake = true;
+		public float duration = 1f;
+		public float startLifetime = 1f;
+		public float startSpeed = 1f;
+		public float startSize = 1f;
+		public Color startColor = Color.white;
+		public float emissionRate = 10f;
+		public bool enableEmission = true;
+		public bool isPlaying { get { return _playing; } }
+		public bool isStopped { get { return !_playing; } }
+		public void Play() { Play(true); }
+		public void Play(bool withChildren) { _playing = true; _startedAt = Time.time; }
+		public void Stop() { _playing = false; }
+		public void Stop(bool withChildren) { _playing = false; }
+		public void Pause() { _playing = false; }
+		public void Clear() { }
+		public void Emit(int count) { }
+		/// <summary>Alive while playing: looping systems until stopped, others for duration plus lifetime.</summary>
+		public bool IsAlive() { return IsAlive(true); }
+		public bool IsAlive(bool withChildren) {
+			if (!_playing) return false;
+			return loop || Time.time - _startedAt < duration + startLifetime;
+		}
+	}
+	public class ParticleSystemRenderer : Renderer {
+		public Mesh mesh;
+	}
+
+	public enum LightType { Spot, Directional, Point }
+	public class Light : Component {
+		public bool enabled = true;
+		public float intensity = 1f;
+		public float range = 10f;
+		public Color color = Color.white;
+		public LightType type = LightType.Point;
+	}
+
+	/// <summary>An orthographic or perspective camera; Camera.main is the enabled one tagged MainCamera.</summary>
+	public class Camera : Behaviour {
+		public bool orthographic = true;
+		public float orthographicSize = 5f;
+		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public Color backgroundColor;
+		public static Camera main {
+			get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
+		}
+		public static Camera current { get { return main; } }
+		public float aspect { get { return (float) Screen.width / Screen.height; } }
+		public Ray ScreenPointToRay(Vector3 p) {
+			float nx = p.x / Screen.width * 2f - 1f, ny = p.y / Screen.height * 2f - 1f;
+			if (orthographic) {
+				Vector3 o = transform.position + transform.right * (nx * orthographicSize * aspect) + transform.up * (ny * orthographicSize);
+				return new Ray(o, transform.forward);
+			}
+			float t = Mathf.Sin(fieldOfView * 0.5f * Mathf.Deg2Rad) / Mathf.Cos(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			Vector3 d = transform.forward + transform.right * (nx * t * aspect) + transform.up * (ny * t);
+			return new Ray(transform.position, d);
+		}
+		public Vector3 ScreenToWorldPoint(Vector3 p) { return ScreenPointToRay(p).GetPoint(p.z); }
+		public Vector3 WorldToScreenPoint(Vector3 w) {
+			Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
+			float ex = orthographicSize * aspect, ey = orthographicSize;
+			if (!orthographic) {
+				float t = Mathf.Sin(fieldOfView * 0.5f * Mathf.Deg2Rad) / Mathf.Cos(fieldOfView * 0.5f * Mathf.Deg2Rad);
+				ex = l.z * t * aspect; ey = l.z * t;
+			}
+			return new Vector3((l.x / ex + 1f) * 0.5f * Screen.width, (l.y / ey + 1f) * 0.5f * Screen.height, l.z);
+		}
+	}
+
+	public class AudioClip : Object {
+		public float length = 1f;
+	}
+	public class AudioListener : Behaviour {
+		public static float volume = 1f;
+	}
+	/// <summary>Keeps what plays: the clip, volume, pitch and the clips played one-shot.</summary>
+	public class AudioSource : Behaviour {
+		float _startedAt = -1f;
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+		public bool playOnAwake = true;
+		public readonly List<AudioClip> PlayedOneShot = new List<AudioClip>();
+		public bool isPlaying { get { return _startedAt >= 0 && (loop || clip == null || Time.time - _startedAt < clip.length); } }
+		public void Play() { _startedAt = Time.time; }
+		public void Stop() { _startedAt = -1f; }
+		public void Pause() { _startedAt = -1f; }
+		public void PlayOneShot(AudioClip c) { PlayedOneShot.Add(c); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { PlayedOneShot.Add(c); }
+	}
+}
