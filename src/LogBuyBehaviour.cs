@@ -23,7 +23,7 @@ public class LogBuyBehaviour : MonoBehaviour {
 	{	
 		
 		string secretKey = "YOUR_SECRET_KEY"; // Edit this value and make sure it's the same as the one stored on the server
-		string hash = Highscore.CalculateMD5 (orderId + productId + purchaseTime + secretKey);
+		string hash = PlayerSettingsManagerBehaviour.CalculateMD5 (orderId + productId + purchaseTime + secretKey);
 		hash = hash.ToLower ();
 		
 		

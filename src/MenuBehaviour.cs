@@ -20,21 +20,21 @@ public class MenuBehaviour : MonoBehaviour
     public void OnLoadSavegame0()
     {
         SavedProgress._saveIndex = 0;
-        SceneChangeParameters._parameters["playerSlot"] = 0;
+        SceneChangeParameters._parameters["playerSlot"] = "0";
         OnStart();
     }
 
     public void OnLoadSavegame1()
     {
         SavedProgress._saveIndex = 1;
-        SceneChangeParameters._parameters["playerSlot"] = 1;
+        SceneChangeParameters._parameters["playerSlot"] = "1";
         OnStart();
     }
 
     public void OnLoadSavegame2()
     {
         SavedProgress._saveIndex = 2;
-        SceneChangeParameters._parameters["playerSlot"] = 2;
+        SceneChangeParameters._parameters["playerSlot"] = "2";
         OnStart();
     }
 }

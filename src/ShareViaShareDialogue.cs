@@ -80,7 +80,7 @@ public class ShareViaShareDialogue : MonoBehaviour {
 		Translate();
 		
 		string iconUri = "http://savegames.example/dinodefender/icons/App_Icon_128x128.png";
-		GardaDexAndroidPlugin.ShareStream(_title, _subject, _content, iconUri);
+		PushNotificationService.SendStartShare(_title, _subject, _content, iconUri);
 	}
 
 	public void ShareGPG()

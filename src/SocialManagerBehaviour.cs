@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SocialManagerBehaviour : MonoBehaviour
 {
-    public FacebookBehaviour _facebookBehaviour;
+    public FBButtonBehaviour _facebookBehaviour;
 
     public string _header = "Dino Defender";
 

@@ -10,7 +10,7 @@ public abstract class SpellBehaviour : MonoBehaviour
 {
     public float _readyTimer = 0f;
     public GameObject _marker;
-    public SpecialWeapon _specialWeapon;
+    public GameObject _specialWeapon;
     public float _energyNeeded = (10.4f);
     public float _readyDuration = 4f;
     public float _bigVersionExtratime = 4f;

@@ -29,7 +29,7 @@ public class WeaponUnlockedBehaviour : MonoBehaviour {
 	
 	private void OnWeaponUnlocked(int weaponIndex) {
         // play message only once
-        PlayerSlot slot = UpgradeHelper.GetPlayerSlotSettings();
+        PlayerSlotSettings slot = UpgradeHelper.GetPlayerSlotSettings();
 
         int keyValue = slot._slotNr * 10 + weaponIndex;
 

@@ -34,9 +34,10 @@ namespace UnityEngine {
 		public static readonly HashSet<string> ClickedGUI = new HashSet<string>();
 		public static bool QuitRequested;
 
-		/// <summary>Forgets every object and all clocks and input: a new run of the player.</summary>
+		/// <summary>Quits (every object is destroyed, with OnDisable and OnDestroy) and forgets all clocks and input: a new run of the player.</summary>
 		public static void Reset() {
-			foreach (GameObject go in _objects.ToList()) go._destroyed = true;
+			_loading = 0;
+			foreach (GameObject go in _objects.ToList()) if (go.transform.parent == null) DestroyNow(go);
 			_objects.Clear(); _pendingAwake.Clear(); _destroyAt.Clear(); _touching.Clear();
 			_loading = 0; _inStep = false; _pendingLevel = null;
 			Scenes.Clear(); Log.Clear(); ClickedGUI.Clear(); QuitRequested = false;
@@ -91,6 +92,7 @@ namespace UnityEngine {
 					Call(mb, "Start");
 				}
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
+				foreach (GameObject go in SceneObjects()) if (go.activeInHierarchy) foreach (Rigidbody rb in go._components.OfType<Rigidbody>()) rb.Simulate();
 				Triggers();
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled && mb._started) Call(mb, "Update");
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled) { mb.RunInvokes(); mb.RunCoroutines(); }
@@ -161,7 +163,7 @@ namespace UnityEngine {
 					mb._coroutines.Clear();
 				}
 				c._destroyed = true;
-				if (!(c is Transform)) c.gameObject._components.Remove(c);
+				if (!(c is Transform)) c.gameObject._components.RemoveAll(x => ReferenceEquals(x, c));
 			} else obj._destroyed = true;
 		}
 

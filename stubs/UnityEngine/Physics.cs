@@ -10,6 +10,12 @@ namespace UnityEngine {
 		public bool isTrigger;
 		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
+			hitInfo = new RaycastHit();
+			if (!bounds.IntersectRay(ray, out float d) || d > maxDistance) return false;
+			hitInfo = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+			return true;
+		}
 	}
 
 	public class BoxCollider : Collider {
@@ -45,7 +51,9 @@ namespace UnityEngine {
 		public bool isKinematic;
 		public bool useGravity = true;
 		public float mass = 1f;
-		public void AddForce(Vector3 force) { velocity += force / mass; }
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
+		internal void Simulate() { if (!isKinematic) position += velocity * Time.deltaTime; }
 	}
 
 	public static class Physics {

@@ -1,0 +1,15 @@
+public enum DinoParameter {
+	DINO,
+	LIFEPOINTS,
+	DAMAGE,
+	RUNSPEED,
+	MONEY,
+	CRYSTAL,
+	ATTACK_SPEED,
+	SIZE,
+	TYPE,
+	COLOR_R,
+	COLOR_G,
+	COLOR_B,
+	BEHAVIOUR
+}

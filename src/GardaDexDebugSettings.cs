@@ -1,0 +1,3 @@
+public static class GardaDexDebugSettings {
+	public static bool _isDebug;
+}

@@ -1,0 +1,5 @@
+public interface IUpgradableItem {
+	bool CanUpgrade();
+	int GetCoinCost();
+	int GetGasCost();
+}

@@ -1,0 +1,5 @@
+public enum LevelMapSettingState {
+	LOCKED,
+	ACTIVE,
+	DONE
+}

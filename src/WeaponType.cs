@@ -1,0 +1,6 @@
+public enum WeaponType {
+	ARROWS,
+	STONE,
+	OIL,
+	MACHINEGUN
+}
