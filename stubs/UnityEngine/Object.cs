@@ -36,6 +36,7 @@ namespace UnityEngine {
 			if (IsNull(obj)) return;
 			Host.DestroyLater(obj, t);
 		}
+		public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj) {
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -108,7 +109,7 @@ namespace UnityEngine {
 
 		static bool Serialized(FieldInfo f) {
 			if (f.IsStatic || f.IsLiteral || f.IsInitOnly) return false;
-			if (f.IsNotSerialized) return false;
+			if (f.GetCustomAttribute<NonSerializedAttribute>() != null) return false;
 			return f.IsPublic || f.GetCustomAttribute<SerializeField>() != null || f.DeclaringType.Assembly == typeof(Object).Assembly;
 		}
 
@@ -136,7 +137,7 @@ namespace UnityEngine {
 				foreach (object e in list) nl.Add(CopyValue(e, map));
 				return nl;
 			}
-			if (t.IsSerializable && !(v is Delegate) && t.GetConstructor(Type.EmptyTypes) != null) {
+			if (t.GetCustomAttribute<SerializableAttribute>() != null && !(v is Delegate) && t.GetConstructor(Type.EmptyTypes) != null) {
 				object n = Activator.CreateInstance(t);
 				CopyFields(v, n, map);
 				return n;

@@ -47,6 +47,11 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody : Component {
+		bool _sleeping;
+		public float sleepVelocity;
+		public void WakeUp() { _sleeping = false; }
+		public void Sleep() { _sleeping = true; }
+		public bool IsSleeping() { return _sleeping; }
 		public Vector3 velocity;
 		public bool isKinematic;
 		public bool useGravity = true;

@@ -136,6 +136,10 @@ namespace UnityEngine {
 		internal static void Reset() { _loadedLevelName = ""; internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; OpenedURLs.Clear(); }
 	}
 
+	public class UnityException : Exception {
+		public UnityException(string message) : base(message) { }
+	}
+
 	public static class Debug {
 		static void Write(string kind, object message) {
 			string line = kind + message;
@@ -148,6 +152,7 @@ namespace UnityEngine {
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
 	}
 
 	public static class SystemInfo {

@@ -46,6 +46,7 @@ namespace UnityEngine {
 			error = r.Error;
 		}
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace('+', ' ')); }
 		public void Dispose() { }
 	}
 }
