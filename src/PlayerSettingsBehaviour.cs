@@ -255,6 +255,7 @@ public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBeha
         _startLife = BalanceCalculator.calcBunkerLife();
         _startEnergy = BalanceCalculator.calcBunkerEnergy();
         _autodefence = BalanceCalculator.calcBunkerAutodefence();
+        _specialsLevel = UpgradeHelper.GetPlayerSlotSettings().GetProperty(UpgradableType.BUNKER_ENERGY).Value;
 
         _life = _startLife;
         _energy = _startEnergy;

@@ -17,8 +17,6 @@ public class SelectBehaviour : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-	    SavedProgress._saveIndex = 0;
-
 		SavedProgress.readSelects(out _selectedLevel, out _selectedCar, 
 			out _selectedWeapon0, out _selectedWeapon1, out _selectedWeapon2,
 			out _selectedWeaponFireRate, out _selectedWeaponFirePower, out _selectedWeaponFireRepulsion,

@@ -17,6 +17,16 @@ namespace ChartboostSDK {
 		public static Action<CBLocation> didDismissRewardedVideo, didCloseRewardedVideo, didClickRewardedVideo, didCacheRewardedVideo;
 		public static Action<CBLocation, int> didCompleteRewardedVideo;
 
+		/// <summary>A fresh device: nothing cached or shown, no listeners.</summary>
+		public static void Reset() {
+			Reward = 25;
+			VideosShown = 0;
+			_cached.Clear();
+			didFailToLoadRewardedVideo = null;
+			didDismissRewardedVideo = didCloseRewardedVideo = didClickRewardedVideo = didCacheRewardedVideo = null;
+			didCompleteRewardedVideo = null;
+		}
+
 		public static void cacheRewardedVideo(CBLocation location) {
 			_cached.Add(location);
 			didCacheRewardedVideo?.Invoke(location);

@@ -37,6 +37,22 @@ public static class FB {
 
 	public static string UserId { get { return IsLoggedIn ? AccountId : ""; } }
 
+	/// <summary>A fresh device: logged out, the default account without friends, scores or posts.</summary>
+	public static void Reset() {
+		AccountId = "100001";
+		AccountName = "Player";
+		IsLoggedIn = false;
+		AcceptDialogs = true;
+		Friends.Clear();
+		Permissions.Clear();
+		Permissions.Add("public_profile");
+		Scores.Clear();
+		InviteAnswer.Clear();
+		Feeds.Clear();
+		Requests.Clear();
+		Photos.Clear();
+	}
+
 	public static void Init(Action onInitComplete, Action<bool> onHideUnity) { onInitComplete(); }
 	public static void Login(string scope, Action<FBResult> callback) {
 		IsLoggedIn |= AcceptDialogs;

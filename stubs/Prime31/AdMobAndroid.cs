@@ -3,6 +3,12 @@ public static class AdMobAndroid {
 	public static bool InterstitialReady;
 	public static int InterstitialsShown, BannersDestroyed;
 
+	/// <summary>A fresh device: nothing loaded, shown or removed.</summary>
+	public static void Reset() {
+		InterstitialReady = false;
+		InterstitialsShown = BannersDestroyed = 0;
+	}
+
 	public static void requestInterstitial(string adUnitId) { InterstitialReady = true; }
 	public static void displayInterstitial() {
 		if (!InterstitialReady) return;

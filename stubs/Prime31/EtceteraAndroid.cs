@@ -17,6 +17,17 @@ public static class EtceteraAndroid {
 	public static readonly List<string[]> ReviewPrompts = new List<string[]>();
 	public static readonly List<string> Movies = new List<string>();
 
+	/// <summary>A fresh device: nothing shown, no dialog waiting for an answer.</summary>
+	public static void Reset() {
+		Toasts.Clear();
+		Alerts.Clear();
+		Prompts.Clear();
+		ProgressDialog = null;
+		ReviewPrompts.Clear();
+		Movies.Clear();
+		EtceteraAndroidManager.Reset();
+	}
+
 	public static void showToast(string text, bool useShortDuration) { Toasts.Add(text); }
 	public static void showAlert(string title, string message, string positiveButton) { Alerts.Add(new[] { title, message, positiveButton }); }
 	public static void showAlert(string title, string message, string positiveButton, string negativeButton) {
@@ -39,6 +50,13 @@ public static class EtceteraAndroidManager {
 	public static event Action<string> alertButtonClickedEvent;
 	public static event Action twoFieldPromptCancelledEvent;
 	public static event Action<string, string> twoFieldPromptFinishedWithTextEvent;
+
+	internal static void Reset() {
+		alertCancelledEvent = null;
+		alertButtonClickedEvent = null;
+		twoFieldPromptCancelledEvent = null;
+		twoFieldPromptFinishedWithTextEvent = null;
+	}
 
 	/// <summary>The person taps the alert button with this label.</summary>
 	public static void AnswerAlert(string button) { alertButtonClickedEvent?.Invoke(button); }

@@ -38,6 +38,14 @@ public static class GoogleIAB {
 	public static readonly List<GooglePurchase> Owned = new List<GooglePurchase>(), Consumed = new List<GooglePurchase>();
 	static int _orders;
 
+	/// <summary>A fresh device: nothing owned, no paid answers.</summary>
+	public static void Reset() {
+		PaidAnswer = null;
+		Bound = false;
+		Owned.Clear();
+		Consumed.Clear();
+	}
+
 	public static void enableLogging(bool shouldEnable) { }
 	public static void setAutoVerifySignatures(bool shouldVerify) { }
 	/// <summary>The service binds and reports billing supported on the next frame.</summary>

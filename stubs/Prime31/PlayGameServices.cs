@@ -52,6 +52,17 @@ public static class PlayGameServices {
 	/// <summary>Screens shown: "achievements", "leaderboards", "share: text url".</summary>
 	public static readonly List<string> Shown = new List<string>();
 
+	/// <summary>A fresh device: signed out, the default player, nothing unlocked, scored or shown.</summary>
+	public static void Reset() {
+		Player = new GPGPlayerInfo { playerId = "player-1", name = "Player" };
+		AcceptSignIn = true;
+		SignedIn = false;
+		Unlocked.Clear();
+		Increments.Clear();
+		Scores.Clear();
+		Shown.Clear();
+	}
+
 	public static bool isSignedIn() { return SignedIn; }
 	public static void authenticate() {
 		SignedIn = AcceptSignIn;

@@ -10,6 +10,12 @@ namespace StartApp {
 		public static bool AdLoaded;
 		public static int AdsShown;
 
+		/// <summary>A fresh device: no ad loaded or shown.</summary>
+		public static void Reset() {
+			AdLoaded = false;
+			AdsShown = 0;
+		}
+
 		public static void loadAd() { AdLoaded = true; }
 		public static void loadAd(AdEventListener listener) {
 			AdLoaded = true;

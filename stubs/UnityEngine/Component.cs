@@ -9,6 +9,7 @@ namespace UnityEngine {
 	public class Component : Object {
 		internal GameObject _gameObject;
 		public GameObject gameObject { get { return _gameObject; } }
+		public override string name { get { return _gameObject != null ? _gameObject.name : base.name; } set { if (_gameObject != null) _gameObject.name = value; else base.name = value; } }
 		public Transform transform { get { return _gameObject.transform; } }
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 		public Collider collider { get { return GetComponent<Collider>(); } }

@@ -49,7 +49,6 @@ namespace UnityEngine {
 				if (GetComponent(r._type) == null) AddComponent(r._type);
 			var c = (Component) Activator.CreateInstance(type);
 			c._gameObject = this;
-			c.name = name;
 			_components.Add(c);
 			Host.Added(c);
 			return c;

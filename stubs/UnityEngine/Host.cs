@@ -40,7 +40,7 @@ namespace UnityEngine {
 			foreach (GameObject go in _objects.ToList()) if (go.transform.parent == null) DestroyNow(go);
 			_objects.Clear(); _pendingAwake.Clear(); _destroyAt.Clear(); _touching.Clear();
 			_loading = 0; _inStep = false; _pendingLevel = null;
-			Scenes.Clear(); Log.Clear(); ClickedGUI.Clear(); QuitRequested = false;
+			Scenes.Clear(); Log.Clear(); ClickedGUI.Clear(); GUI.Typed.Clear(); QuitRequested = false;
 			Time.Reset(); Input.Reset(); Application.Reset(); PlayerPrefs.Reload();
 		}
 
@@ -94,9 +94,13 @@ namespace UnityEngine {
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
 				foreach (GameObject go in SceneObjects()) if (go.activeInHierarchy) foreach (Rigidbody rb in go._components.OfType<Rigidbody>()) rb.Simulate();
 				Triggers();
+				if (Input.GetMouseButtonDown(0) && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit))
+					Send(hit.collider.gameObject, "OnMouseDown", null);
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled && mb._started) Call(mb, "Update");
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled) { mb.RunInvokes(); mb.RunCoroutines(); }
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled && mb._started) Call(mb, "LateUpdate");
+				if (Camera.main != null) foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled && mb.GetComponent<Renderer>() is Renderer r && r.isVisible) Call(mb, "OnWillRenderObject");
+				GUI.Drawn.Clear();
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled && mb._started) Call(mb, "OnGUI");
 				ClickedGUI.Clear();
 				foreach (var d in _destroyAt.ToList()) if (d.Value <= Time.time) { _destroyAt.Remove(d); DestroyNow(d.Key); }

@@ -10,7 +10,8 @@ namespace UnityEngine {
 	public class Object {
 		private static int _nextId = 1;
 		private readonly int _id = _nextId++;
-		public string name = "";
+		string _name = "";
+		public virtual string name { get { return _name; } set { _name = value; } }
 		internal bool _destroyed;
 
 		public int GetInstanceID() { return _id; }

@@ -1,5 +1,6 @@
 // Stand-in for Vectrosity (VectorLine, LineType, Joins): a line keeps its points, material, width, type, joins and
-// texture scale; drawing it puts an object named after the line, rendered with its material, in the scene.
+// texture scale; drawing it puts an object named after the line, rendered with its material, in the scene, whose
+// mesh holds the line's points with the texture coordinate along them.
 using UnityEngine;
 
 public enum LineType { Discrete, Continuous }
@@ -26,7 +27,19 @@ public class VectorLine {
 		if (!vectorObject) {
 			vectorObject = new GameObject(name);
 			vectorObject.AddComponent<MeshRenderer>().sharedMaterial = material;
+			vectorObject.AddComponent<MeshFilter>().mesh = new Mesh();
 		}
+		float total = 0f, length = 0f;
+		for (int i = 1; i < points.Length; i++) total += Vector3.Distance(points[i - 1], points[i]);
+		var uv = new Vector2[points.Length];
+		for (int i = 0; i < points.Length; i++) {
+			if (i > 0) length += Vector3.Distance(points[i - 1], points[i]);
+			// stretched once over the line, or with a texture scale repeated every width / scale of length (dashes)
+			uv[i] = new Vector2(textureScale > 0f ? length * textureScale / lineWidth : total > 0f ? length / total : 0f, 0f);
+		}
+		Mesh mesh = vectorObject.GetComponent<MeshFilter>().mesh;
+		mesh.vertices = (Vector3[]) points.Clone();
+		mesh.uv = uv;
 		drawCount++;
 	}
 }

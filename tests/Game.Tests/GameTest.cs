@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>Each test starts a fresh player with its own PlayerPrefs file.</summary>
@@ -9,11 +11,21 @@ public abstract class GameTest : IDisposable {
 	protected GameTest() {
 		Host.PlayerPrefsFile = _prefs;
 		Restart();
+		// A fresh device: the stand-ins of its services forget what an earlier test did.
+		AndroidDevice.Install();
+		EtceteraAndroid.Reset(); FlurryAndroid.Reset(); AdMobAndroid.Reset(); GoogleIAB.Reset(); PlayGameServices.Reset();
+		FB.Reset(); ChartboostSDK.Chartboost.Reset(); VungleAndroid.Reset(); StartApp.StartAppWrapper.Reset();
 	}
 
-	/// <summary>Quits and starts the player again: every object goes, the PlayerPrefs file stays.</summary>
+	// The game's static fields as a run starts (debug flag, loaded settings, once-only guards), given back on each start.
+	static readonly (FieldInfo, object)[] _statics = typeof(BalanceManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
+
+	/// <summary>Quits and starts the player again: every object goes, the game's static fields start afresh, the PlayerPrefs file stays.</summary>
 	protected static void Restart() {
 		Host.Reset();
+		foreach ((FieldInfo f, object v) in _statics) f.SetValue(null, v);
 		SceneChangeParameters._parameters.Clear();
 	}
 
