@@ -111,7 +111,7 @@ public static class LevelScene {
 	static GameObject Special(string name, SpecialBehaviour.Type type) {
 		GameObject go = Prefab(name);
 		Sprite(go, "idle");
-		Box(go, new Vector3(1, 1, 20), true);
+		Box(go, new Vector3(1, 10, 20), true);
 		SpecialBehaviour special = Add<SpecialBehaviour>(go);
 		special._type = type;
 		special._healthBar = Bar("HealthBar", go.transform, false);

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 public class J27DebugToolsTests : LevelTest {
-	const string Code = "ETTETTEEE"; // eye, tongue, ...
+	const string Code = "ETTETTEEE";
 
 	/// <summary>The main menu's camera, the dino picture's eye and tongue, the cheat code reader and the settings with its debug menu.</summary>
 	static PlayerSettingsManagerBehaviour MainMenu() {
@@ -24,9 +24,10 @@ public class J27DebugToolsTests : LevelTest {
 		return manager;
 	}
 
+	/// <summary>E eye, T tongue, D the dino picture elsewhere, N where nothing is.</summary>
 	static void Tap(string taps) {
 		foreach (char c in taps) {
-			Input.MouseDown(Camera.main.WorldToScreenPoint(GameObject.Find(c == 'E' ? "cheatEye" : c == 'T' ? "cheatTongue" : "Dino").transform.position));
+			Input.MouseDown(Camera.main.WorldToScreenPoint(c == 'N' ? new Vector3(0, -3, 0) : GameObject.Find(c == 'E' ? "cheatEye" : c == 'T' ? "cheatTongue" : "Dino").transform.position));
 			Host.Step();
 			Input.MouseUp(Input.mousePosition);
 		}
@@ -86,5 +87,35 @@ public class J27DebugToolsTests : LevelTest {
 		Tap(Code);
 		Host.RunFor(1f);
 		Assert.Matches(@"^\d+\.\d\d$", GUI.Drawn.Single(s => s.Contains(".")));
+	}
+
+	[Fact]
+	public void J27_TapCodeRulesAndLevelTime() {
+		MainMenu();
+		Tap("ETTET" + "D" + "TEEE"); // another part of the picture starts the code again
+		Assert.False(GardaDexDebugSettings._isDebug);
+		Tap("D" + "ETTE" + "N" + "TTEEE"); // a tap on nothing does not
+		Assert.True(GardaDexDebugSettings._isDebug);
+		Tap("ETTE" + "E" + "TTEEE"); // a wrong part does
+		Assert.True(GardaDexDebugSettings._isDebug);
+		Tap("D" + Code);
+		Assert.False(GardaDexDebugSettings._isDebug);
+
+		// In debug a level shows its time, which stands while the level is paused; otherwise the label goes.
+		foreach (bool debug in new[] { false, true }) {
+			Restart();
+			GardaDexDebugSettings._isDebug = debug;
+			StartLevel(1);
+			SpriteText time = null;
+			Host.Build(() => (time = new GameObject("GameTime").AddComponent<SpriteText>()).gameObject.AddComponent<ShowGameTimeBehaviour>());
+			Host.RunFor(1f);
+			Assert.Equal(debug, time.gameObject.activeSelf && time.GetComponent<ShowGameTimeBehaviour>() != null);
+			if (!debug) continue;
+			string shown = time.Text;
+			Assert.Matches(@"^lvltime:1(\.\d)?$", shown);
+			LevelLoader.Instance().pauseGame(true);
+			Host.RunFor(1f);
+			Assert.Equal(shown, time.Text);
+		}
 	}
 }

@@ -29,6 +29,16 @@ public abstract class LevelTest : GameTest {
 		return Host.RunUntil(() => { person.Act(); return until(); }, frames);
 	}
 
+	/// <summary>Drags a spell slot's special onto a point, frame by frame, as a finger does.</summary>
+	protected static void Drag(int slot, Vector3 target) {
+		Input.MouseDown(LevelPlayer.ScreenOf(LevelLoader.Instance().GetSpellSlots()[slot].transform.position));
+		Host.Step();
+		Input.mousePosition = LevelPlayer.ScreenOf(target);
+		Host.Step();
+		Input.MouseUp(Input.mousePosition);
+		Host.Step();
+	}
+
 	protected static void Tap(Vector3 world) {
 		Input.MouseDown(LevelPlayer.ScreenOf(world));
 		Host.Step();
