@@ -79,8 +79,12 @@ public static class PlayGameServices {
 	public static void reloadAchievementAndLeaderboardData() { }
 
 	public static void unlockAchievement(string id, bool showsCompletionNotification) {
-		if (!SignedIn) GPGManager.unlockAchievementFailedEvent?.Invoke(id, "Not signed in");
-		else GPGManager.unlockAchievementSucceededEvent?.Invoke(id, Unlocked.Add(id));
+		if (!SignedIn) {
+			GPGManager.unlockAchievementFailedEvent?.Invoke(id, "Not signed in");
+			return;
+		}
+		bool newlyUnlocked = Unlocked.Add(id);
+		GPGManager.unlockAchievementSucceededEvent?.Invoke(id, newlyUnlocked);
 	}
 	public static void incrementAchievement(string id, int numSteps) {
 		if (!SignedIn) {

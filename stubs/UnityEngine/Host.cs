@@ -173,7 +173,7 @@ namespace UnityEngine {
 
 		/// <summary>Calls an engine message or a named method on a script, as the engine does by name.</summary>
 		internal static object Call(MonoBehaviour mb, string method, params object[] args) {
-			MethodInfo m = Find(mb.GetType(), method);
+			MethodInfo m = Find(mb.GetType(), method, args.Length);
 			if (m == null) return null;
 			object[] call = m.GetParameters().Length == 0 ? null : m.GetParameters().Select((p, i) => i < args.Length ? args[i] : null).ToArray();
 			try {
@@ -185,11 +185,13 @@ namespace UnityEngine {
 				throw;
 			}
 		}
-		static MethodInfo Find(Type type, string method) {
-			if (_methods.TryGetValue((type, method), out MethodInfo found)) return found;
+		/// <summary>The most derived method of that name, one taking the given number of arguments first.</summary>
+		static MethodInfo Find(Type type, string method, int argc) {
+			if (_methods.TryGetValue((type, method + argc), out MethodInfo found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
-				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(m => m.Name == method);
-			return _methods[(type, method)] = found;
+				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(m => m.Name == method)
+					.OrderBy(m => m.GetParameters().Length != argc).FirstOrDefault();
+			return _methods[(type, method + argc)] = found;
 		}
 		internal static void Send(GameObject go, string method, object value) {
 			foreach (MonoBehaviour mb in go._components.OfType<MonoBehaviour>().ToList()) Call(mb, method, value);

@@ -76,7 +76,7 @@ namespace UnityEngine {
 
 	public class ParticleSystem : Component {
 		bool _playing = true;
-		float _startedAt;
+		[System.NonSerialized] float _startedAt = Time.time; // plays from its creation (an Instantiate too)
 		public bool loop = true;
 		public bool playOnAwake = true;
 		public float duration = 1f;
@@ -95,9 +95,10 @@ namespace UnityEngine {
 		public void Pause() { _playing = false; }
 		public void Clear() { }
 		public void Emit(int count) { }
-		/// <summary>Alive while playing: looping systems until stopped, others for duration plus lifetime.</summary>
+		/// <summary>Alive while playing: looping systems until stopped, others for duration plus lifetime; with children, while any is.</summary>
 		public bool IsAlive() { return IsAlive(true); }
 		public bool IsAlive(bool withChildren) {
+			if (withChildren && GetComponentsInChildren<ParticleSystem>().Any(p => p != this && p.IsAlive(false))) return true;
 			if (!_playing) return false;
 			return loop || Time.time - _startedAt < duration + startLifetime;
 		}
