@@ -87,14 +87,14 @@ public static class BalanceManager
 					Debug.Log("Found data: "+data );
 					if (i == 0) {					
 						ParseData (data, spreadSheetIDs[i].title, newBalance);
-						_settings = newBalance;
 					}
 				}
 			}
 		}
+		_settings = newBalance;
 		EtceteraAndroid.showToast("Loading done", false);
 
-		if( GardaDexDebugSettings._isDebug && _settings != null) {
+		if( GardaDexDebugSettings._isDebug) {
 			string jsonData = JsonMapper.ToJson(_settings);
 			PlayerPrefs.SetString( "BALANCE", jsonData );
 		}

@@ -106,7 +106,7 @@ public static class GoogleLevelManager
 			}
 		}
 		EtceteraAndroid.showToast("Loading done", false);
-		if (GardaDexDebugSettings._isDebug && _settings != null)
+		if (GardaDexDebugSettings._isDebug)
 		{
 			string data = JsonMapper.ToJson(_settings);
 			PlayerPrefs.SetString("LEVELS", data);

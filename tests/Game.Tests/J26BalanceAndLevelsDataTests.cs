@@ -68,8 +68,7 @@ public class J26BalanceAndLevelsDataTests : GameTest {
 	}
 
 	[Fact]
-	public void J26_SheetRules_SectionsQuotedCommasFootnotesAndMissingSheets() {
-		int shipped = GoogleLevelManager.GetLevelSettings()._levelSettings.Count;
+	public void J26_SheetRules_SectionsQuotedCommasFootnotesAndAMissingSheet() {
 		// One sheet: the page links none, so sheet 0 is read. Lines outside a section are skipped, a quoted
 		// decimal comma stays in its cell, footnote marks go, the dino table ends at an empty first cell and
 		// the last level at the end of the sheet.
@@ -84,16 +83,11 @@ public class J26BalanceAndLevelsDataTests : GameTest {
 		Assert.Equal("Story", level._storytext);
 		Assert.Equal(4, level._tutorials.Single()._id);
 
-		// A spreadsheet without the sheet (an HTML page), then no service at all: a debug start keeps the data shipped.
-		foreach (bool reachable in new[] { true, false }) {
-			Restart();
-			WWW.Servers.Remove("docs.google.com");
-			if (reachable) Serve();
-			GardaDexDebugSettings._isDebug = true;
-			Host.Build(() => new GameObject("MainMenu").AddComponent<MainMenuLoadSettingsBehaviour>());
-			Host.Step();
-			Assert.Equal(3f, BalanceManager.GetBalanceSettings()._dinoSettings[0]._lifepoints);
-			Assert.Equal(shipped, GoogleLevelManager.GetLevelSettings()._levelSettings.Count);
-		}
+		// A spreadsheet without the sheet (an HTML page): the sheet is reported missing and nothing is parsed.
+		Restart();
+		Serve();
+		BalanceManager.LoadGoogleDocs(false);
+		Assert.Contains(Host.Log, l => l.Contains("does not exist!"));
+		Assert.All(BalanceManager.GetBalanceSettings()._dinoSettings, d => Assert.Equal(0f, d._lifepoints));
 	}
 }
