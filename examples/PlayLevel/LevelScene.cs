@@ -158,6 +158,7 @@ public static class LevelScene {
 		settings._lowcrystalscolor = Color.red;
 		settings._baseButton = Button("BaseButton", hud.transform, settings, "OnUseCrystals");
 		settings._baseButtonEnergyLow = Button("BaseButtonEnergyLow", hud.transform, settings, "OnLowEnergyButton");
+		Button("ScreenshotButton", hud.transform, settings, "ShareScreenshot");
 		settings._levelSuccessPrefab = EndPrefab("LevelSuccess", "You survived!");
 		settings._levelLostPrefab = EndPrefab("LevelLost", "You were eaten!");
 		settings._levelSuccessParticles = Add<ParticleSystem>(Prefab("Fireworks")).gameObject;

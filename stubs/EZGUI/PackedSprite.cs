@@ -37,7 +37,6 @@ public class PackedSprite : SpriteRoot {
 	}
 
 	public SpriteAnimation GetCurAnim() { return _cur < 0 ? null : animations[_cur]; }
-	public bool IsAnimating() { return _playing && !_paused; }
 
 	public void PlayAnim(int index, int frame = 0) {
 		if (index < 0 || index >= animations.Length) return;

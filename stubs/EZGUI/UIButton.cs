@@ -7,7 +7,6 @@ public class UIButton : ControlBase {
 		get { return _state != CONTROL_STATE.DISABLED; }
 		set { _state = value ? CONTROL_STATE.NORMAL : CONTROL_STATE.DISABLED; }
 	}
-	public CONTROL_STATE controlState { get { return _state; } }
 	public void SetControlState(CONTROL_STATE s) { _state = s; }
 	public void SetState(int s) { _state = (CONTROL_STATE) s; }
 }

@@ -87,7 +87,6 @@ namespace UnityEngine {
 		internal bool _awoken, _started, _onEnabled;
 		internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		internal readonly List<KeyValuePair<string, float>> _invokes = new List<KeyValuePair<string, float>>();
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -104,7 +103,6 @@ namespace UnityEngine {
 		}
 		public void StopCoroutine(string methodName) { _coroutines.RemoveAll(c => c._method == methodName); }
 		public void StopCoroutine(Coroutine routine) { _coroutines.Remove(routine); }
-		public void StopAllCoroutines() { _coroutines.Clear(); }
 
 		internal void RunCoroutines() {
 			foreach (Coroutine c in _coroutines.ToArray()) {
@@ -116,7 +114,6 @@ namespace UnityEngine {
 		public void Invoke(string methodName, float time) { _invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time)); }
 		public void CancelInvoke() { _invokes.Clear(); }
 		public void CancelInvoke(string methodName) { _invokes.RemoveAll(i => i.Key == methodName); }
-		public bool IsInvoking(string methodName) { return _invokes.Exists(i => i.Key == methodName); }
 		internal void RunInvokes() {
 			foreach (var i in _invokes.ToArray()) {
 				if (Time.time < i.Value) continue;
@@ -124,7 +121,5 @@ namespace UnityEngine {
 				Host.Call(this, i.Key);
 			}
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

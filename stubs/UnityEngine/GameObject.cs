@@ -89,7 +89,6 @@ namespace UnityEngine {
 			}
 			return Host.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			return Host.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();

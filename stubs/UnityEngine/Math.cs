@@ -58,10 +58,6 @@ namespace UnityEngine {
 			if (m <= maxDistanceDelta || m == 0f) return target;
 			return current + d / m * maxDistanceDelta;
 		}
-		public static float Angle(Vector3 from, Vector3 to) {
-			float d = Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f);
-			return (float) Math.Acos(d) * Mathf.Rad2Deg;
-		}
 		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
 	}
 
@@ -172,15 +168,9 @@ namespace UnityEngine {
 			for (int r = 0; r < 3; r++) { m[r, 0] = cx[r]; m[r, 1] = cy[r]; m[r, 2] = cz[r]; m[r, 3] = pos[r]; }
 			return m;
 		}
-		public Vector3 MultiplyPoint(Vector3 p) { return MultiplyPoint3x4(p); }
 		public Vector3 MultiplyPoint3x4(Vector3 p) {
 			var r = new Vector3();
 			for (int i = 0; i < 3; i++) r[i] = this[i, 0] * p.x + this[i, 1] * p.y + this[i, 2] * p.z + this[i, 3];
-			return r;
-		}
-		public Vector3 MultiplyVector(Vector3 p) {
-			var r = new Vector3();
-			for (int i = 0; i < 3; i++) r[i] = this[i, 0] * p.x + this[i, 1] * p.y + this[i, 2] * p.z;
 			return r;
 		}
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) {
@@ -195,14 +185,10 @@ namespace UnityEngine {
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color green { get { return new Color(0, 1, 0, 1); } }
 		public static Color blue { get { return new Color(0, 0, 1, 1); } }
-		public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color gray { get { return grey; } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
 		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
 		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
@@ -270,7 +256,6 @@ namespace UnityEngine {
 		public const float PI = (float) Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public const float Epsilon = float.Epsilon;
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
@@ -287,7 +272,6 @@ namespace UnityEngine {
 		public static float Floor(float a) { return (float) Math.Floor(a); }
 		public static int FloorToInt(float a) { return (int) Math.Floor(a); }
 		public static int CeilToInt(float a) { return (int) Math.Ceiling(a); }
-		public static int RoundToInt(float a) { return (int) Math.Round(a, MidpointRounding.ToEven); }
 		public static float Round(float a) { return (float) Math.Round(a, MidpointRounding.ToEven); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
@@ -301,8 +285,5 @@ namespace UnityEngine {
 		public static float value { get { return (float) _random.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (float) _random.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
-		public static Vector3 insideUnitSphere {
-			get { Vector3 v; do { v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f); return v; }
-		}
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine {
 		public virtual string name { get { return _name; } set { _name = value; } }
 		internal bool _destroyed;
 
-		public int GetInstanceID() { return _id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o._destroyed; }

@@ -8,7 +8,6 @@ namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled = true;
 		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = new RaycastHit();
@@ -50,7 +49,6 @@ namespace UnityEngine {
 		bool _sleeping;
 		public float sleepVelocity;
 		public void WakeUp() { _sleeping = false; }
-		public void Sleep() { _sleeping = true; }
 		public bool IsSleeping() { return _sleeping; }
 		public Vector3 velocity;
 		public bool isKinematic;

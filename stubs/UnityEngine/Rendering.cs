@@ -36,7 +36,6 @@ namespace UnityEngine {
 		public Color GetColor(string property) { return _colors.TryGetValue(property, out Color c) ? c : Color.white; }
 		public void SetFloat(string property, float f) { _floats[property] = f; }
 		public float GetFloat(string property) { return _floats.TryGetValue(property, out float f) ? f : 0f; }
-		public bool HasProperty(string property) { return _colors.ContainsKey(property) || _floats.ContainsKey(property); }
 	}
 
 	public class Renderer : Component {
@@ -52,11 +51,8 @@ namespace UnityEngine {
 			}
 			set { _shared = value; _instanced = true; }
 		}
-		public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
-		public Material[] sharedMaterials { get { return new[] { _shared }; } set { sharedMaterial = value.FirstOrDefault(); } }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public int sortingOrder;
 	}
 	public class MeshRenderer : Renderer { }
 
@@ -64,14 +60,10 @@ namespace UnityEngine {
 		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
-		public Color[] colors = new Color[0];
-		public Vector3[] normals = new Vector3[0];
 		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
 	}
 	public class MeshFilter : Component {
-		public Mesh mesh, sharedMesh;
+		public Mesh mesh;
 	}
 
 	public class ParticleSystem : Component {
@@ -81,13 +73,7 @@ namespace UnityEngine {
 		public bool playOnAwake = true;
 		public float duration = 1f;
 		public float startLifetime = 1f;
-		public float startSpeed = 1f;
-		public float startSize = 1f;
-		public Color startColor = Color.white;
-		public float emissionRate = 10f;
-		public bool enableEmission = true;
 		public bool isPlaying { get { return _playing; } }
-		public bool isStopped { get { return !_playing; } }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { _playing = true; _startedAt = Time.time; }
 		public void Stop() { _playing = false; }
@@ -110,7 +96,6 @@ namespace UnityEngine {
 	public enum LightType { Spot, Directional, Point }
 	public class Light : Component {
 		public bool enabled = true;
-		public float intensity = 1f;
 		public float range = 10f;
 		public Color color = Color.white;
 		public LightType type = LightType.Point;
@@ -121,8 +106,6 @@ namespace UnityEngine {
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-		public Color backgroundColor;
 		public static Camera main {
 			get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
 		}
@@ -138,7 +121,6 @@ namespace UnityEngine {
 			Vector3 d = transform.forward + transform.right * (nx * t * aspect) + transform.up * (ny * t);
 			return new Ray(transform.position, d);
 		}
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return ScreenPointToRay(p).GetPoint(p.z); }
 		public Vector3 WorldToScreenPoint(Vector3 w) {
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
 			float ex = orthographicSize * aspect, ey = orthographicSize;
@@ -163,7 +145,6 @@ namespace UnityEngine {
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public readonly List<AudioClip> PlayedOneShot = new List<AudioClip>();
 		public bool isPlaying { get { return _startedAt >= 0 && (loop || clip == null || Time.time - _startedAt < clip.length); } }

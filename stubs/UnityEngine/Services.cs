@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public static float time { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float fixedDeltaTime { get { return Host.FixedStep; } }
 		public static float timeScale = 1f;
 		public static int frameCount { get; private set; }
 		internal static float _levelLoadTime;
@@ -39,7 +38,6 @@ namespace UnityEngine {
 		public static bool GetMouseButton(int b) { return b == 0 && GetKey(KeyCode.Mouse0); }
 		public static bool GetMouseButtonDown(int b) { return b == 0 && GetKeyDown(KeyCode.Mouse0); }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && GetKeyUp(KeyCode.Mouse0); }
-		public static bool anyKeyDown { get { return _down.Count > 0; } }
 
 		/// <summary>The host presses a key (held until KeyUp).</summary>
 		public static void KeyDown(KeyCode k) { _held.Add(k); _down.Add(k); }
@@ -90,7 +88,6 @@ namespace UnityEngine {
 		}
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() {
 			string dir = Path.GetDirectoryName(Path.GetFullPath(Host.PlayerPrefsFile));
 			Directory.CreateDirectory(dir);
@@ -116,7 +113,6 @@ namespace UnityEngine {
 		}
 		public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer, WindowsEditor }
@@ -128,12 +124,9 @@ namespace UnityEngine {
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static int targetFrameRate = -1;
-		public static bool isEditor { get { return false; } }
-		public static readonly List<string> OpenedURLs = new List<string>();
 		public static void LoadLevel(string name) { Host.RequestLoad(name); }
 		public static void Quit() { Host.QuitRequested = true; }
-		public static void OpenURL(string url) { OpenedURLs.Add(url); }
-		internal static void Reset() { _loadedLevelName = ""; internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; OpenedURLs.Clear(); }
+		internal static void Reset() { _loadedLevelName = ""; internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
 	}
 
 	public class UnityException : Exception {

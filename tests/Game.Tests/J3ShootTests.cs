@@ -16,6 +16,7 @@ public class J3ShootTests : LevelTest {
 		Assert.Equal(1, GlobalStatistics.Instance().GetStatisticsElement().gunFired);
 		Assert.True(Play(() => LevelStatistics.Instance().GetLevelStatisticsElement()._kills > 0, 2000, true));
 		Host.Step();
+		Assert.InRange(Settings._coinsText.transform.localScale.x, 1.01f, 1.3f);
 		Assert.Equal(1, Count("CritText(Clone)"));
 		Assert.Equal("Critical!", GameObject.Find("CritText(Clone)").GetComponent<SpriteText>().Text);
 		Assert.True(LevelStatistics.Instance().GetLevelStatisticsElement()._crit > 0);
