@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The host's part of the level: builds the scenes `testscene` and `StatisticsScene` from code, the way
 /// the Unity scenes hold their objects (prefabs, placeholders, buttons, sounds), and registers them so that
-/// Application.LoadLevel builds them. Layout: the bunker on the left at x = -6, dinos come from x = 9,
+/// Application.LoadLevel builds them. Layout: the bunker on the left at x = -6, dinos come from x = 14,
 /// the camera looks along +z from z = -10; the floor collider (z = -5) and the spell slots (z = -8) lie
 /// in front, so a tap's ray meets them first.
 /// </summary>
@@ -216,7 +216,7 @@ public static class LevelScene {
 		waves._bossEventGfx = Prefab("BossEvent");
 		loader._minions = minions;
 		loader._minionsPlaceholder = Obj("MinionsPlaceholder", Vector3.zero).transform;
-		loader._minionSpawnSlots = Slots("MinionSpawn", 5, i => new Vector3(9, i - 2, 0));
+		loader._minionSpawnSlots = Slots("MinionSpawn", 5, i => new Vector3(14, i - 2, 0));
 
 		GameObject specials = Prefab("Specials");
 		Add<SpecialsBehaviour>(specials)._specials = new[] {

@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable {
 		Host.Reset();
 		foreach ((FieldInfo f, object v) in _statics) f.SetValue(null, v);
 		SceneChangeParameters._parameters.Clear();
+		UnityEngine.Random.seed = 1;
 	}
 
 	public void Dispose() { File.Delete(_prefs); }

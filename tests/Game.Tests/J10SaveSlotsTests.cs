@@ -120,7 +120,7 @@ public class J10SaveSlotsTests : GameTest {
 	}
 
 	[Fact]
-	public void J10_DeleteAsksContinueSkipsIntroAndBackAsksToExit() {
+	public void DeleteAsksContinueSkipsIntroAndBackAsksToExit() {
 		MainMenu m = LoadMainMenu((0, 0), (3, 250), (4, 10));
 		m.Play.Tap();
 

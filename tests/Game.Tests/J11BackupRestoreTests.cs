@@ -38,7 +38,7 @@ public class J11BackupRestoreTests : GameTest {
 	}
 
 	[Fact]
-	public void J11_BackupRefusesEmptyFieldsTakenIdAndServerError() {
+	public void BackupRefusesEmptyFieldsTakenIdAndServerError() {
 		var m = J10SaveSlotsTests.LoadMainMenu((0, 0), (3, 250));
 		m.Play.Tap();
 
@@ -61,7 +61,7 @@ public class J11BackupRestoreTests : GameTest {
 	}
 
 	[Fact]
-	public void J11_RestoreRefusesWrongPasswordFourthRestoreAndServerError() {
+	public void RestoreRefusesWrongPasswordFourthRestoreAndServerError() {
 		var m = J10SaveSlotsTests.LoadMainMenu((0, 0), (3, 250));
 		m.Play.Tap();
 		Backup(m, 1, "anna", "secret");

@@ -16,8 +16,6 @@ public class J12UpgradesTests : GameTest {
 		public UIStateToggleBtn Toggle(UpgradableType t) { return Props[t].GetComponent<UIStateToggleBtn>(); }
 	}
 
-	public J12UpgradesTests() { ResetDebugUnlocks(); }
-
 	internal static void ResetDebugUnlocks() {
 		foreach (var f in typeof(DebugUnlocker).GetFields()) f.SetValue(null, false);
 	}
@@ -132,7 +130,7 @@ public class J12UpgradesTests : GameTest {
 	}
 
 	[Fact]
-	public void J12_LockedPropertiesDebugUnlocksAndShortMoney() {
+	public void LockedPropertiesDebugUnlocksAndShortMoney() {
 		UpgradeScene u = LoadUpgradeScene(0, 1, 100, 0);
 		Assert.False(u.LastLevel);
 		Assert.False(u.Toggle(SPECIALS_ARTILLERY).Tap());
@@ -159,7 +157,7 @@ public class J12UpgradesTests : GameTest {
 	}
 
 	[Fact]
-	public void J12_ContinueReplayShopAndBack() {
+	public void ContinueReplayShopAndBack() {
 		UpgradeScene u = LoadUpgradeScene(0, 0, 0, 0);
 		u.Continue.Tap();
 		Host.Step();

@@ -14,7 +14,6 @@ public class J13ChooseWeaponTests : GameTest {
 		public WeaponUnlockedBehaviour Unlocked;
 	}
 
-	public J13ChooseWeaponTests() { J12UpgradesTests.ResetDebugUnlocks(); }
 
 	static PackedSprite Sprite(Component parent, string name) {
 		var s = Child<PackedSprite>(parent, name);
@@ -113,7 +112,7 @@ public class J13ChooseWeaponTests : GameTest {
 	}
 
 	[Fact]
-	public void J13_LockedChoicesDebugUnlockAndAnnouncedOncePerSlot() {
+	public void LockedChoicesDebugUnlockAndAnnouncedOncePerSlot() {
 		Overlays o = Load(0, 2);
 		Assert.False(o.Behaviour._btTazer.Tap());
 		Assert.False(o.Behaviour._tazerOverlay.activeSelf);

@@ -1,21 +1,8 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class J17FacebookTests : GameTest {
-	public J17FacebookTests() { FreshStatics(); }
-
-	/// <summary>What a new process of the game starts with: its Facebook statics as first loaded.</summary>
-	static void FreshStatics() {
-		const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
-		typeof(FBInitGlobal).GetField("_FBInitializeCalled", statics).SetValue(null, false);
-		typeof(FacebookShareForCreditsBehaviour).GetField("_shownThisLevel", statics).SetValue(null, false);
-		FBInitGlobal._username = string.Empty;
-		FBInitGlobal._friends = null;
-		FBInitGlobal._postActionGranted = false;
-	}
-
 	static T Button<T>(string name, MonoBehaviour target, string method) where T : ControlBase {
 		var button = new GameObject(name).AddComponent<T>();
 		button.scriptWithMethodToInvoke = target;
@@ -91,12 +78,10 @@ public class J17FacebookTests : GameTest {
 		Assert.True(ShareOverlay().activeSelf);
 		Assert.False(ShareOverlay().activeSelf);
 		Restart();
-		FreshStatics();
 		ShareOverlay();
 		Tap("NextTime");
 		Assert.Null(GameObject.Find("ShareOverlay"));
 		Restart();
-		FreshStatics();
 
 		GameObject overlay = ShareOverlay();
 		Assert.True(overlay.activeSelf);
@@ -110,7 +95,6 @@ public class J17FacebookTests : GameTest {
 		Assert.Equal("100", GameObject.Find("Coins").GetComponent<SpriteText>().Text);
 		Assert.Equal("Level 0", Assert.Single(FB.Feeds)[4]);
 		Restart();
-		FreshStatics();
 		Assert.False(ShareOverlay().activeSelf);
 		Assert.Equal(100, Slot()._coins);
 	}

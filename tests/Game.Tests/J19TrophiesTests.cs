@@ -84,7 +84,7 @@ public class J19TrophiesTests : GameTest {
 	}
 
 	[Fact]
-	public void J19_AwardIsAchievedAtItsThresholdNotBelow() {
+	public void AwardIsAchievedAtItsThresholdNotBelow() {
 		Statistics("{\"enemiesKilled\":99,\"levelsFailed\":20,\"gunFired\":999}");
 		Assert.Equal("1/21", MapAwardsText().Text);
 		Restart();

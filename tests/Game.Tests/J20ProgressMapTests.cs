@@ -99,7 +99,7 @@ public class J20ProgressMapTests : GameTest {
 	}
 
 	[Fact]
-	public void J20_OutroButtonAfterTheWholeGame() {
+	public void OutroButtonAfterTheWholeGame() {
 		int levels = GoogleLevelManager.GetLevelSettings()._levelSettings.Count;
 		Assert.False(LoadLevelMap(levels - 1).Outro.gameObject.activeSelf);
 		LevelMap m = LoadLevelMap(levels);

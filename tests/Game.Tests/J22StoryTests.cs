@@ -59,7 +59,7 @@ public class J22StoryTests : GameTest {
 	}
 
 	[Fact]
-	public void J22_FromTheMapTheOutroPlaysAndBothButtonsReturnThere() {
+	public void FromTheMapTheOutroPlaysAndBothButtonsReturnThere() {
 		EtceteraAndroid.Movies.Clear();
 		SceneChangeParameters._parameters["fromStoryScene"] = true;
 		SceneChangeParameters._parameters["fromStorySceneOutro"] = false;

@@ -6,11 +6,6 @@ using static J12UpgradesTests;
 using Object = UnityEngine.Object;
 
 public class J24ReturningPlayerTests : GameTest {
-	public J24ReturningPlayerTests() {
-		FBInitGlobal._daysSinceLastLogin = 0;
-		FBInitGlobal._username = "";
-	}
-
 	static AlertTextBehaviour Alert(string name) {
 		var go = new GameObject(name);
 		go.AddComponent<SpriteText>();
@@ -62,7 +57,7 @@ public class J24ReturningPlayerTests : GameTest {
 	}
 
 	[Fact]
-	public void J24_DaysAreCappedAndOneDayGivesNoBonus() {
+	public void DaysAreCappedAndOneDayGivesNoBonus() {
 		// a first visit and one after 100 days or more leave the count as it was; more than 15 days count 15
 		foreach (var (daysAgo, counted) in new (int?, int)[] { (null, 7), (200, 7), (40, 15), (1, 1) }) {
 			Restart();

@@ -68,7 +68,7 @@ public class J26BalanceAndLevelsDataTests : GameTest {
 	}
 
 	[Fact]
-	public void J26_SheetRules_SectionsQuotedCommasFootnotesAndAMissingSheet() {
+	public void SheetRules_SectionsQuotedCommasFootnotesAndAMissingSheet() {
 		// One sheet: the page links none, so sheet 0 is read. Lines outside a section are skipped, a quoted
 		// decimal comma stays in its cell, footnote marks go, the dino table ends at an empty first cell and
 		// the last level at the end of the sheet.

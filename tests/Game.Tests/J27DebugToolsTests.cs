@@ -90,7 +90,7 @@ public class J27DebugToolsTests : LevelTest {
 	}
 
 	[Fact]
-	public void J27_TapCodeRulesAndLevelTime() {
+	public void TapCodeRulesAndLevelTime() {
 		MainMenu();
 		Tap("ETTET" + "D" + "TEEE"); // another part of the picture starts the code again
 		Assert.False(GardaDexDebugSettings._isDebug);

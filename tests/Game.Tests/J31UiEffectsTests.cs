@@ -61,7 +61,7 @@ public class J31UiEffectsTests : GameTest {
 	}
 
 	[Fact]
-	public void J31_WeaponUnlockedPopsOncePerSlot() {
+	public void WeaponUnlockedPopsOncePerSlot() {
 		WeaponUnlockedBehaviour pop = null;
 		Host.Build(() => {
 			new GameObject("Settings").AddComponent<PlayerSettingsManagerBehaviour>();

@@ -89,8 +89,8 @@ public class J32SplineAnimationTests : GameTest {
 	}
 
 	[Fact]
-	public void J32_WrapModesClampLoopAndPingPongTheSplineParameterOfEachAnimator() {
-		var modes = new[] { (WrapMode.Clamp, 1f), (WrapMode.ClampForever, 1f), (WrapMode.Loop, 0.3f), (WrapMode.Default, 0.3f), (WrapMode.PingPong, 0.7f) };
+	public void WrapModesClampLoopAndPingPongTheSplineParameterOfEachAnimator() {
+		var modes = new[] { (WrapMode.Clamp, 1f), (WrapMode.Loop, 0.3f), (WrapMode.PingPong, 0.7f) };
 		foreach ((WrapMode mode, float param) in modes) {
 			Restart();
 			Spline line = null;

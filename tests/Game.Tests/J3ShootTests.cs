@@ -14,6 +14,12 @@ public class J3ShootTests : LevelTest {
 		Transform weapon = LevelLoader.Instance().getMainWeapon().transform;
 		Assert.NotEqual(0f, weapon.eulerAngles.z);
 		Assert.Equal(1, GlobalStatistics.Instance().GetStatisticsElement().gunFired);
+		Assert.True(Host.RunUntil(() => GlobalStatistics.Instance().GetStatisticsElement().damageDealt > 0, 200));
+		float lifepoints = BalanceManager.GetBalanceSettings()._dinoSettings[dino._id]._lifepoints, damage = LevelLoader.Instance().getMainWeapon().GetComponent<SimpleBowBehaviour>()._arrowDamage;
+		Assert.Equal((lifepoints - 2 * damage) / dino._startEnergy, ((MinionBehaviour) dino)._healthBar.GetPercentage(), 3);
+		float x = dino.transform.position.x;
+		Host.RunFor(0.1f);
+		Assert.InRange(x - dino.transform.position.x, 0f, 0.05f);
 		Assert.True(Play(() => LevelStatistics.Instance().GetLevelStatisticsElement()._kills > 0, 2000, true));
 		Host.Step();
 		Assert.InRange(Settings._coinsText.transform.localScale.x, 1.01f, 1.3f);

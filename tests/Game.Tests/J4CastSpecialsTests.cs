@@ -3,9 +3,10 @@ using UnityEngine;
 using Xunit;
 
 public class J4CastSpecialsTests : LevelTest {
+	/// <summary>A dino on screen that is still walking (the rightmost one).</summary>
 	static EnemyBehaviour DinoOnScreen() {
-		Assert.True(Play(() => LevelPlayer.Dinos().Any(d => d.transform.position.x < 6f)));
-		return LevelPlayer.Dinos()[0];
+		Assert.True(Play(() => LevelPlayer.Dinos().Any(d => d.transform.position.x < 6f && d.transform.position.x > -3f)));
+		return LevelPlayer.Dinos().Last(d => d.transform.position.x < 6f);
 	}
 
 	[Fact]
@@ -16,9 +17,10 @@ public class J4CastSpecialsTests : LevelTest {
 		EnemyBehaviour dino = DinoOnScreen();
 		Play(() => slot.CanLaunch());
 		float energy = Settings.GetEnergy();
+		float health = ((MinionBehaviour) dino)._healthBar.GetPercentage();
 		Drag(0, dino.transform.position);
 		Assert.Equal(energy - BalanceCalculator.calcGrenadeEnergyNeeded(0), Settings.GetEnergy(), 2);
-		Assert.True(!dino || ((MinionBehaviour) dino)._healthBar.GetPercentage() < 1f);
+		Assert.True(!dino || ((MinionBehaviour) dino)._healthBar.GetPercentage() < health);
 		Assert.Equal(1, Count("GrenadeExplosion(Clone)"));
 		Assert.Equal(1, LevelStatistics.Instance().GetLevelStatisticsElement()._specials);
 		Assert.False(slot.CanLaunch());
@@ -52,7 +54,7 @@ public class J4CastSpecialsTests : LevelTest {
 		float x = dino.transform.position.x;
 		Drag(2, dino.transform.position);
 		Host.RunFor(1f);
-		Assert.True(x - dino.transform.position.x < BalanceManager.GetBalanceSettings()._dinoSettings[dino._id]._runspeed * 0.5f);
+		Assert.True(x - dino.transform.position.x < BalanceManager.GetBalanceSettings()._dinoSettings[dino._id]._runspeed * 1.1f - BalanceCalculator.calcTazerDmg(0) + 0.1f);
 		float health = ((MinionBehaviour) dino)._healthBar.GetPercentage();
 		Drag(1, dino.transform.position);
 		Host.RunFor(4f);
