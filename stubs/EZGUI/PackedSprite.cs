@@ -18,13 +18,11 @@ public class SpriteAnimation {
 
 public class PackedSprite : SpriteRoot {
 	public SpriteAnimation[] animations = new SpriteAnimation[0];
-	public bool playAnimOnStart;
-	public int defaultAnim;
 	int _cur = -1;
 	bool _playing, _paused;
 	float _time;
 
-	public void Start() { if (playAnimOnStart && _cur < 0) PlayAnim(defaultAnim); }
+	public void Start() { }
 
 	public void Update() {
 		SpriteAnimation a = GetCurAnim();

@@ -1,5 +1,5 @@
 // Stand-in for Prime31 Google In-App Billing (GoogleIAB, GoogleIABManager, GooglePurchase, GoogleSkuInfo):
-// a billing service that answers every purchase UNPAID. Only test code may set PaidAnswer.
+// a billing service that answers every purchase UNPAID. PaidAnswer is internal: only the tests (InternalsVisibleTo) may set it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +32,7 @@ public static class GoogleIABManager {
 
 public static class GoogleIAB {
 	/// <summary>For tests only: decides whether a purchase of this product is paid. Null (the default): never.</summary>
-	public static Func<string, bool> PaidAnswer;
+	internal static Func<string, bool> PaidAnswer;
 	public static bool Bound { get; private set; }
 	/// <summary>Paid purchases not consumed yet, and those consumed.</summary>
 	public static readonly List<GooglePurchase> Owned = new List<GooglePurchase>(), Consumed = new List<GooglePurchase>();

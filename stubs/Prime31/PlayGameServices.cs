@@ -44,7 +44,6 @@ public static class PlayGameServices {
 	public static GPGPlayerInfo Player = new GPGPlayerInfo { playerId = "player-1", name = "Player" };
 	public static bool AcceptSignIn = true;
 	public static bool SignedIn;
-	public static GPGToastPlacement ToastPlacement;
 	public static readonly HashSet<string> Unlocked = new HashSet<string>();
 	public static readonly Dictionary<string, int> Increments = new Dictionary<string, int>();
 	/// <summary>Best score per leaderboard.</summary>
@@ -75,7 +74,7 @@ public static class PlayGameServices {
 	}
 	public static GPGPlayerInfo getLocalPlayerInfo() { return SignedIn ? Player : new GPGPlayerInfo(); }
 	public static void loadProfileImageForUri(string uri) { GPGManager.profileImageLoadedAtPathEvent?.Invoke(uri); }
-	public static void setAchievementToastSettings(GPGToastPlacement placement, int offset) { ToastPlacement = placement; }
+	public static void setAchievementToastSettings(GPGToastPlacement placement, int offset) { }
 	public static void reloadAchievementAndLeaderboardData() { }
 
 	public static void unlockAchievement(string id, bool showsCompletionNotification) {

@@ -19,7 +19,7 @@ public class SplineMesh : MonoBehaviour {
 		bool split = splitMode == SplitMode.BySplineParameter;
 		float from = split ? segmentStart : 0f, to = split ? segmentEnd : 1f;
 		int count = Mathf.Max(segmentCount, 1);
-		SplineMeshModifier[] modifiers = GetComponents<SplineMeshModifier>();
+		SplineMeshModifier[] modifiers = gameObject.GetComponents<SplineMeshModifier>();
 		var vertices = new Vector3[2 * count + 2];
 		var uv = new Vector2[2 * count + 2];
 		var triangles = new int[6 * count];

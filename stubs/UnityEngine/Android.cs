@@ -21,8 +21,6 @@ namespace UnityEngine {
 			if (m == null) throw new Exception("java.lang.NoSuchMethodError: " + method);
 			return m.Invoke(_target, args);
 		}
-		public void Call(string method, params object[] args) { Invoke(method, args); }
-		public T Call<T>(string method, params object[] args) { return Wrap<T>(Invoke(method, args)); }
 		public void CallStatic(string method, params object[] args) { Invoke(method, args); }
 		public T CallStatic<T>(string method, params object[] args) { return Wrap<T>(Invoke(method, args)); }
 		public T GetStatic<T>(string field) {

@@ -11,7 +11,6 @@ namespace UnityEngine {
 		internal bool _keepOnLoad;
 		internal bool _isAsset;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -37,10 +36,6 @@ namespace UnityEngine {
 			if (_activeSelf == value) return;
 			_activeSelf = value;
 			Host.Refresh(this);
-		}
-		public void SetActiveRecursively(bool value) {
-			SetActive(value);
-			foreach (Transform c in transform._children.ToList()) c.gameObject.SetActiveRecursively(value);
 		}
 
 		public Component AddComponent(Type type) {
@@ -89,7 +84,6 @@ namespace UnityEngine {
 			}
 			return Host.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			return Host.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 		}

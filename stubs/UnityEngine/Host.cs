@@ -26,10 +26,9 @@ namespace UnityEngine {
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 		/// <summary>Every line the game logged through Debug.</summary>
 		public static readonly List<string> Log = new List<string>();
-		public static bool EchoLog;
 		/// <summary>Where PlayerPrefs are kept, so that a second run continues.</summary>
 		public static string PlayerPrefsFile = Path.Combine(AppContext.BaseDirectory, "playerprefs.json");
-		public static string ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		internal static readonly string ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		/// <summary>The labels of the GUI buttons the person clicks on the next OnGUI pass.</summary>
 		public static readonly HashSet<string> ClickedGUI = new HashSet<string>();
 		public static bool QuitRequested;
@@ -97,7 +96,7 @@ namespace UnityEngine {
 				if (Input.GetMouseButtonDown(0) && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit))
 					Send(hit.collider.gameObject, "OnMouseDown", null);
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled && mb._started) Call(mb, "Update");
-				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled) { mb.RunInvokes(); mb.RunCoroutines(); }
+				foreach (MonoBehaviour mb in Behaviours()) mb.RunCoroutines();
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled && mb._started) Call(mb, "LateUpdate");
 				if (Camera.main != null) foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled && mb.GetComponent<Renderer>() is Renderer r && r.isVisible) Call(mb, "OnWillRenderObject");
 				GUI.Drawn.Clear();
@@ -145,7 +144,11 @@ namespace UnityEngine {
 			if (!mb._awoken && go.activeInHierarchy) { mb._awoken = true; Call(mb, "Awake"); }
 			bool on = mb._awoken && mb.isActiveAndEnabled && !mb._destroyed;
 			if (on && !mb._onEnabled) { mb._onEnabled = true; Call(mb, "OnEnable"); }
-			else if (!on && mb._onEnabled) { mb._onEnabled = false; Call(mb, "OnDisable"); }
+			else if (!on && mb._onEnabled) {
+				mb._onEnabled = false;
+				if (!go.activeInHierarchy) mb._coroutines.Clear();
+				Call(mb, "OnDisable");
+			}
 		}
 
 		internal static void DestroyLater(Object obj, float t) {

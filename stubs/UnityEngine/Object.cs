@@ -92,7 +92,6 @@ namespace UnityEngine {
 			var go = new GameObject(original.name);
 			map[original] = go;
 			go.tag = original.tag;
-			go.layer = original.layer;
 			go._activeSelf = original._activeSelf;
 			map[original.transform] = go.transform;
 			go.transform.SetLocal(original.transform);
@@ -148,8 +147,6 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)]
 	public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -157,6 +154,4 @@ namespace UnityEngine {
 		public Type _type;
 		public RequireComponent(Type type) { _type = type; }
 	}
-	[AttributeUsage(AttributeTargets.Class)]
-	public class ExecuteInEditMode : Attribute { }
 }

@@ -33,30 +33,17 @@ namespace UnityEngine {
 		}
 	}
 
-	public class SphereCollider : Collider {
-		public Vector3 center;
-		public float radius = 0.5f;
-		public override Bounds bounds {
-			get {
-				Vector3 s = transform.lossyScale;
-				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-				return new Bounds(transform.TransformPoint(center), Vector3.one * (2 * r));
-			}
-		}
-	}
-
 	public class Rigidbody : Component {
 		bool _sleeping;
 		public float sleepVelocity;
 		public void WakeUp() { _sleeping = false; }
 		public bool IsSleeping() { return _sleeping; }
 		public Vector3 velocity;
-		public bool isKinematic;
 		public bool useGravity = true;
 		public float mass = 1f;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
-		internal void Simulate() { if (!isKinematic) position += velocity * Time.deltaTime; }
+		internal void Simulate() { position += velocity * Time.deltaTime; }
 	}
 
 	public static class Physics {

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (rendering, particles, lights, camera, audio): not the engine and no
 // renderer; each keeps the state the game sets (colours, floats, playing) so that it can be read back.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -20,16 +21,12 @@ namespace UnityEngine {
 	public class Material : Object {
 		readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
-		public Shader shader;
-		public Texture mainTexture;
-		public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
 		public Material() { }
 		public Material(Material source) { CopyFrom(source); }
 		internal void CopyFrom(Material m) {
 			foreach (var kv in m._colors) _colors[kv.Key] = kv.Value;
 			foreach (var kv in m._floats) _floats[kv.Key] = kv.Value;
-			shader = m.shader; mainTexture = m.mainTexture; name = m.name;
-			mainTextureOffset = m.mainTextureOffset; mainTextureScale = m.mainTextureScale;
+			name = m.name;
 		}
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string property, Color c) { _colors[property] = c; }
@@ -41,7 +38,7 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		public bool enabled = true;
 		Material _shared;
-		bool _instanced;
+		[NonSerialized] bool _instanced;
 		public Material sharedMaterial { get { return _shared; } set { _shared = value; _instanced = false; } }
 		/// <summary>As in the engine, the first read gives this renderer its own copy of the shared material.</summary>
 		public Material material {
@@ -70,17 +67,14 @@ namespace UnityEngine {
 		bool _playing = true;
 		[System.NonSerialized] float _startedAt = Time.time; // plays from its creation (an Instantiate too)
 		public bool loop = true;
-		public bool playOnAwake = true;
 		public float duration = 1f;
 		public float startLifetime = 1f;
-		public bool isPlaying { get { return _playing; } }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { _playing = true; _startedAt = Time.time; }
 		public void Stop() { _playing = false; }
 		public void Stop(bool withChildren) { _playing = false; }
 		public void Pause() { _playing = false; }
 		public void Clear() { }
-		public void Emit(int count) { }
 		/// <summary>Alive while playing: looping systems until stopped, others for duration plus lifetime; with children, while any is.</summary>
 		public bool IsAlive() { return IsAlive(true); }
 		public bool IsAlive(bool withChildren) {
@@ -93,12 +87,9 @@ namespace UnityEngine {
 		public Mesh mesh;
 	}
 
-	public enum LightType { Spot, Directional, Point }
 	public class Light : Component {
 		public bool enabled = true;
-		public float range = 10f;
 		public Color color = Color.white;
-		public LightType type = LightType.Point;
 	}
 
 	/// <summary>An orthographic or perspective camera; Camera.main is the enabled one tagged MainCamera.</summary>
@@ -107,7 +98,7 @@ namespace UnityEngine {
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public static Camera main {
-			get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
+			get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.CompareTag("MainCamera")); }
 		}
 		public static Camera current { get { return main; } }
 		public float aspect { get { return (float) Screen.width / Screen.height; } }
@@ -135,23 +126,14 @@ namespace UnityEngine {
 	public class AudioClip : Object {
 		public float length = 1f;
 	}
-	public class AudioListener : Behaviour {
-		public static float volume = 1f;
-	}
-	/// <summary>Keeps what plays: the clip, volume, pitch and the clips played one-shot.</summary>
+	/// <summary>No sound device: keeps the clip, volume and pitch the game sets.</summary>
 	public class AudioSource : Behaviour {
-		float _startedAt = -1f;
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool playOnAwake = true;
-		public readonly List<AudioClip> PlayedOneShot = new List<AudioClip>();
-		public bool isPlaying { get { return _startedAt >= 0 && (loop || clip == null || Time.time - _startedAt < clip.length); } }
-		public void Play() { _startedAt = Time.time; }
-		public void Stop() { _startedAt = -1f; }
-		public void Pause() { _startedAt = -1f; }
-		public void PlayOneShot(AudioClip c) { PlayedOneShot.Add(c); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { PlayedOneShot.Add(c); }
+		public void Play() { }
+		public void Stop() { }
+		public void Pause() { }
 	}
 }

@@ -10,7 +10,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale = 1f;
 		public static int frameCount { get; private set; }
@@ -18,7 +17,6 @@ namespace UnityEngine {
 		public static float timeSinceLevelLoad { get { return time - _levelLoadTime; } }
 		internal static void Advance(float step) {
 			frameCount++;
-			unscaledDeltaTime = step;
 			deltaTime = step * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += step;
@@ -99,7 +97,6 @@ namespace UnityEngine {
 		public string text;
 		public TextAsset() { }
 		public TextAsset(string text) { this.text = text; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
 	/// <summary>Resources.Load: text files under Resources/ beside the game (Host.ResourcesFolder).</summary>
@@ -134,11 +131,7 @@ namespace UnityEngine {
 	}
 
 	public static class Debug {
-		static void Write(string kind, object message) {
-			string line = kind + message;
-			Host.Log.Add(line);
-			if (Host.EchoLog) Console.WriteLine(line);
-		}
+		static void Write(string kind, object message) { Host.Log.Add(kind + message); }
 		public static void Log(object message) { Write("", message); }
 		public static void LogWarning(object message) { Write("warning: ", message); }
 		public static void LogError(object message) { Write("error: ", message); }

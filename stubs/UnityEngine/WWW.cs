@@ -11,9 +11,7 @@ namespace UnityEngine {
 		public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
 		public void AddField(string fieldName, string value) { Fields[fieldName] = value; }
 		public void AddField(string fieldName, int value) { Fields[fieldName] = value.ToString(); }
-		public void AddBinaryData(string fieldName, byte[] contents) { Files[fieldName] = contents; }
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { Files[fieldName] = contents; }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { Files[fieldName] = contents; }
 	}
 
 	/// <summary>What a stand-in server answers: a body, or an error text.</summary>
@@ -25,16 +23,12 @@ namespace UnityEngine {
 	public class WWW : IDisposable {
 		/// <summary>Stand-in servers by host name: given the URL and the form (null for a GET).</summary>
 		public static readonly Dictionary<string, Func<Uri, WWWForm, WebResponse>> Servers = new Dictionary<string, Func<Uri, WWWForm, WebResponse>>();
-		public readonly string url;
 		public string text { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text ?? ""); } }
 
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form) {
-			this.url = url;
 			text = "";
 			if (Application.internetReachability == NetworkReachability.NotReachable || !Uri.TryCreate(url, UriKind.Absolute, out Uri uri)
 				|| !Servers.TryGetValue(uri.Host, out Func<Uri, WWWForm, WebResponse> server)) {

@@ -14,7 +14,6 @@ public class VectorLine {
 	public LineType lineType;
 	public Joins joins;
 	public float textureScale;
-	public int drawCount;
 	public GameObject vectorObject;
 
 	public VectorLine(string name, Vector3[] points, Material material, float width, LineType lineType = LineType.Discrete, Joins joins = Joins.None) {
@@ -40,6 +39,5 @@ public class VectorLine {
 		Mesh mesh = vectorObject.GetComponent<MeshFilter>().mesh;
 		mesh.vertices = (Vector3[]) points.Clone();
 		mesh.uv = uv;
-		drawCount++;
 	}
 }
