@@ -3,11 +3,10 @@ using UnityEngine;
 public class FullScreenAdBehaviour : MonoBehaviour {
 	public string _adUnitId = "<ADMOB_INTERSTITIAL_ID>";
 	public float _chance = 0.3f;
-	public int _lvlWhenToShowAds = 3;
 	bool _disabled;
 
 	public void OnChanceShowAd(int level) {
-		if (_disabled || level < _lvlWhenToShowAds || PlayerPrefs.GetInt("PURCHASE_DONE", 0) == 1 || Random.value >= _chance) {
+		if (_disabled || PlayerPrefs.GetInt("PURCHASE_DONE", 0) == 1 || Random.value >= _chance) {
 			return;
 		}
 		AdMobAndroid.requestInterstitial(_adUnitId);

@@ -43,15 +43,14 @@ public class J16AdsTests : GameTest {
 	}
 
 	[Fact]
-	public void FullScreenAdByChanceFromLevel3AndNoAdsAfterAPurchase() {
+	public void FullScreenAdByChanceAndNoAdsAfterAPurchase() {
 		OpenUpgrades(0);
-		Assert.Equal(0, AdMobAndroid.InterstitialsShown);
 		Random.seed = 7;
 		var ad = GameObject.Find("FullScreenAdManager").GetComponent<FullScreenAdBehaviour>();
 		ad._chance = 0.3f;
 		for (int i = 0; i < 20; i++) ad.OnChanceShowAd(5);
 		int shown = AdMobAndroid.InterstitialsShown;
-		Assert.InRange(shown, 1, 19);
+		Assert.InRange(shown, 2, 20);
 
 		Restart();
 		PlayerPrefs.SetInt("PURCHASE_DONE", 1);
