@@ -30,5 +30,18 @@ public abstract class GameTest : IDisposable {
 		UnityEngine.Random.seed = 1;
 	}
 
+	/// <summary>An EZ GUI button whose tap calls the method on the script, as configured in a scene.</summary>
+	protected static T Button<T>(string name, MonoBehaviour target, string method) where T : ControlBase {
+		var button = new GameObject(name).AddComponent<T>();
+		button.scriptWithMethodToInvoke = target;
+		button.methodToInvoke = method;
+		return button;
+	}
+	protected static T Button<T>(Component parent, string name, MonoBehaviour target, string method) where T : ControlBase {
+		T button = Button<T>(name, target, method);
+		button.transform.SetParent(parent.transform, false);
+		return button;
+	}
+
 	public void Dispose() { File.Delete(_prefs); }
 }

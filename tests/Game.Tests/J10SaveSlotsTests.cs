@@ -19,12 +19,6 @@ public class J10SaveSlotsTests : GameTest {
 		return go;
 	}
 	internal static T Child<T>(Component parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
-	internal static T Button<T>(Component parent, string name, MonoBehaviour target, string method) where T : ControlBase {
-		var b = Child<T>(parent, name);
-		b.scriptWithMethodToInvoke = target;
-		b.methodToInvoke = method;
-		return b;
-	}
 
 	internal static MainMenu BuildMainMenu() {
 		var m = new MainMenu();

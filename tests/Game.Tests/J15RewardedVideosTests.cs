@@ -18,20 +18,13 @@ public class J15RewardedVideosTests : GameTest {
 
 		var chartboost = new GameObject("Chartboost").AddComponent<ChartboostManager>();
 		chartboost._buyButtons = new[] { GameObject.Find("Buy0").GetComponent<BoxCollider>() };
-		chartboost.videoButton = VideoButton("VideoButton", buy, "OnGetFreeCoinsVungle");
+		chartboost.videoButton = Button<UIButton>("VideoButton", buy, "OnGetFreeCoinsVungle").gameObject;
 		chartboost.videoButtonBG = new GameObject("VideoButtonBG");
 		chartboost._alertTextThanks = alert;
 		var vungle = new GameObject("Vungle").AddComponent<VungleManagerBehaviour>();
-		vungle.vungleButton = VideoButton("VungleButton", vungle, "PlayAd");
+		vungle.vungleButton = Button<UIButton>("VungleButton", vungle, "PlayAd").gameObject;
 		vungle.vungleButtonBG = new GameObject("VungleButtonBG");
 		vungle._alertTextThanks = alert;
-	}
-
-	static GameObject VideoButton(string name, MonoBehaviour target, string method) {
-		var button = new GameObject(name).AddComponent<UIButton>();
-		button.scriptWithMethodToInvoke = target;
-		button.methodToInvoke = method;
-		return button.gameObject;
 	}
 
 	static void Open(string scene) {

@@ -3,13 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class J17FacebookTests : GameTest {
-	static T Button<T>(string name, MonoBehaviour target, string method) where T : ControlBase {
-		var button = new GameObject(name).AddComponent<T>();
-		button.scriptWithMethodToInvoke = target;
-		button.methodToInvoke = method;
-		return button;
-	}
-
 	static void Open(Action scene) {
 		Host.Scenes["MainMenuScene"] = scene;
 		Application.LoadLevel("MainMenuScene");

@@ -2,13 +2,6 @@ using UnityEngine;
 using Xunit;
 
 public class J18GooglePlayGamesTests : GameTest {
-	static T Button<T>(string name, MonoBehaviour target, string method) where T : ControlBase {
-		var button = new GameObject(name).AddComponent<T>();
-		button.scriptWithMethodToInvoke = target;
-		button.methodToInvoke = method;
-		return button;
-	}
-
 	/// <summary>The main menu's Play Games part: the sign-in toggle, the event listener, achievements and leaderboards buttons.</summary>
 	static void OpenMainMenu() {
 		Host.Scenes["MainMenuScene"] = () => {
