@@ -142,6 +142,8 @@ public static class LevelScene {
 		Add<LevelStatistics>(Obj("LevelStatistics", Vector3.zero));
 		SoundManagerBehaviour sound = Add<SoundManagerBehaviour>(Obj("SoundManager", Vector3.zero));
 		sound._sounds = Array.ConvertAll(Sounds, id => new SoundSetting { _id = id, _clip = new AudioClip { name = id }, _useRandom = id.StartsWith("dino") });
+		Array.Resize(ref sound._sounds, Sounds.Length + 1);
+		sound._sounds[Sounds.Length] = new SoundSetting { _id = "dino_die", _clip = new AudioClip { name = "dino_die2" }, _useRandom = true };
 	}
 
 	public static void BuildLevel() {

@@ -19,6 +19,9 @@ public class J28SoundTests : LevelTest {
 		Host.RunFor(1.1f);
 		Assert.Empty(Playing("dino_attack"));
 
+		for (int i = 0; i < 10; i++) EventAggregator.GetEvent<PlaySoundEvent>().Publish("dino_die");
+		Assert.Equal(10, Playing("dino_die").Length + Playing("dino_die2").Length);
+		Assert.NotEmpty(Playing("dino_die2"));
 		EventAggregator.GetEvent<PlaySoundEvent>().Publish("dino_spawn");
 		EventAggregator.GetEvent<PlaySoundEvent>().Publish("dino_spawn");
 		Assert.Single(Playing("dino_spawn"));

@@ -33,6 +33,7 @@ public class J9LevelResultsTests : LevelTest {
 		Assert.Equal("open", s._giftbox.GetCurAnim().name);
 		Assert.InRange(PlayerPrefs.GetInt(StatisticsLoaderBehaviour.EXTRA_MINES_0), 2, 3);
 		Assert.NotEmpty(PlayGameServices.Increments);
+		Assert.NotEmpty(PlayGameServices.Scores);
 		Assert.Contains(FB.Scores, kv => kv.Value == 2);
 		s._rewardContinue.Tap();
 		Host.Step();
@@ -44,6 +45,7 @@ public class J9LevelResultsTests : LevelTest {
 		StatisticsLoaderBehaviour s = ShowResults(2, 2, 0);
 		Assert.Equal("0", s._total_crystals_text.Text);
 		Assert.Equal("12", s._total_coins_text.Text);
+		Assert.False(s._successText);
 		Assert.Empty(PlayGameServices.Increments);
 
 		Restart();
