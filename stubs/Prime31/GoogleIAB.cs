@@ -62,7 +62,7 @@ public static class GoogleIAB {
 			GoogleIABManager.purchaseFailedEvent?.Invoke("Purchase of " + sku + " not paid");
 			return;
 		}
-		var p = new GooglePurchase { orderId = "GPA." + ++_orders, packageName = "com.Rennetra.DinoDefender", productId = sku, purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
+		var p = new GooglePurchase { orderId = "GPA." + ++_orders, packageName = "com.example.game", productId = sku, purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
 		p.signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(p.orderId + sku + p.purchaseTime + developerPayload)));
 		Owned.Add(p);
 		GoogleIABManager.purchaseSucceededEvent?.Invoke(p);
