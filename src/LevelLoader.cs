@@ -187,7 +187,7 @@ public class LevelLoader : MonobehaviourSingleton<LevelLoader> {
             _replayAmount = levelSelect/(maxLevel+1);
             if(_replayAmount > 0){
                 _replayAmount = levelSelect/(maxLevel);
-                levelSelect = (levelSelect % maxLevel) + ((levelSelect/maxLevel)-1);
+                levelSelect %= maxLevel;
             }
             foreach(OneLevelSetting lev in sets._levelSettings) {
                 if(lev._level == levelSelect) {

@@ -129,11 +129,11 @@ public class StatisticsLoaderBehaviour : MonoBehaviour {
 	
 	protected void ShowSuccess(PackedSprite badgeSuccess)
 	{
-		if(_statisticsElem._life > .7f)
+		if(_statisticsElem._life / _statisticsElem._startlife > .7f)
 		{
 			badgeSuccess.PlayAnim("silver");
 		}
-		if(_statisticsElem._life > .9f)
+		if(_statisticsElem._life / _statisticsElem._startlife > .9f)
 		{
 			badgeSuccess.PlayAnim("gold");
 			Instantiate(_explosionParticles, badgeSuccess.transform.position - new Vector3(0,0,5), Quaternion.identity);	

@@ -39,7 +39,8 @@ public class J1StartLevelTests : LevelTest {
 		Assert.Equal("0 (10)", Settings._crystalsText.Text);
 
 		Restart();
-		StartLevel(25);
+		StartLevel(24);
+		Assert.Equal(24 % (count - 1), LevelLoader.Instance().getOneLevelSetting()._level);
 		Assert.Equal("0 (12)", Settings._crystalsText.Text);
 		Assert.Equal("lvl0", LevelLoader.Instance().getCar().GetComponent<PackedSprite>().GetCurAnim().name);
 		Assert.Null(LevelLoader.Instance().getCar().GetComponent<BunkerBehaviour>()._autodefence.GetCurAnim());

@@ -19,15 +19,16 @@ public class J9LevelResultsTests : LevelTest {
 	public void J9_ResultsAreShownAddedToTheSlotAndTheGiftIsOpened() {
 		PlayGameServices.SignedIn = true;
 		FB.IsLoggedIn = true;
-		StatisticsLoaderBehaviour s = ShowResults(3, 2, 80);
-		int coins = BalanceCalculator.calcBonusCoinsLevel(2, 80, false) + BalanceCalculator.calcBonusCoinsLife(80, 2) + 12;
-		int crystals = BalanceCalculator.calcBonusCrystalsLevel(2, 80, false, true) + BalanceCalculator.calcBonusCrystalsLife(80);
+		StatisticsLoaderBehaviour s = ShowResults(3, 2, 60);
+		int coins = BalanceCalculator.calcBonusCoinsLevel(2, 60, false) + BalanceCalculator.calcBonusCoinsLife(60, 2) + 12;
+		int crystals = BalanceCalculator.calcBonusCrystalsLevel(2, 60, false, true) + BalanceCalculator.calcBonusCrystalsLife(60);
 		Assert.Equal("6", s._kills_text.Text);
 		Assert.Equal("2", s._level_text.Text);
-		Assert.Equal("80%", s._life_text.Text);
+		Assert.Equal("60%", s._life_text.Text);
 		Assert.Equal("" + coins, s._total_coins_text.Text);
 		Assert.Equal("" + crystals, s._total_crystals_text.Text);
-		Assert.Equal(Language.Get("successwelldone"), s._successText.Text);
+		Assert.Equal(Language.Get("successdamagetaken"), s._successText.Text);
+		Assert.Null(s._badgeSuccess.GetCurAnim());
 		Assert.Equal(10 + coins, Slot._coins);
 		Assert.Equal(1 + crystals, Slot._gas);
 		Assert.Equal("open", s._giftbox.GetCurAnim().name);
@@ -38,6 +39,13 @@ public class J9LevelResultsTests : LevelTest {
 		s._rewardContinue.Tap();
 		Host.Step();
 		Assert.Equal("levelmap", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheBadgeIsSilverAbove70AndGoldAbove90PercentOfTheStartLife() {
+		Assert.Equal("silver", ShowResults(3, 2, 80)._badgeSuccess.GetCurAnim().name);
+		Restart();
+		Assert.Equal("gold", ShowResults(3, 2, 95)._badgeSuccess.GetCurAnim().name);
 	}
 
 	[Fact]
