@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// A person at the level: closes tutorials, holds a finger on the nearest dino (the weapon fires on
+/// A person at the level: closes tutorials once shown, holds a finger on the nearest dino (the weapon fires on
 /// the tap and while held), drags a ready special onto the dinos, and reports what the level shows.
 /// </summary>
 public class LevelPlayer {
@@ -16,6 +16,7 @@ public class LevelPlayer {
 	Vector3 _dragTarget;
 	int _kills, _crits, _specialsUsed, _lifeShown = -1;
 	bool _endShown;
+	StatisticsLoaderBehaviour _results;
 
 	public LevelPlayer(bool shoot, bool specials) {
 		_shoot = shoot;
@@ -34,6 +35,7 @@ public class LevelPlayer {
 		float end = Time.time + seconds;
 		while (Time.time < end) {
 			if (Application.loadedLevelName == "StatisticsScene") {
+				_results = UnityEngine.Object.FindObjectOfType<StatisticsLoaderBehaviour>();
 				Host.Step();
 				return true;
 			}
@@ -49,8 +51,10 @@ public class LevelPlayer {
 		if (Application.loadedLevelName != "testscene") return;
 		TutorialBehaviour tutorial = UnityEngine.Object.FindObjectOfType<TutorialBehaviour>();
 		if (tutorial != null) {
+			if (!LevelLoader.Instance().IsPaused()) return; // not shown yet: its Start pauses the level
+			string shown = "tutorial " + tutorial.name.Replace("(Clone)", "") + " closed: " + tutorial.GetComponentInChildren<SpriteText>().Text;
 			tutorial.GetComponentInChildren<UIButton>().Tap();
-			Report("tutorial " + tutorial.name + " closed");
+			Report(shown);
 			return;
 		}
 		List<EnemyBehaviour> dinos = Dinos();
@@ -113,14 +117,16 @@ public class LevelPlayer {
 		_endShown |= GameObject.Find("LevelSuccess(Clone)") != null || GameObject.Find("LevelLost(Clone)") != null;
 	}
 
-	/// <summary>The figures the results screen shows.</summary>
-	public static IEnumerable<string> Results() {
-		StatisticsLoaderBehaviour s = UnityEngine.Object.FindObjectOfType<StatisticsLoaderBehaviour>();
+	/// <summary>The figures the results screen was filled with, and where the game went from it after the last level.</summary>
+	public IEnumerable<string> Results() {
+		StatisticsLoaderBehaviour s = _results;
 		yield return "Results: level " + s._level_text.Text + ", kills " + s._kills_text.Text + ", life " + s._life_text.Text + " (" + s._successText.Text + ")";
 		yield return "  kill bonus coins " + s._kills_bonus_coins_text.Text;
 		yield return "  level bonus coins " + s._level_bonus_coins_text.Text + ", crystals " + s._level_bonus_crystals_text.Text;
 		yield return "  life bonus coins " + s._life_bonus_coins_text.Text + ", crystals " + s._life_bonus_crystals_text.Text;
 		yield return "  total coins " + s._total_coins_text.Text + ", crystals " + s._total_crystals_text.Text;
 		yield return "  " + s._rewardText.Text.Replace(" \n", " ");
+		foreach (string movie in EtceteraAndroid.Movies) yield return "Movie played: " + movie;
+		if (Application.loadedLevelName != "StatisticsScene") yield return "Scene loaded: " + Application.loadedLevelName;
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// the Unity scenes hold their objects (prefabs, placeholders, buttons, sounds), and registers them so that
 /// Application.LoadLevel builds them. Layout: the bunker on the left at x = -6, dinos come from x = 14,
 /// the camera looks along +z from z = -10; the floor collider (z = -5) and the spell slots (z = -8) lie
-/// in front, so a tap's ray meets them first.
+/// in front of the dinos, mines and traps (z = -1 to 1), so a tap's ray meets them first.
 /// </summary>
 public static class LevelScene {
 	public static readonly string[] Sounds = {
@@ -111,7 +111,7 @@ public static class LevelScene {
 	static GameObject Special(string name, SpecialBehaviour.Type type) {
 		GameObject go = Prefab(name);
 		Sprite(go, "idle");
-		Box(go, new Vector3(1, 10, 20), true);
+		Box(go, new Vector3(1, 10, 2), true);
 		SpecialBehaviour special = Add<SpecialBehaviour>(go);
 		special._type = type;
 		special._healthBar = Bar("HealthBar", go.transform, false);

@@ -46,7 +46,7 @@ public static class Program {
 			Console.WriteLine("The level did not end in time.");
 			return 1;
 		}
-		foreach (string line in LevelPlayer.Results()) Console.WriteLine(line);
+		foreach (string line in player.Results()) Console.WriteLine(line);
 		return 0;
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Prime31 Google In-App Billing (GoogleIAB, GoogleIABManager, GooglePurchase, GoogleSkuInfo):
-// a billing service that answers every purchase UNPAID. PaidAnswer is internal: only the tests (InternalsVisibleTo) may set it.
+// a billing service that answers every purchase UNPAID. PaidAnswer and Owned are internal: only the tests (InternalsVisibleTo) may set them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +35,7 @@ public static class GoogleIAB {
 	internal static Func<string, bool> PaidAnswer;
 	public static bool Bound { get; private set; }
 	/// <summary>Paid purchases not consumed yet, and those consumed.</summary>
-	public static readonly List<GooglePurchase> Owned = new List<GooglePurchase>(), Consumed = new List<GooglePurchase>();
+	internal static readonly List<GooglePurchase> Owned = new List<GooglePurchase>(), Consumed = new List<GooglePurchase>();
 	static int _orders;
 
 	/// <summary>A fresh device: nothing owned, no paid answers.</summary>

@@ -30,7 +30,8 @@ public class J33EffectsDemoTests : GameTest {
 		flash.AddComponent<WFX_ParticleMeshBillboard>();
 		Host.Build(() => {
 			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-			camera.AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+			camera.AddComponent<Camera>().orthographic = false;
+			camera.transform.position = new Vector3(0, 0, -10);
 			new GameObject("GUI").AddComponent<demoGUI>().explosions = new[] { smoke, flash, hit };
 			var wall = new GameObject("Wall");
 			wall.transform.position = new Vector3(0, 0, 5);
@@ -47,7 +48,7 @@ public class J33EffectsDemoTests : GameTest {
 
 		GameObject smokeCopy = Find("Smoke(Clone)"), flashCopy = Find("Flash(Clone)"), hitCopy = Find("Hit(Clone)");
 		Assert.Equal(new Vector3(0, 2, 0), smokeCopy.transform.position);
-		Assert.Equal(new Vector3(2, 1, 4.5f), hitCopy.transform.position);
+		Assert.Equal(new Vector3(2 * 14.5f / 15, 14.5f / 15, 4.5f), hitCopy.transform.position); // where the ray meets the front face
 		Assert.Equal(Vector3.back, hitCopy.transform.forward); // facing out of the wall
 		Assert.Equal(0f, flashCopy.transform.forward.y, 4); // turned about the vertical only
 		Assert.NotEqual(Vector3.forward, flashCopy.transform.forward);

@@ -11,6 +11,8 @@ public class J4CastSpecialsTests : LevelTest {
 
 	[Fact]
 	public void J4_DraggingAReadyGrenadeOntoDinosCostsEnergyAndHurtsThem() {
+		PlayerPrefs.SetInt(StatisticsLoaderBehaviour.EXTRA_MINES_0, 3); // placed mines and traps leave the slots tappable
+		PlayerPrefs.SetInt(StatisticsLoaderBehaviour.EXTRA_TRAPS_0, 3);
 		StartLevel(3);
 		SpellSlotBehaviour slot = LevelLoader.Instance().GetSpellSlots()[0].GetComponent<SpellSlotBehaviour>();
 		Assert.False(slot.CanLaunch());

@@ -18,6 +18,7 @@ public class J8PauseQuitTutorialsTests : LevelTest {
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<TutorialBehaviour>() != null, 5000));
 		Host.Step();
 		Assert.InRange(Time.time, first, first + 0.5f);
+		Assert.Equal(Language.Get("tutorial0"), Object.FindObjectOfType<TutorialBehaviour>().GetComponentInChildren<SpriteText>().Text);
 		Assert.True(LevelLoader.Instance().IsPaused());
 		Input.KeyDown(KeyCode.Escape);
 		Host.Step();
