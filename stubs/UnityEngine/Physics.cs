@@ -11,9 +11,23 @@ namespace UnityEngine {
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = new RaycastHit();
-			if (!bounds.IntersectRay(ray, out float d) || d > maxDistance) return false;
-			hitInfo = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d), normal = Physics.EntryNormal(bounds, ray) };
+			Bounds b = bounds;
+			if (!b.IntersectRay(ray, out float d) || d > maxDistance) return false;
+			hitInfo = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d), normal = EntryNormal(b, ray) };
 			return true;
+		}
+		/// <summary>The normal of the bounds' face that the ray enters: the axis whose slab it enters last.</summary>
+		static Vector3 EntryNormal(Bounds b, Ray ray) {
+			int axis = 0;
+			float entry = float.NegativeInfinity;
+			for (int k = 0; k < 3; k++) {
+				if (Mathf.Abs(ray.direction[k]) < 1e-8f) continue;
+				float t = ((ray.direction[k] > 0 ? b.min[k] : b.max[k]) - ray.origin[k]) / ray.direction[k];
+				if (t > entry) { entry = t; axis = k; }
+			}
+			Vector3 normal = Vector3.zero;
+			normal[axis] = ray.direction[axis] > 0 ? -1 : 1;
+			return normal;
 		}
 	}
 
@@ -58,24 +72,11 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			bool found = false;
 			foreach (Collider c in All()) {
-				if (!c.bounds.IntersectRay(ray, out float d) || d > maxDistance || (found && d >= hitInfo.distance)) continue;
+				if (!c.Raycast(ray, out RaycastHit hit, maxDistance) || (found && hit.distance >= hitInfo.distance)) continue;
 				found = true;
-				hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = EntryNormal(c.bounds, ray) };
+				hitInfo = hit;
 			}
 			return found;
-		}
-		/// <summary>The normal of the bounds' face that the ray enters: the axis whose slab it enters last.</summary>
-		internal static Vector3 EntryNormal(Bounds b, Ray ray) {
-			int axis = 0;
-			float entry = float.NegativeInfinity;
-			for (int k = 0; k < 3; k++) {
-				if (Mathf.Abs(ray.direction[k]) < 1e-8f) continue;
-				float t = ((ray.direction[k] > 0 ? b.min[k] : b.max[k]) - ray.origin[k]) / ray.direction[k];
-				if (t > entry) { entry = t; axis = k; }
-			}
-			Vector3 normal = Vector3.zero;
-			normal[axis] = ray.direction[axis] > 0 ? -1 : 1;
-			return normal;
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) {
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
