@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,7 +12,7 @@ public static class BalanceManager
 		public int ID;
 		public string title;
 	}
-	private const string GOOGLE_DOCS_LINK = "https://docs.google.com/spreadsheet/pub?key=YOUR_SPREADSHEET_KEY&output=csv";
+	private const string GOOGLE_DOCS_LINK = "https://docs.google.com/spreadsheet/pub?key=YOUR_SPREADSHEET_KEY&output=csv&gid=0";
 
 	// use settings to store every value
 	private static BalanceSettings _settings;			// to access balance at runtime
@@ -274,6 +275,7 @@ public static class BalanceManager
 			newBalance._dinoSettings.Add( dinoSetting );
 			ParseDino( split, dinoSetting );
 			index++;
+			if (index >= lines.Length) break;
 			split = SplitLine(lines[index]);
 		}
 	}
@@ -284,7 +286,7 @@ public static class BalanceManager
 	}
 
 	private static float GetFloat( string val ) {
-		return float.Parse(ClearString(val));
+		return float.Parse(ClearString(val), CultureInfo.InvariantCulture);
 	}
 
 	private static int GetInt( string val ) {
@@ -327,6 +329,7 @@ public static class BalanceManager
 			setting._arrows._constant = GetFloat( split[9] );
 			setting._arrows._variable = GetFloat( split[10] );
 			index++;
+			if (index >= lines.Length) break;
 			split = SplitLine(lines[index]);
 		}
 	}
@@ -408,7 +411,7 @@ public static class BalanceManager
 		newBalance._upgrades._weaponSettings[(int)WeaponType.STONE]._unlockLevel = GetInt(SplitLine(lines[index+13])[1]);
 		newBalance._upgrades._weaponSettings[(int)WeaponType.OIL]._unlockLevel = GetInt(SplitLine(lines[index+14])[1]);
 		newBalance._upgrades._costs[(int)UpgradableType.ENERGY]._unlockLevel = GetInt(SplitLine(lines[index+15])[1]);
-		index+=15;
+		index+=16; // we read 16 lines
 	}
 	
 	private static void ParseSpecial( string line, SpecialSetting special, CostValue cost ) {

@@ -9,7 +9,7 @@ public class BossBehaviour : MinionBehaviour {
 	};
 	protected BossState _bossState = BossState.NORMAL;
 	protected Vector3 _throwbackTarget = new Vector3(8f, 1f, -4.3f);
-	protected float startTime = Time.time;
+	protected float startTime;
 	protected float journeyLength;
 	protected float _chargeTimer = 0f;
 	protected float _initChargeTime = 1.085714f;
@@ -28,6 +28,7 @@ public class BossBehaviour : MinionBehaviour {
 		_boss = true;
 		
 		base.Start();
+		startTime = Time.time;
 		BalanceSettings balance = BalanceManager.GetBalanceSettings();
 		_chanceToCharge = balance._dinoSettings[_id]._behaviour;
 		_levelloader = MonobehaviourSingleton<LevelLoader>.Instance();	

@@ -37,11 +37,11 @@ public class BranchingSplineDemo : MonoBehaviour {
 	#region Branching Controller
 
 	/// <summary>
-	/// Called by Advance at a junction with the candidate paths. It returns one chosen by scaling a
-	/// random value by the path count.
+	/// Called by Advance at a junction with the candidate paths. It returns one of them chosen at
+	/// random.
 	/// </summary>
 	BranchingSplinePath JunctionController(BranchingSplineParameter currentParameter, System.Collections.Generic.List<BranchingSplinePath> possiblePaths){
-		int randomPath = (int)(UnityEngine.Random.value * possiblePaths.Count);
+		int randomPath = UnityEngine.Random.Range(0, possiblePaths.Count);
 		return possiblePaths[randomPath];
 	}
 

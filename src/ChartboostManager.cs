@@ -31,7 +31,7 @@ public class ChartboostManager : MonoBehaviour
 	public GameObject videoButton;
 	public GameObject videoButtonBG;
 
-	public int _coinsWorth;
+	public int _coinsWorth = 25;
 	/// <summary>
 	/// Cleared by PlayAd and set by the first GiveCredits call, so one video pays out at most once.
 	/// </summary>
@@ -77,6 +77,7 @@ public class ChartboostManager : MonoBehaviour
 		if(Application.loadedLevelName != "buyCreditsScene") {
 		    Debug.Log("Chartboost update Application.loadedLevelName" + Application.loadedLevelName);
 			DestroyImmediate(this);
+			return;
 		}
 		
 		if(showingButton){
@@ -216,9 +217,9 @@ public class ChartboostManager : MonoBehaviour
 			return;
 		}
 		
-		// Adds 25 coins to the current player slot and saves it; the thank-you text names the same
-		// amount.
-		UpgradeHelper.GetPlayerSlotSettings()._coins += 25;
+		// Adds _coinsWorth coins to the current player slot and saves it; the thank-you text names the
+		// same amount.
+		UpgradeHelper.GetPlayerSlotSettings()._coins += _coinsWorth;
         UpgradeHelper.SaveSlot();
 		
 		// Restores the background and clears showingButton so that Update resumes polling.
@@ -226,6 +227,6 @@ public class ChartboostManager : MonoBehaviour
 		videoButtonBG.SetActive(true);
 		showingButton = false;
 		
-		_alertTextThanks.ShowText(Language.Get("Thank you. You received") + " 25 " + Language.Get("Coins"));
+		_alertTextThanks.ShowText(Language.Get("Thank you. You received") + " " + _coinsWorth + " " + Language.Get("Coins"));
 	}
 }

@@ -48,7 +48,7 @@ public abstract class EnemyBehaviour : MonoBehaviour
         return new Rect(
             GetComponent<Collider>().bounds.min.x,
             GetComponent<Collider>().bounds.min.y,
-            GetComponent<Collider>().bounds.max.x,
-            GetComponent<Collider>().bounds.max.y);
+            GetComponent<Collider>().bounds.size.x,
+            GetComponent<Collider>().bounds.size.y);
     }
 }

@@ -5,7 +5,9 @@ public class EventBase<T> {
 	readonly List<Action<T>> _handlers = new List<Action<T>>();
 
 	public void Subscribe(Action<T> handler) {
-		_handlers.Add(handler);
+		if (!_handlers.Contains(handler)) {
+			_handlers.Add(handler);
+		}
 	}
 
 	public void Unsubscribe(Action<T> handler) {

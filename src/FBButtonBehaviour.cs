@@ -103,11 +103,13 @@ public class FBButtonBehaviour : MonoBehaviour{
 
     void OngpgBackCancelled()
     {
+        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
         EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
     }
 
     void OngpgBackDone(string param)
     {
+        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
         EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
         if (param == Language.Get("Yes"))
         {

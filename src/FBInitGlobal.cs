@@ -35,6 +35,7 @@ public static class FBInitGlobal
 
     public static Texture _usertexture;
     public static int _daysSinceLastLogin = 0;
+    private static int _profileRetries = 0;
 
     public static void CallFBInit()
     {
@@ -94,10 +95,13 @@ public static class FBInitGlobal
 		if (result.Error != null)
 		{
 			Util.LogError(result.Error);
-			FB.API("/me?fields=id,first_name,friends.limit(500).fields(first_name,id)", HttpMethod.GET, APICallback);
+			// a few more tries, not an endless stream of requests while the error lasts
+			if (_profileRetries++ < 3)
+				FB.API("/me?fields=id,first_name,friends.limit(500).fields(first_name,id)", HttpMethod.GET, APICallback);
 			return;
 		}
 
+		_profileRetries = 0;
 		_profile = Util.DeserializeJSONProfile(result.Text);
 		_username = _profile["first_name"];
 
@@ -163,6 +167,8 @@ public static class FBInitGlobal
         List<object> perms = new List<object>();
         _permissions = new Dictionary<string, bool>();
         _postActionGranted = false;
+        if (dict == null)
+            return;
         perms = (List<object>)dict["data"];
         if (perms.Count > 0)
         {

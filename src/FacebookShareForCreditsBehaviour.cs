@@ -81,7 +81,8 @@ public class FacebookShareForCreditsBehaviour : MonoBehaviour
     public void OnShareToFacebook()
     {
         LoggerManager.Info("Sharing to facebook");
-        EnsureFbLoggedin();
+        if (!EnsureFbLoggedin())
+            return;
         Dictionary<string, string[]> feedProperties = null;
         if (IncludeFeedProperties)
             feedProperties = FeedProperties;

@@ -62,11 +62,13 @@ public class GPGButtonBehaviour : MonoBehaviour {
 
     void OngpgBackCancelled()
     {
+        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
         EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
     }
 
     void OngpgBackDone(string param)
     {
+        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
         EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
         if (param == Language.Get("Yes"))
         {

@@ -15,36 +15,36 @@ public class GPGInit : MonoBehaviour
             PlayGameServices.loadProfileImageForUri(_playerInfo.avatarUrl);
         }
 
-        // Load achievements,             
+        // Load achievements and reveal them; they are unlocked only as they are earned
         PlayGameServices.reloadAchievementAndLeaderboardData();
 
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_01", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_02", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_03", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_04", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_05", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_06", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_07", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_08", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_09", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_10", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_11", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_12", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_13", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_14", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_15", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_16", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_17", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_18", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_19", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_20", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_21", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_22", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_23", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_24", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_25", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_26", false);
-        PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_27", false);
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_01");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_02");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_03");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_04");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_05");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_06");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_07");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_08");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_09");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_10");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_11");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_12");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_13");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_14");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_15");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_16");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_17");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_18");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_19");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_20");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_21");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_22");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_23");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_24");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_25");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_26");
+        PlayGameServices.revealAchievement("ACHIEVEMENT_ID_27");
     }
 
     public GPGPlayerInfo GetPlayerInfo()

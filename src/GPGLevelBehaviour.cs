@@ -318,12 +318,14 @@ public class GPGLevelBehaviour : MonoBehaviourGUI
 	
 	private static void OngpgBackCancelled()
 	{
+		EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
 		EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
 	}
 
 	private static void OngpgBackDone( string param )
 	{
-		// remove the handler so we don't add multiple
+		// remove the handlers so we don't add multiple
+		EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
 		EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
 
 		if(param == Language.Get("Yes"))

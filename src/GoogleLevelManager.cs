@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using LitJson;
@@ -14,7 +15,7 @@ public static class GoogleLevelManager
 		public string title;
 	}
 
-	private const string GOOGLE_DOCS_LINK = "https://docs.google.com/spreadsheet/pub?key=YOUR_SPREADSHEET_KEY&output=csv";
+	private const string GOOGLE_DOCS_LINK = "https://docs.google.com/spreadsheet/pub?key=YOUR_SPREADSHEET_KEY&output=csv&gid=0";
 
 	private static string urlRequestProxy = "http://www.M2H.nl/unity/editorPageProxy.php";
 
@@ -303,7 +304,7 @@ public static class GoogleLevelManager
 		level._level = int.Parse(ClearString(entries[0]));
 		level._background = int.Parse(ClearString(entries[1]));
 		item._dinoId = int.Parse(ClearString(entries[2]));
-		item._dinoSpawntime = float.Parse(ClearString(entries[3]));
+		item._dinoSpawntime = float.Parse(ClearString(entries[3]), CultureInfo.InvariantCulture);
 		item._dinoBucket = int.Parse(ClearString(entries[4]));
 		level._dinoSpawns.Add(item);
 		if (entries[5] != string.Empty)
@@ -313,7 +314,7 @@ public static class GoogleLevelManager
 		if (entries[6] != string.Empty && entries[7] != string.Empty)
 		{
 			Tutorial item2 = new Tutorial();
-			item2._time = float.Parse(ClearString(entries[6]));
+			item2._time = float.Parse(ClearString(entries[6]), CultureInfo.InvariantCulture);
 			item2._id = int.Parse(ClearString(entries[7]));
 			level._tutorials.Add(item2);
 		}

@@ -7,7 +7,7 @@ public class HealthBarBehaviour : MonoBehaviour
 
 	public bool _minionHealthBar;
 
-	private float _percentage = 100f;
+	private float _percentage = 1f;
 
 	private Vector3 _startScale = Vector3.zero;
 

@@ -136,7 +136,10 @@ public class HumanControllerBehaviour : MonoBehaviour
 
 			if (_selectedType == SelectedType.BOW)
 			{
-            	_bow.UpdateShooting(targetPosition);
+                if (_bow)
+                {
+                    _bow.UpdateShooting(targetPosition);
+                }
                 if (_sideWpn1)
                 {
                     _sideWpn1.UpdateShooting(targetPosition);
@@ -158,7 +161,7 @@ public class HumanControllerBehaviour : MonoBehaviour
         {
             Vector3 targetPosition = CalculateTargetPosition(Input.mousePosition);
 
-			if (_selectedType == SelectedType.BOW)
+			if (_selectedType == SelectedType.BOW && _bow)
 			{
             	_bow.EndShooting();
 			}

@@ -186,8 +186,8 @@ public class LevelLoader : MonobehaviourSingleton<LevelLoader> {
             int maxLevel = sets._levelSettings.Count -1;
             _replayAmount = levelSelect/(maxLevel+1);
             if(_replayAmount > 0){
-                _replayAmount = levelSelect/(maxLevel);
-                levelSelect %= maxLevel;
+                _replayAmount = levelSelect/(maxLevel+1);
+                levelSelect %= maxLevel+1;
             }
             foreach(OneLevelSetting lev in sets._levelSettings) {
                 if(lev._level == levelSelect) {
@@ -351,13 +351,13 @@ public class LevelLoader : MonobehaviourSingleton<LevelLoader> {
     }
 
     public void pauseGame(bool pause) {
-        _paused = pause;
-
-        if(pause) {
+        if(pause && !_paused) {
             _pausedTimeStamp = Time.time;
-        } else {
-            _sumPausedSeconds = Time.time  - _pausedTimeStamp;
+        } else if(!pause && _paused) {
+            _sumPausedSeconds += Time.time  - _pausedTimeStamp;
         }
+
+        _paused = pause;
     }
     public float getPausedTime() {
         return _sumPausedSeconds;

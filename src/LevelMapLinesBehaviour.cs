@@ -37,7 +37,8 @@ public class LevelMapLinesBehaviour : MonoBehaviour
 	                var levelSetting = settings.First(x => x._id == neededLevel);
 
                     // level is needed for current placement of node, make the lines from here on
-                    LevelNodeBehaviour target = drawingNodes.First(x => x._levelInfos.ContainsKey(neededLevel));
+                    LevelNodeBehaviour target = drawingNodes.FirstOrDefault(x => x._levelInfos.ContainsKey(neededLevel));
+                    if (target == null) continue; // no node on the map for that level: no line to it
 
                     var targetPoint = target.gameObject.transform.position;
 

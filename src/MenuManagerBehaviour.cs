@@ -53,11 +53,13 @@ public class MenuManagerBehaviour : MonoBehaviour
 
      void OnOnBackCancelled()
      {
+         EtceteraAndroidManager.alertCancelledEvent -= OnOnBackCancelled;
          EtceteraAndroidManager.alertButtonClickedEvent -= OnOnBackDone;
      }
 
      void OnOnBackDone(string param)
      {
+         EtceteraAndroidManager.alertCancelledEvent -= OnOnBackCancelled;
          EtceteraAndroidManager.alertButtonClickedEvent -= OnOnBackDone;
 
          if (param == Language.Get("Yes"))

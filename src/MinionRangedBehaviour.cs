@@ -32,7 +32,7 @@ public class MinionRangedBehaviour : MinionBehaviour
         if (_bunker == null)
         {
             var aBunker = FindObjectsOfType(typeof (WallBehaviour));
-            _bunker = aBunker[0] as WallBehaviour;
+            _bunker = aBunker.Length > 0 ? aBunker[0] as WallBehaviour : null;
         }
 
         if (_bunker != null)

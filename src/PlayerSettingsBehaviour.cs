@@ -488,10 +488,12 @@ public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBeha
 
     private void OngpgBackCancelled() {
         ResumeGame();
+        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
         EtceteraAndroidManager.alertButtonClickedEvent -= OnShareScreenshot;
     }
 
     public void OnShareScreenshot(string param) {
+        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
         EtceteraAndroidManager.alertButtonClickedEvent -= OnShareScreenshot;
 
         // The dialog's buttons carry localized labels, so the answer is compared with the
@@ -563,6 +565,7 @@ public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBeha
         tex.Apply();
 
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
 
         WWWForm wwwForm = new WWWForm();
 
@@ -671,7 +674,7 @@ public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBeha
 
         // A confirmed quit saves the global statistics and loads the upgrade scene without calling
         // GameFinished.
-        if (param == "yes") {
+        if (param == Language.Get("yes")) {
             MonobehaviourSingleton<GlobalStatistics>.Instance().SaveStatistics();
             Application.LoadLevel("UpgradeScene");
         }

@@ -101,8 +101,10 @@ public class PlayerSettingsManagerBehaviour : MonoBehaviour {
 	
 	public void SaveSlotToInternet(int slot, string slotName, string password) {
 		EtceteraAndroid.showProgressDialog("Saving to server", "");
-		string url = "http://savegames.example/dinodefender/getDinoDefenderSlot.php?";
-		url = url + "name=" + WWW.EscapeURL(slotName) + "&pass=" + WWW.EscapeURL(password)+"&action=save";
+		string url = "https://savegames.example/dinodefender/getDinoDefenderSlot.php?";
+		url = url + "name=" + WWW.EscapeURL(slotName) + "&action=save";
+		WWWForm form = new WWWForm();
+		form.AddField("pass", password);
 
 		string jSlots = JsonMapper.ToJson(GetSlot(slot));
 		url = url + "&json=" + WWW.EscapeURL(jSlots);
@@ -112,7 +114,7 @@ public class PlayerSettingsManagerBehaviour : MonoBehaviour {
 		
 		LoggerManager.Info("SaveSlotToInternet: "+slotName);
 		
-		WWW request=new WWW(url);
+		WWW request=new WWW(url, form);
 		while(!request.isDone)
 		   {}
 		EtceteraAndroid.hideProgressDialog();
@@ -130,11 +132,13 @@ public class PlayerSettingsManagerBehaviour : MonoBehaviour {
 	
 		public void LoadSlotFromInternet(int slot, string slotName, string password) {
 		EtceteraAndroid.showProgressDialog("Loading from server", "");
-		string url = "http://savegames.example/dinodefender/getDinoDefenderSlot.php?";
-		url = url + "name=" + WWW.EscapeURL(slotName) + "&pass=" + WWW.EscapeURL(password)+"&action=select";
+		string url = "https://savegames.example/dinodefender/getDinoDefenderSlot.php?";
+		url = url + "name=" + WWW.EscapeURL(slotName) + "&action=select";
+		WWWForm form = new WWWForm();
+		form.AddField("pass", password);
 		
 		Debug.Log("LoadSlotFromInternet: "+slotName);
-		WWW request=new WWW(url);
+		WWW request=new WWW(url, form);
 		
 		while(!request.isDone)
 		   {}

@@ -33,6 +33,7 @@ public class SaveSlotAndStartSceneBehaviour : MonoBehaviour
 
         MenuManagerBehaviour menuManager = (MenuManagerBehaviour)FindObjectOfType(typeof(MenuManagerBehaviour));
 
+        _parameters.RemoveAll(x => x._key == "fromScene");
         _parameters.Add(new LevelChangeParameters("fromScene", Application.loadedLevelName));
 
         if (playerSettingsManagerBehaviour.GetSlot(slot)._level == 1)

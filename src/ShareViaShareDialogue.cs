@@ -55,7 +55,7 @@ public class ShareViaShareDialogue : MonoBehaviour {
 	}
 	
 	public void OnGetValuesAndSharePlusLevel(int level) {
-		_title += FriendSelectorTitle+": "+Language.Get("I reached level")+" "+level;
+		_title = FriendSelectorTitle+": "+Language.Get("I reached level")+" "+level;
 		_content += level;
 		ShareGPG();
 	}
@@ -179,7 +179,7 @@ public class ShareViaShareDialogue : MonoBehaviour {
 		var dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
 		List<object> invitedFriends = new List<object>();
 		object obj1;
-		if (dict.TryGetValue("to", out obj1))
+		if (dict != null && dict.TryGetValue("to", out obj1))
 		{
 			invitedFriends = (List<object>)obj1;
 			Debug.Log("numinvitedFriends "+invitedFriends.Count);

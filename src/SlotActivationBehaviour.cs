@@ -21,8 +21,6 @@ public class SlotActivationBehaviour : MonoBehaviour
 
         LevelsSettings levelSettings = GoogleLevelManager.GetLevelSettings();
 
-        int levelCount = levelSettings._levelSettings.Count;
-
         if (slotSettings._level == 0)
         {
             _newGameElements.SetActive(true);
@@ -41,6 +39,8 @@ public class SlotActivationBehaviour : MonoBehaviour
 
         if (levelSettings != null)
         {
+            int levelCount = levelSettings._levelSettings.Count;
+
             int hardCoreMultiplier = slotSettings._level / levelCount;
 
             if (hardCoreMultiplier >= 1)

@@ -29,6 +29,7 @@ public class SpecialsBehaviour : MonobehaviourSingleton<SpecialsBehaviour>
 	protected IEnumerator timedSpawn(MinionSpawnProperites minSpawnProp)
 	{
 		yield return new WaitForSeconds(minSpawnProp._minionSpawnTime);
+		while (MonobehaviourSingleton<LevelLoader>.Instance().IsPaused()) yield return null; // spawned once the game goes on
 
 		if (!MonobehaviourSingleton<LevelLoader>.Instance().IsPaused())
 		{

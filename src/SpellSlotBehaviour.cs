@@ -111,6 +111,7 @@ public class SpellSlotBehaviour : MonoBehaviour{
 	
 	public void EndDragging(Vector3 position){
 		if(_draggingSpell){
+			_draggingSpell = false;
 			// Energy is deducted before the spell launches, using the spell's own _energyNeeded.
 			ReduceAvailableEnergy(_spell._energyNeeded);
 			

@@ -12,6 +12,7 @@ public class TutorialsUpgradeBehaviour : MonoBehaviour
         if (upgradeSettings == null)
         {
             LoggerManager.Error("Need PlayerSettingsManagerBehaviour in Scene!");
+            return;
         }
 
         int curLevel = upgradeSettings.GetCurLevel();

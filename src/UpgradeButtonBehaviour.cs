@@ -71,6 +71,9 @@ public class UpgradeButtonBehaviour : MonoBehaviour {
 			
 			if(outOfMoney)
 			{
+                _notEnoughResourcesOverlay.gameObject.SetActive(true);
+                _costTextCoins.SetColor(_normalcolor);
+                _costTextCrystals.SetColor(_normalcolor);
                 // Only one cost turns red, and when both are short the coin text takes priority.
                 if (prop.GetCoinCost() > playerSettings._coins)
                 {

@@ -50,37 +50,37 @@ public class UpgradePropertyBehaviour : MonoBehaviour
 
         _property = property;
 
-        int unlockLevel = 
+        int unlockLevel = property == null ? 0 :
             BalanceManager.GetBalanceSettings()._upgrades.GetUnlockLevel(property._propertyType);
 
         enabled = unlockLevel <= settings._level;
 
-        if (property._propertyType == UpgradableType.SPECIALS_GRENADE && DebugUnlocker._unlockSpell1a)
+        if (property?._propertyType == UpgradableType.SPECIALS_GRENADE && DebugUnlocker._unlockSpell1a)
         {
             enabled = true;
         }
-        if (property._propertyType == UpgradableType.SPECIALS_POISON_GAS && DebugUnlocker._unlockSpell2a)
+        if (property?._propertyType == UpgradableType.SPECIALS_POISON_GAS && DebugUnlocker._unlockSpell2a)
         {
             enabled = true;
         }
-        if (property._propertyType == UpgradableType.SPECIALS_TAZER && DebugUnlocker._unlockSpell3a)
+        if (property?._propertyType == UpgradableType.SPECIALS_TAZER && DebugUnlocker._unlockSpell3a)
         {
             enabled = true;
         }
-        if (property._propertyType == UpgradableType.SPECIALS_ARTILLERY && DebugUnlocker._unlockSpell1b)
+        if (property?._propertyType == UpgradableType.SPECIALS_ARTILLERY && DebugUnlocker._unlockSpell1b)
         {
             enabled = true;
         }
-        if (property._propertyType == UpgradableType.SPECIALS_POISON_STORM && DebugUnlocker._unlockSpell2b)
+        if (property?._propertyType == UpgradableType.SPECIALS_POISON_STORM && DebugUnlocker._unlockSpell2b)
         {
             enabled = true;
         }
-        if (property._propertyType == UpgradableType.SPECIALS_LIGHTNING && DebugUnlocker._unlockSpell3b)
+        if (property?._propertyType == UpgradableType.SPECIALS_LIGHTNING && DebugUnlocker._unlockSpell3b)
         {
             enabled = true;
         }
 
-        if (!_unlockEffectPlayed &&
+        if (!_unlockEffectPlayed && property != null &&
             BalanceManager.GetBalanceSettings()._upgrades.GetIsNewlyUnlocked(property._propertyType, settings._level))
         {
             if (_storyManager == null)

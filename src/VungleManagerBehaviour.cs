@@ -22,7 +22,7 @@ public class VungleManagerBehaviour : MonoBehaviour {
 	public GameObject vungleButton;
 	public GameObject vungleButtonBG;
 	
-	public int _coinsWorth;
+	public int _coinsWorth = 25;
 	private bool _coinsGiven=false;
 	
 	public AlertTextBehaviour _alertTextThanks;
@@ -49,7 +49,7 @@ public class VungleManagerBehaviour : MonoBehaviour {
 		{
 			Debug.Log ("vungle update Application.loadedLevelName"+Application.loadedLevelName);
 			DestroyImmediate(this);
-			
+			return;
 		}
 		// Polling pauses while the button is visible; HideButton or GiveCredits clears
 		// showingButton so polling resumes.
@@ -216,14 +216,14 @@ public class VungleManagerBehaviour : MonoBehaviour {
 		}
 		
 		// Coins go to the current save slot, and the slot is saved at once.
-		UpgradeHelper.GetPlayerSlotSettings()._coins+=25;
+		UpgradeHelper.GetPlayerSlotSettings()._coins+=_coinsWorth;
 		UpgradeHelper.SaveSlot();
 		
 		vungleButton.SetActive(false);
 		vungleButtonBG.SetActive(true);
 		showingButton=false;
 			
-		_alertTextThanks.ShowText(Language.Get("Thank you. You received")+" 25 "+Language.Get("Coins"));
+		_alertTextThanks.ShowText(Language.Get("Thank you. You received")+" "+_coinsWorth+" "+Language.Get("Coins"));
 		
 	}
 		

@@ -48,6 +48,6 @@ public class WallBehaviour : MonoBehaviour
 	public Rect GetCollisionRectangle()
 	{
 		Collider component = GetComponent<Collider>();
-		return new Rect(component.bounds.min.x, component.bounds.min.y, component.bounds.max.x, component.bounds.max.y);
+		return new Rect(component.bounds.min.x, component.bounds.min.y, component.bounds.size.x, component.bounds.size.y);
 	}
 }

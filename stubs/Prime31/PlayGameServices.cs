@@ -1,5 +1,5 @@
 // Stand-in for Prime31 Play Game Services (PlayGameServices, GPGManager, GPGPlayerInfo, GPGScore, GPGToastPlacement):
-// a local sign-in that keeps the signed-in state, achievements unlocked and incremented, leaderboard scores
+// a local sign-in that keeps the signed-in state, achievements revealed, unlocked and incremented, leaderboard scores
 // and the screens shown. The host sets Player and whether the person accepts the sign-in.
 using System;
 using System.Collections.Generic;
@@ -44,6 +44,7 @@ public static class PlayGameServices {
 	public static GPGPlayerInfo Player = new GPGPlayerInfo { playerId = "player-1", name = "Player" };
 	public static bool AcceptSignIn = true;
 	public static bool SignedIn;
+	public static readonly HashSet<string> Revealed = new HashSet<string>();
 	public static readonly HashSet<string> Unlocked = new HashSet<string>();
 	public static readonly Dictionary<string, int> Increments = new Dictionary<string, int>();
 	/// <summary>Best score per leaderboard.</summary>
@@ -56,6 +57,7 @@ public static class PlayGameServices {
 		Player = new GPGPlayerInfo { playerId = "player-1", name = "Player" };
 		AcceptSignIn = true;
 		SignedIn = false;
+		Revealed.Clear();
 		Unlocked.Clear();
 		Increments.Clear();
 		Scores.Clear();
@@ -84,6 +86,14 @@ public static class PlayGameServices {
 		}
 		bool newlyUnlocked = Unlocked.Add(id);
 		GPGManager.unlockAchievementSucceededEvent?.Invoke(id, newlyUnlocked);
+	}
+	public static void revealAchievement(string id) {
+		if (!SignedIn) {
+			GPGManager.revealAchievementFailedEvent?.Invoke(id, "Not signed in");
+			return;
+		}
+		Revealed.Add(id);
+		GPGManager.revealAchievementSucceededEvent?.Invoke(id);
 	}
 	public static void incrementAchievement(string id, int numSteps) {
 		if (!SignedIn) {

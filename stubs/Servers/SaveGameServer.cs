@@ -1,6 +1,6 @@
 // Stand-in for the game's save-game backup server (getDinoDefenderSlot.php, PlayerSettingsManagerBehaviour):
-// keeps slots by name and password. action=save stores the json under a free name ("OK"), a taken name
-// answers "ERROR"; action=select answers "#N" (restores left, this one included) and the escaped json,
+// keeps slots by name and password (the password is posted as a form field, the rest is in the query).
+// action=save stores the json under a free name ("OK"), a taken name answers "ERROR"; action=select answers "#N" (restores left, this one included) and the escaped json,
 // "#0" once three restores are used, and "ERROR" for an unknown name or a wrong password.
 // The host registers it: WWW.Servers["savegames.example"] = new SaveGameServer().Handle.
 using System;
@@ -23,6 +23,7 @@ public class SaveGameServer {
 		if (!uri.AbsolutePath.EndsWith("/getDinoDefenderSlot.php")) return new WebResponse { Error = "404 Not Found" };
 		Dictionary<string, string> q = uri.Query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries)
 			.Select(p => p.Split('=', 2)).ToDictionary(p => p[0], p => p.Length > 1 ? Uri.UnescapeDataString(p[1]) : "");
+		if (form != null) foreach (KeyValuePair<string, string> f in form.Fields) q[f.Key] = f.Value;
 		q.TryGetValue("name", out string name);
 		q.TryGetValue("pass", out string pass);
 		q.TryGetValue("action", out string action);

@@ -13,6 +13,7 @@ public abstract class GameTest : IDisposable {
 		Restart();
 		// A fresh device: the stand-ins of its services forget what an earlier test did.
 		AndroidDevice.Install();
+		Language.Current = "en";
 		EtceteraAndroid.Reset(); FlurryAndroid.Reset(); AdMobAndroid.Reset(); GoogleIAB.Reset(); PlayGameServices.Reset();
 		FB.Reset(); ChartboostSDK.Chartboost.Reset(); VungleAndroid.Reset(); StartApp.StartAppWrapper.Reset();
 	}

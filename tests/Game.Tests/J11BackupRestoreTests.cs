@@ -1,11 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class J11BackupRestoreTests : GameTest {
 	readonly SaveGameServer _server = new SaveGameServer();
+	readonly List<Uri> _asked = new List<Uri>();
 
-	public J11BackupRestoreTests() { WWW.Servers["savegames.example"] = _server.Handle; }
+	public J11BackupRestoreTests() { WWW.Servers["savegames.example"] = (uri, form) => { _asked.Add(uri); return _server.Handle(uri, form); }; }
 
 	static string[] LastAlert { get { return EtceteraAndroid.Alerts.Last(); } }
 
@@ -35,6 +38,8 @@ public class J11BackupRestoreTests : GameTest {
 		Assert.Equal(3, restored._level);
 		Assert.Equal(250, restored._coins);
 		Assert.Equal("3", m.Slots[2]._textStage.Text);
+		// the password goes in the body of an encrypted request, never in the address
+		Assert.All(_asked, u => Assert.True(u.Scheme == "https" && !u.Query.Contains("secret")));
 	}
 
 	[Fact]

@@ -154,6 +154,11 @@ public class J12UpgradesTests : GameTest {
 		Assert.Equal("50", u.Screen._coins.Text);
 		Assert.Equal(0, Saved(0).GetProperty(BUNKER_ARMOR).Value);
 		Assert.Equal(0, Saved(0).GetProperty(SPECIALS_GRENADE).Value);
+
+		// a slot without one of the properties (saved before it existed): its button is set up switched off
+		u.Screen.GetPlayerSlotSettings()._upgradeSettings._upgradableProperties.RemoveAll(p => p._propertyType == WEAPON_FIRERATE);
+		u.Screen.SetupButtons();
+		Assert.False(u.Toggle(WEAPON_FIRERATE).controlIsEnabled);
 	}
 
 	[Fact]

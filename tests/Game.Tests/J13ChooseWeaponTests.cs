@@ -98,6 +98,10 @@ public class J13ChooseWeaponTests : GameTest {
 		Assert.Equal(7, Anim(o.Icon));
 		Assert.Equal("Oil cannon", o.Info._descriptionHeader.Text);
 		Assert.Equal(2, Saved(1)._selectedWeapon);
+		// the closed overlay's buttons no longer follow refreshes
+		UpgradeHelper.GetPlayerSlotSettings()._selectedWeapon = 0;
+		EventAggregator.GetEvent<UpgradeRequestRefresh>().Publish(0);
+		Assert.Equal(1, o.Weapons[2].StateNum);
 
 		Restart();
 		SceneChangeParameters._parameters["playerSlot"] = "1";

@@ -49,6 +49,9 @@ public class J17FacebookTests : GameTest {
 		Host.RunFor(0.3f);
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal(1, button.StateNum);
+		// a profile request that keeps failing is tried again a few times, not endlessly
+		FB.API("/me?fields=id,first_name", Facebook.HttpMethod.GET, FBInitGlobal.APICallback);
+		Assert.Equal("Ann", FBInitGlobal._username);
 	}
 
 	static GameObject ShareOverlay() {
@@ -78,8 +81,10 @@ public class J17FacebookTests : GameTest {
 
 		GameObject overlay = ShareOverlay();
 		Assert.True(overlay.activeSelf);
+		FB.AcceptDialogs = false; // logged out: the share asks for the login first, and the person cancels it
+		Tap("Share");
+		Assert.True(overlay.activeSelf);
 		FB.IsLoggedIn = true;
-		FB.AcceptDialogs = false;
 		Tap("Share");
 		Assert.True(overlay.activeSelf);
 		FB.AcceptDialogs = true;

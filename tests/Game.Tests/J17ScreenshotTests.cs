@@ -18,5 +18,9 @@ public class J17ScreenshotTests : LevelTest {
 		Assert.Single(FB.Photos);
 		Assert.False(LevelLoader.Instance().IsPaused());
 		Assert.True(Settings._alertTextScreenshot._shown);
+		// the answered dialogs leave no handler behind: a later dialog's cancel does not resume the game
+		LevelLoader.Instance().pauseGame(true);
+		EtceteraAndroidManager.CancelAlert();
+		Assert.True(LevelLoader.Instance().IsPaused());
 	}
 }

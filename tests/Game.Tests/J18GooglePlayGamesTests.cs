@@ -19,7 +19,7 @@ public class J18GooglePlayGamesTests : GameTest {
 	static ControlBase Find(string name) { return GameObject.Find(name).GetComponent<ControlBase>(); }
 
 	[Fact]
-	public void J18_SignInAfterThePromptUnlocksAchievementsAndShowsThem() {
+	public void J18_SignInAfterThePromptRevealsAchievementsAndShowsThem() {
 		OpenMainMenu();
 		Assert.Equal(1, ((UIStateToggleBtn) Find("GPGButton")).StateNum);
 
@@ -37,7 +37,8 @@ public class J18GooglePlayGamesTests : GameTest {
 		Host.Scenes["levelmap"] = () => new GameObject("GPGInit").AddComponent<GPGInit>();
 		Application.LoadLevel("levelmap");
 		Host.Step();
-		Assert.Equal(27, PlayGameServices.Unlocked.Count);
+		Assert.Equal(27, PlayGameServices.Revealed.Count);
+		Assert.Empty(PlayGameServices.Unlocked);
 	}
 
 	[Fact]

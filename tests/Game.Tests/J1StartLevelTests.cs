@@ -35,12 +35,12 @@ public class J1StartLevelTests : LevelTest {
 		int count = GoogleLevelManager.GetLevelSettings()._levelSettings.Count;
 		StartLevel(count);
 		Assert.Equal(1, LevelLoader.Instance().GetReplayAmount());
-		Assert.Equal(1, LevelLoader.Instance().getOneLevelSetting()._level);
+		Assert.Equal(0, LevelLoader.Instance().getOneLevelSetting()._level);
 		Assert.Equal("0 (10)", Settings._crystalsText.Text);
 
 		Restart();
 		StartLevel(24);
-		Assert.Equal(24 % (count - 1), LevelLoader.Instance().getOneLevelSetting()._level);
+		Assert.Equal(24 % count, LevelLoader.Instance().getOneLevelSetting()._level);
 		Assert.Equal("0 (12)", Settings._crystalsText.Text);
 		Assert.Equal("lvl0", LevelLoader.Instance().getCar().GetComponent<PackedSprite>().GetCurAnim().name);
 		Assert.Null(LevelLoader.Instance().getCar().GetComponent<BunkerBehaviour>()._autodefence.GetCurAnim());

@@ -33,13 +33,15 @@ public class J21NodeLevelMapTests : GameTest {
 			lines._disabledMaterial = dashed;
 			map.AddComponent<LevelMapBehaviour>()._levels = new List<LevelMapSetting> {
 				Level(1, D), Level(2, L, 1), Level(3, L, 2), Level(5, D), Level(6, D, 3), Level(7, L, 3), Level(8, D), Level(9, L, 5),
+				Level(4, D), Level(10, L, 4),
 			};
-			// a done level stays done; a node shows active before done before locked, whatever the order
+			// a done level stays done; a node shows active before done before locked, whatever the order;
+			// level 4 has no node, so no line leads to it
 			nodes["A"] = Node("A", 0, 1);
 			nodes["B"] = Node("B", 10, 2);
 			nodes["C"] = Node("C", 20, 3);
 			nodes["D"] = Node("D", 30, 7, 5);
-			nodes["E"] = Node("E", 40, 8, 9);
+			nodes["E"] = Node("E", 40, 8, 9, 10);
 			var corner = new GameObject("From").AddComponent<Draw90ConnectionBehaviour>();
 			corner._lineMaterial = full;
 			corner._to = new GameObject("To");

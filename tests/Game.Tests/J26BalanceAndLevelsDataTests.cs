@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,7 +12,7 @@ public class J26BalanceAndLevelsDataTests : GameTest {
 		return string.Concat(Enumerable.Range(0, count).Select(i => label + i + "," + values(i) + "\n"));
 	}
 
-	// Balance and levels share the game's one spreadsheet link, so its first sheet holds both.
+	// Balance and levels share the game's one spreadsheet link, so the sheet the import reads holds both.
 	internal static readonly string Sheet = "Dino,Life,Damage,Speed,Money,Crystal,AttackSpeed,Size,Type,R,G,B,Behaviour\n"
 		+ "0,3,2,2,2,0,1,0.8,0,0.6,0.9,0.5,0\n1,40,3,1.5,6,1,1.2,1.3,1,1,0,0,2\n,,,\n"
 		+ "WeaponSettings,FireRate,,Crit,,Knockback,,Impact,,Arrows\n" + Rows("W", 12, i => i + ",0.1,5,1,2,0,3,0.5,1,0") + ",,,\n"
@@ -32,10 +33,14 @@ public class J26BalanceAndLevelsDataTests : GameTest {
 
 	[Fact]
 	public void J26_DebugStartImportsBalanceAndLevelsFromTheSpreadsheetAndKeepsThem() {
-		Serve(new SpreadsheetServer.Sheet(0, "Balance", Sheet), new SpreadsheetServer.Sheet(7, "Notes", "Dino\n"));
+		// with several sheets, the import reads the first one the published page links, not the page's own
+		Serve(new SpreadsheetServer.Sheet(0, "Notes", "Dino\n"), new SpreadsheetServer.Sheet(7, "Balance", Sheet));
 		GardaDexDebugSettings._isDebug = true;
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a device whose decimal separator is a comma
 		Host.Build(() => new GameObject("MainMenu").AddComponent<MainMenuLoadSettingsBehaviour>());
 		Host.Step();
+		CultureInfo.CurrentCulture = culture;
 
 		Upgrades u = BalanceManager.GetBalanceSettings()._upgrades;
 		Assert.Equal(new[] { 3f, 40f }, BalanceManager.GetBalanceSettings()._dinoSettings.Select(d => d._lifepoints));

@@ -15,6 +15,11 @@ public class J2DinoWavesTests : LevelTest {
 		Host.Step();
 		EnemyBehaviour dino = LevelPlayer.Dinos()[0];
 		Assert.InRange(dino.transform.position.y, first._dinoBucket - 2.4f, first._dinoBucket - 1.3f);
+		Bounds b = dino.GetComponent<Collider>().bounds;
+		Assert.Equal(new Rect(b.min.x, b.min.y, b.size.x, b.size.y), dino.GetCollisionRectangle());
+		WallBehaviour wall = Object.FindObjectOfType<WallBehaviour>();
+		b = wall.GetComponent<Collider>().bounds;
+		Assert.Equal(new Rect(b.min.x, b.min.y, b.size.x, b.size.y), wall.GetCollisionRectangle());
 		DinoSettings balance = BalanceManager.GetBalanceSettings()._dinoSettings[dino._id];
 		Assert.InRange(dino._startEnergy, balance._lifepoints * 0.89f, balance._lifepoints * 1.11f);
 		Assert.InRange(dino.transform.localScale.x, balance._size * 0.89f, balance._size * 1.11f);

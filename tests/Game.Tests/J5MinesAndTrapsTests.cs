@@ -6,7 +6,12 @@ public class J5MinesAndTrapsTests : LevelTest {
 	public void J5_MinesWonForTheSlotArePlacedAndBlowUpUnderADino() {
 		PlayerPrefs.SetInt(StatisticsLoaderBehaviour.EXTRA_MINES_0, 3);
 		PlayerPrefs.SetInt(StatisticsLoaderBehaviour.EXTRA_TRAPS_0, 2);
-		StartLevel(2);
+		SetUpSlot(2);
+		LevelScene.Start(0);
+		LevelLoader.Instance().pauseGame(true); // paused when the mines are due: they come once the game goes on
+		Host.Steps(3);
+		Assert.Equal(0, Count("Mine(Clone)"));
+		LevelLoader.Instance().pauseGame(false);
 		Host.Step();
 		Assert.Equal(3, Count("Mine(Clone)"));
 		Assert.Equal(2, Count("Trap(Clone)"));

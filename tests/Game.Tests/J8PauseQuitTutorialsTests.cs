@@ -27,10 +27,20 @@ public class J8PauseQuitTutorialsTests : LevelTest {
 		Object.FindObjectOfType<TutorialBehaviour>().GetComponentInChildren<UIButton>().Tap();
 		Assert.False(LevelLoader.Instance().IsPaused());
 
+		// every pause adds to the paused time
+		float paused = LevelLoader.Instance().getPausedTime();
+		foreach (float seconds in new[] { 1f, 2f }) {
+			LevelLoader.Instance().pauseGame(true);
+			Host.RunFor(seconds);
+			LevelLoader.Instance().pauseGame(false);
+		}
+		Assert.Equal(paused + 3f, LevelLoader.Instance().getPausedTime(), 1);
+
 		GlobalStatistics.Instance().incEnemyKilled();
+		Language.Current = "de"; // the dialog's buttons carry the player's language
 		Input.KeyDown(KeyCode.Escape);
 		Host.Step();
-		EtceteraAndroidManager.AnswerAlert("yes");
+		EtceteraAndroidManager.AnswerAlert(EtceteraAndroid.Alerts.Last()[2]);
 		Host.Step();
 		Assert.Equal("UpgradeScene", Application.loadedLevelName);
 		Restart();
@@ -39,7 +49,7 @@ public class J8PauseQuitTutorialsTests : LevelTest {
 
 	[Fact]
 	public void ReplaysShowNoTutorials() {
-		StartLevel(GoogleLevelManager.GetLevelSettings()._levelSettings.Count);
+		StartLevel(GoogleLevelManager.GetLevelSettings()._levelSettings.Count + 1);
 		Host.RunFor(LevelLoader.Instance().GetTutorials()[0]._time + 1f);
 		Assert.Null(Object.FindObjectOfType<TutorialBehaviour>());
 	}
