@@ -1,7 +1,8 @@
 // Stand-in for the game's save-game backup server (getDinoDefenderSlot.php, PlayerSettingsManagerBehaviour):
 // keeps slots by name and password (the password is posted as a form field, the rest is in the query).
-// action=save stores the json under a free name ("OK"), a taken name answers "ERROR"; action=select answers "#N" (restores left, this one included) and the escaped json,
-// "#0" once three restores are used, and "ERROR" for an unknown name or a wrong password.
+// action=save stores the json under a free name ("OK"), a taken name answers "ERROR"; action=select
+// answers "#N" (restores left, this one included) and the escaped json, "#0" once three restores are
+// used, and "ERROR" for an unknown name or a wrong password.
 // The host registers it: WWW.Servers["savegames.example"] = new SaveGameServer().Handle.
 using System;
 using System.Collections.Generic;
