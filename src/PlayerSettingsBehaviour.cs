@@ -11,7 +11,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Holoville.HOTween;
-using Matrix34 = UnityEngine.Matrix4x4;
 
 public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBehaviour> {
 
@@ -763,10 +762,10 @@ public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBeha
         }
 
         // for different displays
-        Matrix34 saveMat = GUI.matrix;
+        Matrix4x4 saveMat = GUI.matrix;
         // Maps a 480 by 320 layout onto the real screen; on a 960 by 640 screen every debug button
         // is drawn at twice its size.
-        Matrix34 scaleMat = Matrix34.TRS(
+        Matrix4x4 scaleMat = Matrix4x4.TRS(
             Vector3.zero,
             Quaternion.identity,
             new Vector3(((float)Screen.width) / 480, ((float)Screen.height) / 320, 1f)
