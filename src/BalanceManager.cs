@@ -199,9 +199,9 @@ public static class BalanceManager
 
 	// END: GET WEBPAGE, PROXY ETC
 	private static string CleanData(string data) {
-		int hacker = data.IndexOf("\n\n\n[");
-		if (hacker != -1) {
-			data = data.Substring(0, hacker);
+		int footerIndex = data.IndexOf("\n\n\n[");
+		if (footerIndex != -1) {
+			data = data.Substring(0, footerIndex);
 		}
 
 		string[] pattern = new string[4];

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Text.RegularExpressions;
 using LitJson;
 using UnityEngine;
@@ -36,35 +35,35 @@ public static class GoogleLevelManager
 
 	public static void LoadSettingsFromFile()
 	{
-		string text = null;
+		string levelsContent = null;
 		if (GardaDexDebugSettings._isDebug && PlayerPrefs.HasKey("LEVELS"))
 		{
-			text = PlayerPrefs.GetString("LEVELS");
+			levelsContent = PlayerPrefs.GetString("LEVELS");
 		}
-		if (text == null)
+		if (levelsContent == null)
 		{
-			UnityEngine.TextAsset textAsset = UnityEngine.Resources.Load(FILENAME) as UnityEngine.TextAsset;
-			if (textAsset != null)
+			TextAsset levels = Resources.Load(FILENAME) as TextAsset;
+			if (levels != null)
 			{
-				text = textAsset.text;
+				levelsContent = levels.text;
 			}
 		}
-		if (text != null)
+		if (levelsContent != null)
 		{
 			try
 			{
-				_settings = JsonMapper.ToObject<LevelsSettings>(text);
+				_settings = JsonMapper.ToObject<LevelsSettings>(levelsContent);
 			}
-			catch (Exception ex)
+			catch (Exception e)
 			{
-				UnityEngine.Debug.LogError("Exception deserializing setting!" + ex.Message);
+				Debug.LogError("Exception deserializing setting!" + e.Message);
 				_settings = new LevelsSettings();
 			}
 		}
 		else
 		{
 			_settings = new LevelsSettings();
-			UnityEngine.Debug.LogError("Could not open file" + LEVELS_FILE);
+			Debug.LogError("Could not open file" + LEVELS_FILE);
 		}
 	}
 
@@ -75,42 +74,41 @@ public static class GoogleLevelManager
 	public static void LoadGoogleDocs(bool saveAfterLoading)
 	{
 		EtceteraAndroid.showToast("Loading from google docs", false);
-		string text = GOOGLE_DOCS_LINK;
-		UnityEngine.Debug.Log("Loading gDocspage: " + text);
-		List<SheetInfo> sheetIDs = GetSpreadSheetIDs(text);
-		UnityEngine.Debug.Log("Got spreadSheetIds: " + sheetIDs.Count);
-		for (int num = sheetIDs.Count - 1; num >= 0; num--)
+		string url = GOOGLE_DOCS_LINK;
+		Debug.Log("Loading gDocspage: " + url);
+		List<SheetInfo> spreadSheetIDs = GetSpreadSheetIDs(url);
+		Debug.Log("Got spreadSheetIds: " + spreadSheetIDs.Count);
+		for (int i = spreadSheetIDs.Count - 1; i >= 0; i--)
 		{
-			UnityEngine.Debug.Log("Loading spreadSheet: " + sheetIDs[num].title);
-			int iD = sheetIDs[num].ID;
-			string text2 = text.Replace("gid=0", "gid=" + iD) + "&" + UnityEngine.Random.Range(0, 1000000);
-			string webpage = GetWebpage(text2);
-			if (!(webpage != string.Empty))
+			Debug.Log("Loading spreadSheet: " + spreadSheetIDs[i].title);
+			int sheetID = spreadSheetIDs[i].ID;
+			string urlForSheet = url.Replace("gid=0", "gid=" + sheetID) + "&" + UnityEngine.Random.Range(0, 1000000);
+			string data = GetWebpage(urlForSheet);
+			if (data == string.Empty)
 			{
-				UnityEngine.Debug.Log("Unable to receive data");
+				Debug.Log("Unable to receive data");
 				continue;
 			}
-			webpage = CleanData(webpage);
-			if (webpage.StartsWith("<html>") || webpage.StartsWith("<!DOCTYPE html>"))
+			data = CleanData(data);
+			if (data.StartsWith("<html>") || data.StartsWith("<!DOCTYPE html>"))
 			{
-				UnityEngine.Debug.LogError("Sheet #" + iD + " does not exist!");
+				Debug.LogError("Sheet #" + sheetID + " does not exist!");
 				continue;
 			}
-			UnityEngine.Debug.Log("Found data: " + webpage);
-			if (num == 0)
+			Debug.Log("Found data: " + data);
+			if (i == 0)
 			{
-				string title = sheetIDs[num].title;
-				if (!ParseData(webpage, title))
+				if (!ParseData(data, spreadSheetIDs[i].title))
 				{
-					UnityEngine.Debug.Log("Failed Parsing Data ");
+					Debug.Log("Failed Parsing Data ");
 				}
 			}
 		}
 		EtceteraAndroid.showToast("Loading done", false);
 		if (GardaDexDebugSettings._isDebug)
 		{
-			string data = JsonMapper.ToJson(_settings);
-			PlayerPrefs.SetString("LEVELS", data);
+			string jsonData = JsonMapper.ToJson(_settings);
+			PlayerPrefs.SetString("LEVELS", jsonData);
 		}
 		if (saveAfterLoading)
 		{
@@ -120,49 +118,48 @@ public static class GoogleLevelManager
 
 	private static List<SheetInfo> GetSpreadSheetIDs(string gDocsUrl)
 	{
-		Match match = Regex.Match(gDocsUrl, "key=(?<gDocsKey>[^&#]+)");
-		string value = match.Groups["gDocsKey"].Value;
-		string gDocsUrl2 = "https://spreadsheets.google.com/spreadsheet/pub?key=" + value;
-		List<SheetInfo> list = new List<SheetInfo>();
-		list = GetSheetIDs(gDocsUrl2, list);
-		if (list.Count > 0)
+		string gDocsKey = Regex.Match(gDocsUrl, "key=(?<gDocsKey>[^&#]+)").Groups["gDocsKey"].Value;
+		string url = "https://spreadsheets.google.com/spreadsheet/pub?key=" + gDocsKey;
+		List<SheetInfo> sheetList = new List<SheetInfo>();
+		sheetList = GetSheetIDs(url, sheetList);
+		if (sheetList.Count > 0)
 		{
-			GetSheetIDs(gDocsUrl2 + "&gid=" + list[0].ID, list);
+			GetSheetIDs(url + "&gid=" + sheetList[0].ID, sheetList);
 		}
-		if (list.Count == 0)
+		if (sheetList.Count == 0)
 		{
-			UnityEngine.Debug.LogWarning("No sheets found, or your spreadsheet has only 1 sheet. We are assuming that the first sheet has ID '0'. (You can fix this by simply adding a second sheet as this will allow ID lookup via HTML output)");
-			SheetInfo item = default(SheetInfo);
-			item.ID = 0;
-			item.title = "Sheet1";
-			list.Add(item);
+			Debug.LogWarning("No sheets found, or your spreadsheet has only 1 sheet. We are assuming that the first sheet has ID '0'. (You can fix this by simply adding a second sheet as this will allow ID lookup via HTML output)");
+			SheetInfo sheetInfo;
+			sheetInfo.ID = 0;
+			sheetInfo.title = "Sheet1";
+			sheetList.Add(sheetInfo);
 		}
-		return list;
+		return sheetList;
 	}
 
 	private static List<SheetInfo> GetSheetIDs(string URL, List<SheetInfo> sheetList)
 	{
-		string webpage = GetWebpage(URL);
-		MatchCollection matchCollection = Regex.Matches(webpage, ";gid=(?<sheetID>[0-9]+)\">(?<sheetTitle>[^<]+)</");
-		foreach (Match item in matchCollection)
+		string webdata = GetWebpage(URL);
+		MatchCollection idMatches = Regex.Matches(webdata, ";gid=(?<sheetID>[0-9]+)\">(?<sheetTitle>[^<]+)</");
+		foreach (Match currentMatch in idMatches)
 		{
-			int num = int.Parse(item.Groups["sheetID"].Value);
-			string value = item.Groups["sheetTitle"].Value;
-			bool flag = false;
-			foreach (SheetInfo sheet in sheetList)
+			int matchedID = int.Parse(currentMatch.Groups["sheetID"].Value);
+			string matchedTitle = currentMatch.Groups["sheetTitle"].Value;
+			bool exists = false;
+			foreach (SheetInfo si in sheetList)
 			{
-				if (sheet.ID == num)
+				if (si.ID == matchedID)
 				{
-					flag = true;
+					exists = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!exists)
 			{
-				SheetInfo item2 = default(SheetInfo);
-				item2.ID = num;
-				item2.title = value;
-				sheetList.Add(item2);
+				SheetInfo sheetInfo = new SheetInfo();
+				sheetInfo.ID = matchedID;
+				sheetInfo.title = matchedTitle;
+				sheetList.Add(sheetInfo);
 			}
 		}
 		return sheetList;
@@ -170,50 +167,50 @@ public static class GoogleLevelManager
 
 	private static string GetWebpage(string url)
 	{
-		UnityEngine.WWW wWW = new UnityEngine.WWW(url);
-		while (!wWW.isDone)
+		WWW client = new WWW(url);
+		while (!client.isDone)
 		{
 		}
-		if (wWW.error == null)
+		if (client.error == null)
 		{
-			return wWW.text;
+			return client.text;
 		}
-		UnityEngine.Debug.LogWarning("Error grabbing gDocs data:" + wWW.error);
-		UnityEngine.Debug.LogWarning("Trying again via proxy. Switch to standalone target to prevent this!");
-		UnityEngine.WWWForm wWWForm = new UnityEngine.WWWForm();
-		wWWForm.AddField("page", url);
-		UnityEngine.WWW wWW2 = new UnityEngine.WWW(urlRequestProxy, wWWForm);
-		while (!wWW2.isDone)
+		Debug.LogWarning("Error grabbing gDocs data:" + client.error);
+		Debug.LogWarning("Trying again via proxy. Switch to standalone target to prevent this!");
+		WWWForm form = new WWWForm();
+		form.AddField("page", url);
+		WWW proxy = new WWW(urlRequestProxy, form);
+		while (!proxy.isDone)
 		{
 		}
-		if (wWW2.error == null)
+		if (proxy.error == null)
 		{
-			return wWW2.text;
+			return proxy.text;
 		}
-		UnityEngine.Debug.LogError(wWW2.error);
+		Debug.LogError(proxy.error);
 		return string.Empty;
 	}
 
 	private static string CleanData(string data)
 	{
-		int num = data.IndexOf("\n\n\n[");
-		if (num != -1)
+		int footerIndex = data.IndexOf("\n\n\n[");
+		if (footerIndex != -1)
 		{
-			data = data.Substring(0, num);
+			data = data.Substring(0, footerIndex);
 		}
-		string[] array = new string[4];
+		string[] pattern = new string[4];
 		string[] replacements = new string[4];
-		int num2 = 0;
-		int num3 = 0;
-		array[num2++] = " \\[[0-9]+\\],";
-		replacements[num3++] = ",";
-		array[num2++] = " \\[[0-9]+\\]\"";
-		replacements[num3++] = "\"";
-		array[num2++] = " \\[[0-9]+\\]([\\n\\r$]+)";
-		replacements[num3++] = "$1";
-		array[num2++] = " \\[[0-9]+\\]\\Z";
-		replacements[num3++] = string.Empty;
-		return PregReplace(data, array, replacements);
+		int pos = 0;
+		int rep = 0;
+		pattern[pos++] = " \\[[0-9]+\\],";
+		replacements[rep++] = ",";
+		pattern[pos++] = " \\[[0-9]+\\]\"";
+		replacements[rep++] = "\"";
+		pattern[pos++] = " \\[[0-9]+\\]([\\n\\r$]+)";
+		replacements[rep++] = "$1";
+		pattern[pos++] = " \\[[0-9]+\\]\\Z";
+		replacements[rep++] = string.Empty;
+		return PregReplace(data, pattern, replacements);
 	}
 
 	private static string PregReplace(string input, string[] pattern, string[] replacements)
@@ -240,23 +237,17 @@ public static class GoogleLevelManager
 			_settings._levelSettings = new List<OneLevelSetting>();
 		}
 		_settings._levelSettings.Clear();
-		string[] array = data.Split(new string[1]
+		string[] lines = data.Split('\n');
+		int i = 0;
+		while (i < lines.Length)
 		{
-			"\n"
-		}, StringSplitOptions.None);
-		int num = 0;
-		while (num < array.Length)
-		{
-			string[] array2 = array[num].Split(new string[1]
+			string[] split = lines[i].Split(',');
+			if (split[0] == "_level")
 			{
-				","
-			}, StringSplitOptions.None);
-			if (array2[0] == "_level")
-			{
-				ParseLevels(array, ref num);
+				ParseLevels(lines, ref i);
 				continue;
 			}
-			num++;
+			i++;
 		}
 		return true;
 	}
@@ -267,23 +258,17 @@ public static class GoogleLevelManager
 		OneLevelSetting oneLevelSetting = new OneLevelSetting();
 		oneLevelSetting._storytext = null;
 		oneLevelSetting._tutorials = new List<Tutorial>();
-		string[] array = lines[index].Split(new string[1]
+		string[] split = lines[index].Split(',');
+		while (split[0] != string.Empty)
 		{
-			","
-		}, StringSplitOptions.None);
-		while (array[0] != string.Empty)
-		{
-			ParseLevel(array, oneLevelSetting);
+			ParseLevel(split, oneLevelSetting);
 			index++;
-			if (index < lines.Count())
+			if (index < lines.Length)
 			{
-				array = lines[index].Split(new string[1]
-				{
-					","
-				}, StringSplitOptions.None);
+				split = lines[index].Split(',');
 				continue;
 			}
-			array[0] = string.Empty;
+			split[0] = string.Empty;
 		}
 		_settings._levelSettings.Add(oneLevelSetting);
 	}
@@ -300,23 +285,23 @@ public static class GoogleLevelManager
 			level._dinoSpawns = new List<DinoSpawn>();
 			level._specialSpawns = new List<SpecialSpawn>();
 		}
-		DinoSpawn item = new DinoSpawn();
+		DinoSpawn spawn = new DinoSpawn();
 		level._level = int.Parse(ClearString(entries[0]));
 		level._background = int.Parse(ClearString(entries[1]));
-		item._dinoId = int.Parse(ClearString(entries[2]));
-		item._dinoSpawntime = float.Parse(ClearString(entries[3]), CultureInfo.InvariantCulture);
-		item._dinoBucket = int.Parse(ClearString(entries[4]));
-		level._dinoSpawns.Add(item);
+		spawn._dinoId = int.Parse(ClearString(entries[2]));
+		spawn._dinoSpawntime = float.Parse(ClearString(entries[3]), CultureInfo.InvariantCulture);
+		spawn._dinoBucket = int.Parse(ClearString(entries[4]));
+		level._dinoSpawns.Add(spawn);
 		if (entries[5] != string.Empty)
 		{
 			level._storytext = ClearString(entries[5]);
 		}
 		if (entries[6] != string.Empty && entries[7] != string.Empty)
 		{
-			Tutorial item2 = new Tutorial();
-			item2._time = float.Parse(ClearString(entries[6]), CultureInfo.InvariantCulture);
-			item2._id = int.Parse(ClearString(entries[7]));
-			level._tutorials.Add(item2);
+			Tutorial tutorial = new Tutorial();
+			tutorial._time = float.Parse(ClearString(entries[6]), CultureInfo.InvariantCulture);
+			tutorial._id = int.Parse(ClearString(entries[7]));
+			level._tutorials.Add(tutorial);
 		}
 	}
 }
