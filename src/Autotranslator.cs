@@ -6,8 +6,7 @@ public class Autotranslator : MonoBehaviour
 
 	private void Start()
 	{
-		SpriteText[] texts = _texts;
-		foreach (SpriteText spriteText in texts)
+		foreach (SpriteText spriteText in _texts)
 		{
 			spriteText.Text = Language.Get(spriteText.Text);
 		}

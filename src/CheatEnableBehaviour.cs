@@ -23,17 +23,17 @@ public class CheatEnableBehaviour : MonoBehaviour {
 
             if (Physics.Raycast(ray, out hit))
             {
-                int d = -1;
+                int tappedKey = -1;
                 if (hit.collider.gameObject.name == "cheatEye")
-                    d = 0;
+                    tappedKey = 0;
                 else
                     if (hit.collider.gameObject.name == "cheatTongue")
-                        d = 1;
+                        tappedKey = 1;
 
-                if (d < 0)
+                if (tappedKey < 0)
                     progress = 0;
                 else
-                    if (d == _keys[progress])
+                    if (tappedKey == _keys[progress])
                     {
                         progress++;
                         if (progress == _keys.Length)

@@ -52,8 +52,8 @@ public class HealthBarBehaviour : MonoBehaviour
 			return;
 		}
 		_percentage = percentage;
-		float num = Mathf.Max(0.01f, _percentage * _startScale.x);
-		base.transform.localScale = new Vector3(num, _startScale.y, _startScale.z);
+		float scaleX = Mathf.Max(0.01f, _percentage * _startScale.x);
+		base.transform.localScale = new Vector3(scaleX, _startScale.y, _startScale.z);
 	}
 
 	public float GetPercentage()

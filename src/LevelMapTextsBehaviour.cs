@@ -15,10 +15,10 @@ public class LevelMapTextsBehaviour : MonoBehaviour {
     void PopulateAwards()
     {
         StatisticsElement statsElem = MonobehaviourSingleton<GlobalStatistics>.Instance().GetStatisticsElement();
-        Awards a = new Awards();
-        int numTotalAwards = a._awardList.Count;
+        Awards awards = new Awards();
+        int numTotalAwards = awards._awardList.Count;
         int numAcquired = 0;
-        foreach (Award award in a._awardList)
+        foreach (Award award in awards._awardList)
         {
             if (award._success)
                 numAcquired++;

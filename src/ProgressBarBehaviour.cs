@@ -21,8 +21,8 @@ public class ProgressBarBehaviour : MonoBehaviour
 		if (percentage != _percentage)
 		{
 			_percentage = percentage;
-			float num = Mathf.Max(0f, _percentage * _startScale.x);
-			base.transform.localScale = new Vector3(num, _startScale.y, _startScale.z);
+			float scaleX = Mathf.Max(0f, _percentage * _startScale.x);
+			base.transform.localScale = new Vector3(scaleX, _startScale.y, _startScale.z);
 		}
 	}
 

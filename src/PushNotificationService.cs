@@ -23,8 +23,8 @@ public class PushNotificationService : MonoBehaviour
         AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaClass alarmmanager = new AndroidJavaClass("com.Rennetra.DinoDefender.PushNotification.UnityInterface");
         Debug.Log("pushtest gethourssincelast");
-        long temp = alarmmanager.CallStatic<long>("getMSSinceLastPlayed", currentActivity);
-        Debug.Log("pushtest gethourssincelast:" + temp);
+        long msSinceLastPlayed = alarmmanager.CallStatic<long>("getMSSinceLastPlayed", currentActivity);
+        Debug.Log("pushtest gethourssincelast:" + msSinceLastPlayed);
     }
 
     public static void SendStartShare(string title, string subject, string content, string extraStreamUri)

@@ -5,11 +5,11 @@ public class SceneLocalization : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-	    GameObject[] joos = GameObject.FindGameObjectsWithTag("inittranslate");
+	    GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag("inittranslate");
 
-	    foreach (var joo in joos)
+	    foreach (var taggedObject in taggedObjects)
 	    {
-	        joo.GetComponent<SpriteText>().Text = Language.Get(joo.GetComponent<SpriteText>().Text);
+	        taggedObject.GetComponent<SpriteText>().Text = Language.Get(taggedObject.GetComponent<SpriteText>().Text);
 	    }
 	}
 	

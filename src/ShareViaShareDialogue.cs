@@ -178,10 +178,10 @@ public class ShareViaShareDialogue : MonoBehaviour {
 		Debug.Log("invite result text:"+result.Text);
 		var dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
 		List<object> invitedFriends = new List<object>();
-		object obj1;
-		if (dict != null && dict.TryGetValue("to", out obj1))
+		object invited;
+		if (dict != null && dict.TryGetValue("to", out invited))
 		{
-			invitedFriends = (List<object>)obj1;
+			invitedFriends = (List<object>)invited;
 			Debug.Log("numinvitedFriends "+invitedFriends.Count);
 			int newfriends = 0;
 			foreach (string inviteId in invitedFriends) {

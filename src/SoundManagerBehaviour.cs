@@ -37,11 +37,10 @@ public class SoundManagerBehaviour : MonoBehaviour
 	{
 		if (_levelMusic != null)
 		{
-			_levelMusic.volume = PlayerPrefs.GetFloat("_musicVolume", 0f);
+			_levelMusic.volume = PlayerPrefs.GetFloat("_musicVolume", VolumeControllerBehaviour._VOLOFF);
 		}
-		_soundVolume = PlayerPrefs.GetFloat("_soundVolume", 0f);
-		SoundSetting[] sounds = _sounds;
-		foreach (SoundSetting soundSetting in sounds)
+		_soundVolume = PlayerPrefs.GetFloat("_soundVolume", VolumeControllerBehaviour._VOLOFF);
+		foreach (SoundSetting soundSetting in _sounds)
 		{
 			if (!string.IsNullOrEmpty(soundSetting._id) && soundSetting._clip != null)
 			{
@@ -56,12 +55,12 @@ public class SoundManagerBehaviour : MonoBehaviour
 
 	public AudioSource PlayClipAt(AudioClip clip, Vector3 pos)
 	{
-		GameObject gameObject = new GameObject("TempAudio");
-		gameObject.transform.position = pos;
-		AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+		GameObject tempAudio = new GameObject("TempAudio");
+		tempAudio.transform.position = pos;
+		AudioSource audioSource = tempAudio.AddComponent<AudioSource>();
 		audioSource.clip = clip;
 		audioSource.Play();
-		UnityEngine.Object.Destroy(gameObject, clip.length);
+		UnityEngine.Object.Destroy(tempAudio, clip.length);
 		return audioSource;
 	}
 

@@ -11,16 +11,15 @@ public class WallBehaviour : MonoBehaviour
 
 	public void OnTriggerEnter(Collider other)
 	{
-		EnemyBehaviour component = other.gameObject.GetComponent<EnemyBehaviour>();
-		if (component != null)
+		EnemyBehaviour enemy = other.gameObject.GetComponent<EnemyBehaviour>();
+		if (enemy != null)
 		{
-			component.OnWallReached();
+			enemy.OnWallReached();
 		}
-		DinoSpitBehaviour component2 = other.gameObject.GetComponent<DinoSpitBehaviour>();
-		if (component2 != null)
+		DinoSpitBehaviour spit = other.gameObject.GetComponent<DinoSpitBehaviour>();
+		if (spit != null)
 		{
-			ParticleSystem particleSystem = _hurtParticles;
-			UnityEngine.Object.Instantiate(particleSystem, new Vector3(component2.transform.position.x - 1f, component2.transform.position.y, base.transform.position.z - 20f), Quaternion.identity);
+			UnityEngine.Object.Instantiate(_hurtParticles, new Vector3(spit.transform.position.x - 1f, spit.transform.position.y, base.transform.position.z - 20f), Quaternion.identity);
 		}
 	}
 
@@ -47,7 +46,7 @@ public class WallBehaviour : MonoBehaviour
 
 	public Rect GetCollisionRectangle()
 	{
-		Collider component = GetComponent<Collider>();
-		return new Rect(component.bounds.min.x, component.bounds.min.y, component.bounds.size.x, component.bounds.size.y);
+		Collider wallCollider = GetComponent<Collider>();
+		return new Rect(wallCollider.bounds.min.x, wallCollider.bounds.min.y, wallCollider.bounds.size.x, wallCollider.bounds.size.y);
 	}
 }

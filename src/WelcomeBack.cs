@@ -12,21 +12,21 @@ public class WelcomeBack : MonoBehaviour
 	private void Start()
 	{
 		DateTime today = DateTime.Today;
-		DateTime d = default(DateTime);
-		string @string = PlayerPrefs.GetString(_WELCOMEBACKLASTLOGIN, string.Empty);
-		if (@string != string.Empty)
+		DateTime lastLogin = default(DateTime);
+		string lastLoginText = PlayerPrefs.GetString(_WELCOMEBACKLASTLOGIN, string.Empty);
+		if (lastLoginText != string.Empty)
 		{
-			DateTime.TryParse(@string, out d);
+			DateTime.TryParse(lastLoginText, out lastLogin);
 		}
-		double totalMinutes = (today - d).TotalMinutes;
-		double num = totalMinutes / 60.0 / 24.0;
-		if (num < 100.0)
+		double totalMinutes = (today - lastLogin).TotalMinutes;
+		double daysSinceLastLogin = totalMinutes / 60.0 / 24.0;
+		if (daysSinceLastLogin < 100.0)
 		{
-			if (num > 15.0)
+			if (daysSinceLastLogin > 15.0)
 			{
-				num = 15.0;
+				daysSinceLastLogin = 15.0;
 			}
-			FBInitGlobal._daysSinceLastLogin = (int)num;
+			FBInitGlobal._daysSinceLastLogin = (int)daysSinceLastLogin;
 		}
 		UnityEngine.Debug.Log("minutes since last: " + totalMinutes);
 		PlayerPrefs.SetString(_WELCOMEBACKLASTLOGIN, today.ToShortDateString());
