@@ -23,7 +23,7 @@ public class BunkerBehaviour : MonoBehaviour {
 
 
         PlayerSlotSettings _playerSlotSettings = UpgradeHelper.GetPlayerSlotSettings();
-        float refillTimer = _playerSlotSettings.GetProperty(UpgradableType.BUNKER_ARMOR).Value;
+        float armorLevel = _playerSlotSettings.GetProperty(UpgradableType.BUNKER_ARMOR).Value;
 
         float lvlFrontDefence = _playerSlotSettings.GetProperty(UpgradableType.BUNKER_AUTODEFENCE).Value;
 
@@ -35,13 +35,13 @@ public class BunkerBehaviour : MonoBehaviour {
             _autodefence.PlayAnim("lvl2");
         }
 
-        if(refillTimer<5) {
+        if(armorLevel<5) {
             transform.GetComponent<PackedSprite>().PlayAnim("lvl0");
             _overlay.PlayAnim("lvl1");
-        } else if (refillTimer < 10) {
+        } else if (armorLevel < 10) {
             transform.GetComponent<PackedSprite>().PlayAnim("lvl1");
             _overlay.PlayAnim("lvl1");
-        } else if (refillTimer < 20) {
+        } else if (armorLevel < 20) {
             transform.GetComponent<PackedSprite>().PlayAnim("lvl2");
             _overlay.PlayAnim("lvl2");
         } else {

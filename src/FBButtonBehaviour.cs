@@ -86,8 +86,8 @@ public class FBButtonBehaviour : MonoBehaviour{
         {
             
             Debug.Log("fb button press signout");
-            EtceteraAndroidManager.alertCancelledEvent += OngpgBackCancelled;
-            EtceteraAndroidManager.alertButtonClickedEvent += OngpgBackDone;
+            EtceteraAndroidManager.alertCancelledEvent += OnSignOutCancelled;
+            EtceteraAndroidManager.alertButtonClickedEvent += OnSignOutDone;
 
             EtceteraAndroid.showAlert
             ( Language.Get("Facebook Login")
@@ -101,16 +101,16 @@ public class FBButtonBehaviour : MonoBehaviour{
         }
     }
 
-    void OngpgBackCancelled()
+    void OnSignOutCancelled()
     {
-        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
-        EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
+        EtceteraAndroidManager.alertCancelledEvent -= OnSignOutCancelled;
+        EtceteraAndroidManager.alertButtonClickedEvent -= OnSignOutDone;
     }
 
-    void OngpgBackDone(string param)
+    void OnSignOutDone(string param)
     {
-        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
-        EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
+        EtceteraAndroidManager.alertCancelledEvent -= OnSignOutCancelled;
+        EtceteraAndroidManager.alertButtonClickedEvent -= OnSignOutDone;
         if (param == Language.Get("Yes"))
         {
             CallFBLogout();

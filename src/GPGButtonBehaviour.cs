@@ -48,8 +48,8 @@ public class GPGButtonBehaviour : MonoBehaviour {
         if (PlayGameServices.isSignedIn())
         {
             Debug.Log("gpg button press signout");
-            EtceteraAndroidManager.alertCancelledEvent += OngpgBackCancelled;
-            EtceteraAndroidManager.alertButtonClickedEvent += OngpgBackDone;
+            EtceteraAndroidManager.alertCancelledEvent += OnSignOutCancelled;
+            EtceteraAndroidManager.alertButtonClickedEvent += OnSignOutDone;
 
             EtceteraAndroid.showAlert(Language.Get("Google Play Game Services"), Language.Get("Do you really want to sign out?"), Language.Get("Yes"), Language.Get("No"));
         }
@@ -60,16 +60,16 @@ public class GPGButtonBehaviour : MonoBehaviour {
         }
     }
 
-    void OngpgBackCancelled()
+    void OnSignOutCancelled()
     {
-        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
-        EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
+        EtceteraAndroidManager.alertCancelledEvent -= OnSignOutCancelled;
+        EtceteraAndroidManager.alertButtonClickedEvent -= OnSignOutDone;
     }
 
-    void OngpgBackDone(string param)
+    void OnSignOutDone(string param)
     {
-        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
-        EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
+        EtceteraAndroidManager.alertCancelledEvent -= OnSignOutCancelled;
+        EtceteraAndroidManager.alertButtonClickedEvent -= OnSignOutDone;
         if (param == Language.Get("Yes"))
         {
             GPGLevelBehaviour.SignOut();

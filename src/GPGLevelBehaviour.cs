@@ -302,8 +302,8 @@ public class GPGLevelBehaviour : MonoBehaviourGUI
 		if(!PlayGameServices.isSignedIn() && Application.internetReachability != NetworkReachability.NotReachable)
 		{
 			// listen for the click event
-			EtceteraAndroidManager.alertCancelledEvent += OngpgBackCancelled;
-			EtceteraAndroidManager.alertButtonClickedEvent += OngpgBackDone;
+			EtceteraAndroidManager.alertCancelledEvent += OnSignInCancelled;
+			EtceteraAndroidManager.alertButtonClickedEvent += OnSignInDone;
 			
 			// show the alert
 			EtceteraAndroid.showAlert(Language.Get("Google Play Game Services"), Language.Get ("Do you want to sign in to enable highscores and Trophies?"), Language.Get ("Yes"), Language.Get ("No" ));
@@ -316,17 +316,17 @@ public class GPGLevelBehaviour : MonoBehaviourGUI
 			PlayGameServices.signOut();
 	}
 	
-	private static void OngpgBackCancelled()
+	private static void OnSignInCancelled()
 	{
-		EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
-		EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
+		EtceteraAndroidManager.alertCancelledEvent -= OnSignInCancelled;
+		EtceteraAndroidManager.alertButtonClickedEvent -= OnSignInDone;
 	}
 
-	private static void OngpgBackDone( string param )
+	private static void OnSignInDone( string param )
 	{
 		// remove the handlers so we don't add multiple
-		EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
-		EtceteraAndroidManager.alertButtonClickedEvent -= OngpgBackDone;
+		EtceteraAndroidManager.alertCancelledEvent -= OnSignInCancelled;
+		EtceteraAndroidManager.alertButtonClickedEvent -= OnSignInDone;
 
 		if(param == Language.Get("Yes"))
 		{

@@ -478,21 +478,21 @@ public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBeha
 
         // Both handlers are static events of the alert manager, so each is removed after use to
         // keep later dialogs from calling them.
-        EtceteraAndroidManager.alertCancelledEvent += OngpgBackCancelled;
+        EtceteraAndroidManager.alertCancelledEvent += OnShareScreenshotCancelled;
         EtceteraAndroidManager.alertButtonClickedEvent += OnShareScreenshot;
         EtceteraAndroid.showAlert(
             Language.Get("Take Screenshot"), Language.Get("Do you want to take a scrennshot and share it on Facebook?"), Language.Get("Yes"), Language.Get("No")
         );
     }
 
-    private void OngpgBackCancelled() {
+    private void OnShareScreenshotCancelled() {
         ResumeGame();
-        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
+        EtceteraAndroidManager.alertCancelledEvent -= OnShareScreenshotCancelled;
         EtceteraAndroidManager.alertButtonClickedEvent -= OnShareScreenshot;
     }
 
     public void OnShareScreenshot(string param) {
-        EtceteraAndroidManager.alertCancelledEvent -= OngpgBackCancelled;
+        EtceteraAndroidManager.alertCancelledEvent -= OnShareScreenshotCancelled;
         EtceteraAndroidManager.alertButtonClickedEvent -= OnShareScreenshot;
 
         // The dialog's buttons carry localized labels, so the answer is compared with the
@@ -736,7 +736,7 @@ public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBeha
     }
 
     // close buy menu and resume game
-    private void OnCloseBuyMenu(int bla) {
+    private void OnCloseBuyMenu(int unused) {
         UpdateValues(0, 0);
         MonobehaviourSingleton<LevelLoader>.Instance().pauseGame(_gameWasPaused);
         _buyMenu.SetActive(false);

@@ -100,21 +100,21 @@ public class StatisticsLoaderBehaviour : MonoBehaviour {
 		_continueButtonText.Text = Language.Get("Continue");
 		_continueButtonText2.Text = Language.Get("Continue");
 
-		int val = (int)((_statisticsElem._life / _statisticsElem._startlife) * 100);
-		if(val >= 99)
+		int lifePercent = (int)((_statisticsElem._life / _statisticsElem._startlife) * 100);
+		if(lifePercent >= 99)
 			_successText.Text = Language.Get("successperfect");		
-		else if(val >= 90)
+		else if(lifePercent >= 90)
 			_successText.Text = Language.Get("successverygood");		
-		else if(val >= 70)
+		else if(lifePercent >= 70)
 			_successText.Text = Language.Get("successwelldone");		
-		else if(val >= 50)
+		else if(lifePercent >= 50)
 			_successText.Text = Language.Get("successdamagetaken");		
-		else if(val >= 15)
+		else if(lifePercent >= 15)
 			_successText.Text = Language.Get("successnarrowescape");		
 		else
 			_successText.Text = Language.Get("successalmostdead");		
 
-		if(val <= 0)
+		if(lifePercent <= 0)
 			Destroy(_successText);
 
 		UpgradeHelper.GetPlayerSlotSettings()._gas += _totalCrystals;
@@ -223,9 +223,9 @@ public class StatisticsLoaderBehaviour : MonoBehaviour {
 	{
 		Debug.Log("should fill levelStat Texts now for level: " + _statisticsElem._level);
 
-		float wasaberbekommen = 0;
+		float killedSomething = 0;
 		if(elem._hasKilledSomething)
-			wasaberbekommen = 1;
+			killedSomething = 1;
 		
 		float previous = 0;
 		if(LevelLoadHelper._playPreviousLevel)
@@ -235,18 +235,18 @@ public class StatisticsLoaderBehaviour : MonoBehaviour {
 	
 	private void GPGSaveLevel(LevelStatisticsElement elem, int lvlCoins, int lvlChemicals)
 	{
-		int wynCount = 0;
-		int loeCount = 0;
+		int winCount = 0;
+		int lossCount = 0;
 			
 		if(_statisticsElem._life > 0)
-			wynCount = 1;
+			winCount = 1;
 		else
-			loeCount = 1;
+			lossCount = 1;
 		
 		if(!PlayGameServices.isSignedIn())
 			return;
 		
-		GPGLevelBehaviour.PushLevelSuccess(elem._kills, elem._killsBosses, elem._bullets, elem._crit, elem._specials, wynCount, loeCount, lvlCoins, lvlChemicals);
+		GPGLevelBehaviour.PushLevelSuccess(elem._kills, elem._killsBosses, elem._bullets, elem._crit, elem._specials, winCount, lossCount, lvlCoins, lvlChemicals);
 
 		StatisticsElement glob = GlobalStatistics.Instance().GetStatisticsElement();
 		

@@ -22,7 +22,7 @@ public class TutorialsMainMenuBehaviour : MonoBehaviour
             Debug.Log("tutorials lvlname: " + Application.loadedLevelName);
             TutorialUpgradeBehaviour tut = go.transform.GetComponent<TutorialUpgradeBehaviour>();
 
-            if (hasNotShownYet(tut) != 1 && Application.loadedLevelName == tut._scene && isRightLevel(tut))
+            if (getHasShown(tut) != 1 && Application.loadedLevelName == tut._scene && isRightLevel(tut))
             {
                 Debug.Log("!! starting coroutine ");
                 StartCoroutine(timedSpawn(go, tut));
@@ -41,7 +41,7 @@ public class TutorialsMainMenuBehaviour : MonoBehaviour
         return false;
     }
 
-    protected int hasNotShownYet(TutorialUpgradeBehaviour tut)
+    protected int getHasShown(TutorialUpgradeBehaviour tut)
     {
         return PlayerPrefs.GetInt(tut.gameObject.name);
     }
@@ -58,6 +58,6 @@ public class TutorialsMainMenuBehaviour : MonoBehaviour
         Debug.Log("Timed spawn for tut");
         yield return new WaitForSeconds(tut._timeout);
 
-        GameObject tutorial = Instantiate(go) as GameObject;
+        Instantiate(go);
     }
 }

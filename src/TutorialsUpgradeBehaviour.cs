@@ -37,7 +37,7 @@ public class TutorialsUpgradeBehaviour : MonoBehaviour
 
         if (PlayerPrefs.GetInt(go.name) != 10)
         {
-            GameObject tutorial = Instantiate(go) as GameObject;
+            Instantiate(go);
 
             PlayerPrefs.SetInt(go.name, 10);
         }

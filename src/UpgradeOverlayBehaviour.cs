@@ -37,11 +37,11 @@ public class UpgradeOverlayBehaviour : MonoBehaviour {
         EventAggregator.GetEvent<UpgradablePropertySelectedEvent>().Unsubscribe(this.OnUpgradablePropertySelected);
     }
 
-    void OnUpgradablePropertySelected(int temp) {
+    void OnUpgradablePropertySelected(int unused) {
         this.OnShowUpgradableProperty();
     }
 
-    void OnCloseOverlayEvent(int temp) {
+    void OnCloseOverlayEvent(int unused) {
         this.OnBackPressed();
     }
 

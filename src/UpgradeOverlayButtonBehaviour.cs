@@ -77,7 +77,7 @@ public class UpgradeOverlayButtonBehaviour : MonoBehaviour {
         }
     }
 
-    void SetSelecteed(bool selected) {
+    void SetSelected(bool selected) {
         switch (this._type) {
             case Overlaytype.WEAPON:
                 this._settings._selectedWeapon = this._typeNumber;
@@ -110,7 +110,7 @@ public class UpgradeOverlayButtonBehaviour : MonoBehaviour {
     }
 
 
-    public void OnRequestRefresh(int bla) {
+    public void OnRequestRefresh(int unused) {
         if (_settings == null) {
             return;
         }
@@ -136,6 +136,6 @@ public class UpgradeOverlayButtonBehaviour : MonoBehaviour {
             return;
         }
 
-        this.SetSelecteed(true);
+        this.SetSelected(true);
     }
 }

@@ -65,7 +65,7 @@ public class UpgradeOverlaySelectedIconBehaviour : MonoBehaviour {
         }
     }
 
-    public void OnRequestRefresh(int bla) {
+    public void OnRequestRefresh(int unused) {
         this.SetIcon();
     }
 }

@@ -43,7 +43,7 @@ public class UpgradeSettingsBehaviour : MonoBehaviour {
 	/// Every property button must be in this list, or OnUpdateButtonPressed cannot deselect it when
 	/// another button is chosen.
 	/// </summary>
-	private List<UpgradePropertyBehaviour> _ugpradeBts;
+	private List<UpgradePropertyBehaviour> _upgradeBts;
 	/// <summary>
 	/// Values are localisation keys passed to Language.Get, not text shown as is.
 	/// </summary>
@@ -57,7 +57,7 @@ public class UpgradeSettingsBehaviour : MonoBehaviour {
 	/// Set whenever a button is selected with a property, and told OnUpgraded after a purchase
 	/// succeeds.
 	/// </summary>
-	private UpgradePropertyBehaviour _currentUpgradeProbBeh;
+	private UpgradePropertyBehaviour _currentUpgradePropBeh;
 
 	public FullScreenAdBehaviour _fullscreenAdBehaviour;
 	public GameObject _lastLevelButton;
@@ -90,20 +90,20 @@ public class UpgradeSettingsBehaviour : MonoBehaviour {
 
 		this._settings = this._playerSlotSettings._upgradeSettings;
 
-		this._ugpradeBts = new List<UpgradePropertyBehaviour>();
-		this._ugpradeBts.Add(this._btFireRate);
-		this._ugpradeBts.Add(this._btImpact);
-		this._ugpradeBts.Add(this._btCriticalHit);
-		this._ugpradeBts.Add(this._btKnockback);
-		this._ugpradeBts.Add(this._btVehicleArmor);
-		this._ugpradeBts.Add(this._btVehicleAutoDefence);
-		this._ugpradeBts.Add(this._btSpecials);
-		this._ugpradeBts.Add(this._btGrenade);
-		this._ugpradeBts.Add(this._btArtillery);
-		this._ugpradeBts.Add(this._btPoisonGas);
-		this._ugpradeBts.Add(this._btPoisonStorm);
-		this._ugpradeBts.Add(this._btTazer);
-		this._ugpradeBts.Add(this._btLightning);
+		this._upgradeBts = new List<UpgradePropertyBehaviour>();
+		this._upgradeBts.Add(this._btFireRate);
+		this._upgradeBts.Add(this._btImpact);
+		this._upgradeBts.Add(this._btCriticalHit);
+		this._upgradeBts.Add(this._btKnockback);
+		this._upgradeBts.Add(this._btVehicleArmor);
+		this._upgradeBts.Add(this._btVehicleAutoDefence);
+		this._upgradeBts.Add(this._btSpecials);
+		this._upgradeBts.Add(this._btGrenade);
+		this._upgradeBts.Add(this._btArtillery);
+		this._upgradeBts.Add(this._btPoisonGas);
+		this._upgradeBts.Add(this._btPoisonStorm);
+		this._upgradeBts.Add(this._btTazer);
+		this._upgradeBts.Add(this._btLightning);
 
 		// Every button needs an entry, or selecting it throws KeyNotFoundException at the
 		// description lookup.
@@ -272,7 +272,7 @@ public class UpgradeSettingsBehaviour : MonoBehaviour {
 	/// </summary>
 	public void OnUpdateButtonPressed(UpgradePropertyBehaviour beh, UpgradablePropertyV3 prop, bool selected)
 	{
-		foreach(UpgradePropertyBehaviour b in this._ugpradeBts)
+		foreach(UpgradePropertyBehaviour b in this._upgradeBts)
 		{
 			if(b != beh)
 			{
@@ -285,7 +285,7 @@ public class UpgradeSettingsBehaviour : MonoBehaviour {
 			// The header key is the property type's name, for example WEAPON_FIRERATE.
 			this._upgradeHeader.Text = Language.Get(prop._propertyType.ToString());
 			this._ugpradeDescription.Text = Language.Get(this._upgradeTexts[beh]);
-			this._currentUpgradeProbBeh = beh;
+			this._currentUpgradePropBeh = beh;
 			this._btUpgrade.SetUpgradeProperty(prop);
 		}
 		else
@@ -319,9 +319,9 @@ public class UpgradeSettingsBehaviour : MonoBehaviour {
 				this._playerSlotSettings._level + "|" + prop.Value,
 				SystemInfo.deviceUniqueIdentifier);
 			
-			if(this._currentUpgradeProbBeh != null)
+			if(this._currentUpgradePropBeh != null)
 			{
-				this._currentUpgradeProbBeh.OnUpgraded();
+				this._currentUpgradePropBeh.OnUpgraded();
 			}
 			EventAggregator.GetEvent<UpgradeRequestRefresh>().Publish(0);
 		}
