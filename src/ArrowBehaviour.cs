@@ -6,7 +6,7 @@ public class ArrowBehaviour : MonoBehaviour
     protected Damage _damage;
     protected float _knockback;
     protected bool _damageDone = false;
-    protected PackedSprite _arrowType;
+    protected PackedSprite _sprite;
     protected float _lifeTime = 0.22F;
 
     public ArrowBehaviour()
@@ -19,7 +19,7 @@ public class ArrowBehaviour : MonoBehaviour
 
     public virtual void Launch(float speed, float damage, bool critical, float knockback, int type)
     {
-        _arrowType = gameObject.GetComponent<PackedSprite>();
+        _sprite = gameObject.GetComponent<PackedSprite>();
         _speed = speed;
         _damage = new Damage();
         _damage._damage = damage;
@@ -27,11 +27,11 @@ public class ArrowBehaviour : MonoBehaviour
         _knockback = knockback;
         switch (type)
         {
-            case 0: _arrowType.PlayAnim("lvl1"); break;
-            case 1: _arrowType.PlayAnim("lvl2"); break;
-            case 2: _arrowType.PlayAnim("lvl3"); break;
-            case 3: _arrowType.PlayAnim("lvl4"); break;
-            default: _arrowType.PlayAnim("lvl1"); break;
+            case 0: _sprite.PlayAnim("lvl1"); break;
+            case 1: _sprite.PlayAnim("lvl2"); break;
+            case 2: _sprite.PlayAnim("lvl3"); break;
+            case 3: _sprite.PlayAnim("lvl4"); break;
+            default: _sprite.PlayAnim("lvl1"); break;
         }
     }
     public void Update()

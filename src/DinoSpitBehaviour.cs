@@ -22,7 +22,7 @@ public class DinoSpitBehaviour : ArrowBehaviour
     {
         base.Launch(speed, damage, critical, knockback, type);
 
-        _arrowType.SetColor(new Color(0.4f, 0.4f, 0.7f, 1f));
+        _sprite.SetColor(new Color(0.4f, 0.4f, 0.7f, 1f));
 
         _lifeTime = 2f;
     }

@@ -96,8 +96,8 @@ public class LevelStatistics : MonobehaviourSingleton<LevelStatistics> {
         _levelStatisticsElement = new LevelStatisticsElement();
     }
 
-    public void SetHasKilledSomething(bool hasKilledSometing) {
-        _levelStatisticsElement._hasKilledSomething = hasKilledSometing;
+    public void SetHasKilledSomething(bool hasKilledSomething) {
+        _levelStatisticsElement._hasKilledSomething = hasKilledSomething;
     }
 
 

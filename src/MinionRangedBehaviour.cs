@@ -31,8 +31,8 @@ public class MinionRangedBehaviour : MinionBehaviour
     {
         if (_bunker == null)
         {
-            var aBunker = FindObjectsOfType(typeof (WallBehaviour));
-            _bunker = aBunker.Length > 0 ? aBunker[0] as WallBehaviour : null;
+            var aBunkers = FindObjectsOfType(typeof (WallBehaviour));
+            _bunker = aBunkers.Length > 0 ? aBunkers[0] as WallBehaviour : null;
         }
 
         if (_bunker != null)
@@ -62,13 +62,13 @@ public class MinionRangedBehaviour : MinionBehaviour
 
         var aDirection = -_enemiesWalkTarget.position + gameObject.transform.position;
         aDirection.Normalize();
-        var aDirectionQuaterinon = Quaternion.FromToRotation(new Vector3(1f, 0f, 0f), aDirection);
+        var aDirectionRotation = Quaternion.FromToRotation(new Vector3(1f, 0f, 0f), aDirection);
 
         for (var i = 0; i < aArrowCount; i++)
         {
             Quaternion rot = Quaternion.Euler(new Vector3(0f, 0f, Random.Range(-1, 3)));
 
-            var arrowGameObject = Instantiate(_arrowPrefab, transform.position - new Vector3(3f * _size, -0.5f * _size, 0.3f), aDirectionQuaterinon * rot) as GameObject;
+            var arrowGameObject = Instantiate(_arrowPrefab, transform.position - new Vector3(3f * _size, -0.5f * _size, 0.3f), aDirectionRotation * rot) as GameObject;
             arrowGameObject.transform.localScale = new Vector3(_size / 2, _size / 3, 1f);
 
             var aArrowBehaviour = arrowGameObject.GetComponent<ArrowBehaviour>();

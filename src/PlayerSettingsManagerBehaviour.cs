@@ -82,12 +82,12 @@ public class PlayerSettingsManagerBehaviour : MonoBehaviour {
 	
 	public static string CalculateMD5(string Input, Encoding UseEncoding) {
       // Create new instance of MD5CryptoServiceProvider
-      MD5CryptoServiceProvider MD5 = new MD5CryptoServiceProvider();
+      MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
       // Convert input string to byte array and compute hash
-      byte[] Btyes = UseEncoding.GetBytes(Input);
-      Btyes = MD5.ComputeHash(Btyes);
+      byte[] bytes = UseEncoding.GetBytes(Input);
+      bytes = md5.ComputeHash(bytes);
       // Convert the byte array to a hexadecimal string
-      return BitConverter.ToString(Btyes).Replace("-", string.Empty);
+      return BitConverter.ToString(bytes).Replace("-", string.Empty);
     } 
  
     /// <summary> 

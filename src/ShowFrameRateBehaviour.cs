@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ShowFrameRateBehaviour : MonoBehaviour
 {
-    private float _fpsCounter;
+    private float _smoothedFrameTime;
     private bool _showFps;
     public float _offsetX = 10f;
     public float _offsetY = 100f;
@@ -17,7 +17,7 @@ public class ShowFrameRateBehaviour : MonoBehaviour
     public virtual void Update ()
     {
         if (_showFps)
-	       _fpsCounter = 0.95f * _fpsCounter + 0.05f * Time.deltaTime;
+	       _smoothedFrameTime = 0.95f * _smoothedFrameTime + 0.05f * Time.deltaTime;
 	}
 
     public virtual void OnGUI()
@@ -25,6 +25,6 @@ public class ShowFrameRateBehaviour : MonoBehaviour
         if (GardaDexDebugSettings._isDebug == false)
             return;
         if (_showFps)
-            GUI.Label(new Rect(_offsetX, _offsetY, 200, 40), string.Format("{0:0.00}", 1f/_fpsCounter));
+            GUI.Label(new Rect(_offsetX, _offsetY, 200, 40), string.Format("{0:0.00}", 1f/_smoothedFrameTime));
     }
 }

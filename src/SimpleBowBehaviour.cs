@@ -158,7 +158,7 @@ public class SimpleBowBehaviour : BowBehaviour
     }
 
     protected IEnumerator TimedShoot(float arrSpeed, float arrDamage, bool crit, 
-        float knockback, int time, Quaternion variation)
+        float knockback, int arrowIndex, Quaternion variation)
     {
         // Increment global statistic
         GlobalStatistics statistics = MonobehaviourSingleton<GlobalStatistics>.Instance();
@@ -168,14 +168,14 @@ public class SimpleBowBehaviour : BowBehaviour
         LevelStatistics levelStatistics = MonobehaviourSingleton<LevelStatistics>.Instance();
         levelStatistics.incGunFired();
 
-        yield return new WaitForSeconds((float)time * 0.14f * _shootTime);
+        yield return new WaitForSeconds(arrowIndex * 0.14f * _shootTime);
 
         if (!MonobehaviourSingleton<LevelLoader>.Instance().IsPaused())
         {
             // Create and manage muzzleflash
-            GameObject muzz = Instantiate(_muzzleflash, _arrowSpawn.position, transform.rotation) as GameObject;
-            muzz.transform.localEulerAngles = _angle;
-            muzz.transform.position = _arrowSpawn.position + new Vector3(0, 0, -4);
+            GameObject muzzleFlash = Instantiate(_muzzleflash, _arrowSpawn.position, transform.rotation) as GameObject;
+            muzzleFlash.transform.localEulerAngles = _angle;
+            muzzleFlash.transform.position = _arrowSpawn.position + new Vector3(0, 0, -4);
         
             // Create Arrow
             GameObject arrowObject = Instantiate(_arrowPrefab,

@@ -63,13 +63,13 @@ public class SlotActivationBehaviour : MonoBehaviour
         EtceteraAndroid.showAlert("Warning", "Are you sure you want to delete this Settings?", "No", "Yes");
     }
 
-    private void OnDeleteSlot(string buttonTest)
+    private void OnDeleteSlot(string buttonText)
     {
         EtceteraAndroidManager.alertButtonClickedEvent -= OnDeleteSlot;
 
         EtceteraAndroidManager.alertCancelledEvent -= OnDeleteSlotCancelled;
 
-        if (buttonTest == "Yes")
+        if (buttonText == "Yes")
         {
             LoggerManager.Info("Deleting slot");
             PlayerSettingsManagerBehaviour playerSettingsManager = (PlayerSettingsManagerBehaviour)FindObjectOfType(typeof(PlayerSettingsManagerBehaviour));

@@ -45,8 +45,8 @@ public class SpecialBehaviour : MonoBehaviour
 			case Type.GAS:
 				_damage = BalanceCalculator.calcSpecialGasDamage();
 
-				GameObject aPaticles = Instantiate(_explosionParticles, transform.position, Quaternion.identity) as GameObject;
-				ParticleSystem aParticleSystem = aPaticles.GetComponent<ParticleSystem>();
+				GameObject aParticles = Instantiate(_explosionParticles, transform.position, Quaternion.identity) as GameObject;
+				ParticleSystem aParticleSystem = aParticles.GetComponent<ParticleSystem>();
 				aParticleSystem.loop = true;
 				break;
 
