@@ -16,7 +16,7 @@ public class Award
         _description = des;
         _needed = needed;
         _achieved = achieved;
-        _success = (achieved >= needed) ? true : false;
+        _success = achieved >= needed;
     }
 
     public Award()
@@ -27,7 +27,7 @@ public class Award
     {
         if (!_success)
         {
-            _success = (newAchieved >= _needed) ? true : false;
+            _success = newAchieved >= _needed;
             return _success;
         }
         return false;

@@ -156,14 +156,12 @@ public static class FBInitGlobal
 
     public static void CheckPostPermission()
     {
-        Dictionary<string, string> query = new Dictionary<string, string>();
         FB.API("/me/permissions", HttpMethod.GET, PermissionCallback);
     }
 
     static void PermissionCallback(FBResult result)
     {
         Dictionary<string, object> dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
-        System.Object value;
         List<object> perms = new List<object>();
         _permissions = new Dictionary<string, bool>();
         _postActionGranted = false;

@@ -43,8 +43,8 @@ public class FacebookShareForCreditsBehaviour : MonoBehaviour
     {
         // A missing key reads as 0, which is NOT_SHOWN, so a first run shows the overlay;
         // SHOW_NEXT_TIME also leaves it visible.
-        OverlayState showOverlay = (OverlayState)PlayerPrefs.GetInt(SHOW_OVERLAY_MENU, 0);
-        if (showOverlay == OverlayState.SHOW_NEVER || showOverlay == FacebookShareForCreditsBehaviour.OverlayState.DONE || _shownThisLevel)
+        OverlayState showOverlay = (OverlayState)PlayerPrefs.GetInt(SHOW_OVERLAY_MENU, (int)OverlayState.NOT_SHOWN);
+        if (showOverlay == OverlayState.SHOW_NEVER || showOverlay == OverlayState.DONE || _shownThisLevel)
         {
             gameObject.SetActive(false);
         }

@@ -166,7 +166,7 @@ public class GasSpellBehaviour : SpellBehaviour
             spriteSheet.sizeEnd = new Vector3(GetLimitedRadius() * 2f, GetLimitedRadius() * 2f, 1f);
             spriteSheet.life = _duration * _pulses;
         }
-        GameObject particle2 = Instantiate(_explosionParticles2,
-            position + new Vector3(0f, -1f, -8f), Quaternion.identity) as GameObject;
+        Instantiate(_explosionParticles2,
+            position + new Vector3(0f, -1f, -8f), Quaternion.identity);
     }
 }

@@ -29,7 +29,7 @@ public class HonorBehaviour : ShareDialogueI {
         _awards = new Awards();
         _currentElements = new ArrayList();
         int numItems = _awards._awardList.Count;
-        _numPages = (int)(numItems / (float)6);
+        _numPages = (int)(numItems / 6f);
         _leftButton.Hide(true);
         RenderHonorPage(_currentPage);
 

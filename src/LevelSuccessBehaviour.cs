@@ -14,7 +14,7 @@ public class LevelSuccessBehaviour : MonoBehaviour
 	private void Start()
 	{
 		_psprite = base.GetComponent<PackedSprite>();
-		if ((bool)_ptext)
+		if (_ptext)
 		{
 			_ptext.Text = Language.Get(_ptext.Text);
 		}
@@ -27,7 +27,7 @@ public class LevelSuccessBehaviour : MonoBehaviour
 		if (_fadeouttime > 0f)
 		{
 			_psprite.SetColor(new Color(_psprite.color.r, _psprite.color.g, _psprite.color.b, 1f - _fadeouttimer / _fadeouttime));
-			if ((bool)_ptext)
+			if (_ptext)
 			{
 				_ptext.SetColor(new Color(_ptext.color.r, _ptext.color.g, _ptext.color.b, 1f - _fadeouttimer / _fadeouttime));
 			}

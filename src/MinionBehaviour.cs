@@ -68,7 +68,7 @@ public class MinionBehaviour : EnemyBehaviour
 
 		BalanceSettings _balanceSettings = BalanceManager.GetBalanceSettings();
 
-		_oneHitTime = _oneHitTimeInit = (float)_balanceSettings._dinoSettings[_id]._attackSpeed;
+		_oneHitTime = _oneHitTimeInit = _balanceSettings._dinoSettings[_id]._attackSpeed;
 		_startEnergy = AddRandomValue(_energy = BalanceCalculator.calcDinoHealth(_id, _replayAmount, _boss));
 		_size = AddRandomValue(_balanceSettings._dinoSettings[_id]._size);
 		_speed = _tempspeed = _initspeed = AddRandomValue(-_balanceSettings._dinoSettings[_id]._runspeed);
@@ -86,7 +86,7 @@ public class MinionBehaviour : EnemyBehaviour
 		_textCritical = MonobehaviourSingleton<LevelLoader>.Instance()._gameCriticalText;
 
 		transform.localScale = new Vector3(_size, _size, 5f);
-		transform.position += new Vector3(0, ((MeshRenderer)GetComponent<MeshRenderer>()).bounds.size.y / 3, 0);
+		transform.position += new Vector3(0, GetComponent<MeshRenderer>().bounds.size.y / 3, 0);
 		_initCol = new Color(_balanceSettings._dinoSettings[_id]._colr, _balanceSettings._dinoSettings[_id]._colg, _balanceSettings._dinoSettings[_id]._colb);
 		_packedSprite.SetColor(_initCol);
 
@@ -101,7 +101,7 @@ public class MinionBehaviour : EnemyBehaviour
 
 	protected float AddRandomValue(float startvalue)
 	{
-		return (float)UnityEngine.Random.Range((float)(startvalue * 1000f * 0.9f), (float)(startvalue * 1000f * 1.1f)) / 1000f;
+		return UnityEngine.Random.Range(startvalue * 1000f * 0.9f, startvalue * 1000f * 1.1f) / 1000f;
 	}
 
 	public override void Update()
@@ -479,7 +479,7 @@ public class MinionBehaviour : EnemyBehaviour
 			_speed = -0.2f;
 		}
 
-		changeFrameRate((float)Math.Min(_initframerate * (_speed / _tempspeed * 2), 6));
+		changeFrameRate(Math.Min(_initframerate * (_speed / _tempspeed * 2), 6));
 
 		if (!effect._damage._critical)
 		{

@@ -84,7 +84,7 @@ public class MinionsBehaviour : MonobehaviourSingleton<MinionsBehaviour>
 		}
 		if (minion.GetComponent<BossBehaviour>() != null)
 		{
-			GameObject bossEventGfx = (GameObject)UnityEngine.Object.Instantiate(_bossEventGfx, new Vector3(0f, 0f, -15f), Quaternion.identity);
+			UnityEngine.Object.Instantiate(_bossEventGfx, new Vector3(0f, 0f, -15f), Quaternion.identity);
 		}
 	}
 

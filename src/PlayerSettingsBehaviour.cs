@@ -198,8 +198,8 @@ public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBeha
     /// is not exactly 1, so Update keeps calling it until it returns false.
     /// </summary>
     private bool UpdateScaleAnim(SpriteText obj) {
-        if (((Component)(SpriteText)obj).transform.localScale.x != 1f) {
-            ((Component)(SpriteText)obj).transform.localScale -= new Vector3(1f, 1f, 1f) * _scaleDelta;
+        if (obj.transform.localScale.x != 1f) {
+            obj.transform.localScale -= new Vector3(1f, 1f, 1f) * _scaleDelta;
             return true;
         }
 
@@ -439,9 +439,9 @@ public class PlayerSettingsBehaviour : MonobehaviourSingleton<PlayerSettingsBeha
     /// Resets the scale to 1, then tweens from 1.3 back to the current scale over 0.4 seconds.
     /// </summary>
     private void DoScaleAnimation(SpriteText textobj) {
-        ((Component)(SpriteText)textobj).transform.localScale = new Vector3(1f, 1f, 1f);
+        textobj.transform.localScale = new Vector3(1f, 1f, 1f);
         HOTween.From(
-            ((Component)(SpriteText)textobj).transform,
+            textobj.transform,
             0.4f,
             "localScale",
             new Vector3(1.3f, 1.3f, 1f), 

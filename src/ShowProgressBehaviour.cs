@@ -17,7 +17,7 @@ public class ShowProgressBehaviour : MonoBehaviour {
 	void Start ()
     {
         _settings = UpgradeHelper.GetPlayerSlotSettings();
-        int gameProgress = _settings._level;;
+        int gameProgress = _settings._level;
 
         LevelsSettings levelSettings = GoogleLevelManager.GetLevelSettings();
         int maxLevelIndex = levelSettings._levelSettings.Count - 1;

@@ -116,7 +116,7 @@ public class SimpleBowBehaviour : BowBehaviour
     {
         int init = 1;
         int counter;
-        int group = (int)(init * ((float)_numberArrows / 2f));
+        int group = (int)(init * (_numberArrows / 2f));
 
         UnityEngine.Random.seed = System.Environment.TickCount;
 
@@ -141,8 +141,8 @@ public class SimpleBowBehaviour : BowBehaviour
 
         for (counter = 0; counter < _numberArrows; counter++)
         {
-            float rotationVar = (float)(((float)UnityEngine.Random.Range(-group * 10000, init * _numberArrows * 10000))
-                                * (float)counter) / 10000;
+            float rotationVar = ((float)UnityEngine.Random.Range(-group * 10000, init * _numberArrows * 10000)
+                                * counter) / 10000;
 
             Quaternion arrowRotation = Quaternion.Euler(0, 0, rotationVar);
             if (UnityEngine.Random.Range(0, 100) >= _criticalHit)

@@ -11,7 +11,7 @@ public abstract class SpellBehaviour : MonoBehaviour
     public float _readyTimer = 0f;
     public GameObject _marker;
     public GameObject _specialWeapon;
-    public float _energyNeeded = (10.4f);
+    public float _energyNeeded = 10.4f;
     public float _readyDuration = 4f;
     public float _bigVersionExtratime = 4f;
 
@@ -173,7 +173,7 @@ public abstract class SpellBehaviour : MonoBehaviour
 
     protected IEnumerator TimedSpell(Vector3 pos, int index)
     {
-        yield return new WaitForSeconds(((float)index) * 0.1f);
+        yield return new WaitForSeconds(index * 0.1f);
         LaunchSingleSpell(pos, index);
         PlayBigVersionSound();
     }
@@ -181,7 +181,7 @@ public abstract class SpellBehaviour : MonoBehaviour
     //Visual limitations for the bug that the collider radius update lags behind
     protected virtual float GetLimitedRadius()
     {
-        return Math.Min((float)8f, GetRadius() * 2f);
+        return Math.Min(8f, GetRadius() * 2f);
     }
 
     public virtual void LaunchSpell(Vector3 position)

@@ -41,6 +41,6 @@ public class TutorialsBehaviour : MonobehaviourSingleton<MinionsBehaviour>
         } while (tut._time - passedTime > 0);
 
 
-        GameObject minion = Instantiate(_tutorialsPrefabs[tut._id]) as GameObject;
+        Instantiate(_tutorialsPrefabs[tut._id]);
     }
 }

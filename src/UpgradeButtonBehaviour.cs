@@ -108,8 +108,8 @@ public class UpgradeButtonBehaviour : MonoBehaviour {
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
 		{
-			UpgradeSettingsBehaviour ubah = (UpgradeSettingsBehaviour)FindObjectOfType(typeof(UpgradeSettingsBehaviour));
-			int ret = ubah.OnDoRealUpgrade(_property);
+			UpgradeSettingsBehaviour upgradeSettings = (UpgradeSettingsBehaviour)FindObjectOfType(typeof(UpgradeSettingsBehaviour));
+			upgradeSettings.OnDoRealUpgrade(_property);
 			
 			// Reapplying the same property re-reads the costs, the value and the player's balances
 			// after the upgrade.

@@ -42,12 +42,6 @@ public class UpgradePropertyBehaviour : MonoBehaviour
     /// <param name="property">UpgradableProperty.</param>
     public void SetupButton(UpgradablePropertyV3 property, PlayerSlotSettings settings)
     {
-        string propName = "null";
-        if (property != null)
-        {
-            propName = property._propertyType.ToString();
-        }
-
         _property = property;
 
         int unlockLevel = property == null ? 0 :

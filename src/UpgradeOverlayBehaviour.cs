@@ -60,7 +60,7 @@ public class UpgradeOverlayBehaviour : MonoBehaviour {
         PlayerSlotSettings settings = UpgradeHelper.GetPlayerSlotSettings();
         BalanceSettings balanceSettings = BalanceManager.GetBalanceSettings();
 
-        if (balanceSettings._upgrades._costs[7]._unlockLevel <= settings._level || DebugUnlocker._unlockSpell1a) {
+        if (balanceSettings._upgrades._costs[(int)UpgradableType.GRENADE]._unlockLevel <= settings._level || DebugUnlocker._unlockSpell1a) {
             this._btGrenade.SetState(0);
             this._btGrenade.controlIsEnabled = true;
         } else {
@@ -68,7 +68,7 @@ public class UpgradeOverlayBehaviour : MonoBehaviour {
             this._btGrenade.controlIsEnabled = false;
         }
 
-        if (balanceSettings._upgrades._costs[8]._unlockLevel <= settings._level || DebugUnlocker._unlockSpell2a) {
+        if (balanceSettings._upgrades._costs[(int)UpgradableType.POISON_GAS]._unlockLevel <= settings._level || DebugUnlocker._unlockSpell2a) {
             this._btPoison.SetState(0);
             this._btPoison.controlIsEnabled = true;
         } else {
@@ -76,7 +76,7 @@ public class UpgradeOverlayBehaviour : MonoBehaviour {
             this._btPoison.controlIsEnabled = false;
         }
 
-        if (balanceSettings._upgrades._costs[9]._unlockLevel <= settings._level || DebugUnlocker._unlockSpell3a) {
+        if (balanceSettings._upgrades._costs[(int)UpgradableType.TAZER]._unlockLevel <= settings._level || DebugUnlocker._unlockSpell3a) {
             this._btTazer.SetState(0);
             this._btTazer.controlIsEnabled = true;
         } else {

@@ -45,13 +45,13 @@ public class UpgradeOverlayButtonBehaviour : MonoBehaviour {
                 return this._settings.IsWeaponEnabled(this._typeNumber);
 
             case Overlaytype.GRENADE:
-                return this._balanceSettings._upgrades._costs[10]._unlockLevel <= this._settings._level || DebugUnlocker._unlockSpell1b;
+                return this._balanceSettings._upgrades._costs[(int)UpgradableType.ARTILLERY]._unlockLevel <= this._settings._level || DebugUnlocker._unlockSpell1b;
 
             case Overlaytype.POISON:
-                return this._balanceSettings._upgrades._costs[11]._unlockLevel <= this._settings._level || DebugUnlocker._unlockSpell2b;
+                return this._balanceSettings._upgrades._costs[(int)UpgradableType.POISON_STORM]._unlockLevel <= this._settings._level || DebugUnlocker._unlockSpell2b;
 
             case Overlaytype.TAZER:
-                return this._balanceSettings._upgrades._costs[12]._unlockLevel <= this._settings._level || DebugUnlocker._unlockSpell3b;
+                return this._balanceSettings._upgrades._costs[(int)UpgradableType.LIGHTNING]._unlockLevel <= this._settings._level || DebugUnlocker._unlockSpell3b;
 
             default:
                 throw new UnityException("Invalid overlaytype in IsEnabled!");
