@@ -6,7 +6,7 @@ public class AlertTextBehaviour : MonoBehaviour {
     public float _showDuration = 1.0f;
     private float _durationCounter;
     public bool _shown;
-    private float _scaleChangeDelta;
+    private float _scale;
     public SpriteText _text;
 
     void Awake() {
@@ -25,8 +25,8 @@ public class AlertTextBehaviour : MonoBehaviour {
         if(_shown){
             _durationCounter+=Time.deltaTime;
             
-            _scaleChangeDelta = (_showDuration-_durationCounter+0.5f)/2;
-            transform.localScale = new Vector3(_scaleChangeDelta,_scaleChangeDelta,1);
+            _scale = (_showDuration-_durationCounter+0.5f)/2;
+            transform.localScale = new Vector3(_scale,_scale,1);
 
             if(_durationCounter>_showDuration) {
                 _shown = false;

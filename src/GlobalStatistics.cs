@@ -26,7 +26,7 @@ public class GlobalStatistics : MonobehaviourSingleton<GlobalStatistics> {
 
 	private Awards _awards;
 
-    private StatisticsElement _statElements = new StatisticsElement();
+    private StatisticsElement _statElement = new StatisticsElement();
 
 	public override void Awake() {
         base.Awake();
@@ -50,9 +50,9 @@ public class GlobalStatistics : MonobehaviourSingleton<GlobalStatistics> {
         }
 
         if(statElement != null) {
-            _statElements = statElement;
+            _statElement = statElement;
         } else {
-            _statElements = new StatisticsElement();
+            _statElement = new StatisticsElement();
         }
 
 		//Load Awards
@@ -60,50 +60,50 @@ public class GlobalStatistics : MonobehaviourSingleton<GlobalStatistics> {
     }
 
     public void SaveStatistics() {
-        string _strOutput = JsonMapper.ToJson(_statElements);
+        string _strOutput = JsonMapper.ToJson(_statElement);
         PlayerPrefs.SetString(_playerPrefsKey, _strOutput);
     }
 
     public int getEnemyKilled() {
-        return _statElements.enemiesKilled;
+        return _statElement.enemiesKilled;
     }
 
     public void incEnemyKilled() {
-        _statElements.enemiesKilled++;
+        _statElement.enemiesKilled++;
     }
     public void incBossKilled() {
-        _statElements.bossesKilled++;
+        _statElement.bossesKilled++;
     }
     public void incGunFired() {
-        _statElements.gunFired++;
+        _statElement.gunFired++;
     }
     public void incCritHits() {
-        _statElements.critHits++;
+        _statElement.critHits++;
     }
     public void incSpecialUsed() {
-        _statElements.specialsUsed++;
+        _statElement.specialsUsed++;
     }
     public void incLevelSuccess() {
-        _statElements.levelsSucceeded++;
+        _statElement.levelsSucceeded++;
     }
     public void incLevelFailed() {
-        _statElements.levelsFailed++;
+        _statElement.levelsFailed++;
     }
 
     public void incDamageDealt(int damageDealt) {
-        _statElements.damageDealt += damageDealt;
+        _statElement.damageDealt += damageDealt;
     }
     public void incTotalCoins(int totalCoins) {
-        _statElements.totalCoins += totalCoins;
+        _statElement.totalCoins += totalCoins;
     }
     public void incTotalCrystals(int totalCrystals) {
-        _statElements.totalCrystals += totalCrystals;
+        _statElement.totalCrystals += totalCrystals;
     }
     public void incTimePlayed(int timePlayed) {
-        _statElements.timePlayed += timePlayed;
+        _statElement.timePlayed += timePlayed;
     }
 
     public StatisticsElement GetStatisticsElement() {
-        return _statElements;
+        return _statElement;
     }
 }

@@ -29,27 +29,27 @@ public class HumanControllerBehaviour : MonoBehaviour
         }
     }
 
-    public void setMainWeapon(GameObject wpnBeh)
+    public void setMainWeapon(GameObject weapon)
     {
-        if (wpnBeh)
+        if (weapon)
         {
-            _bow = wpnBeh.GetComponent<BowBehaviour>();
+            _bow = weapon.GetComponent<BowBehaviour>();
         }
     }
 
-    public void setSideWeapon1(GameObject wpnBeh)
+    public void setSideWeapon1(GameObject weapon)
     {
-        if (wpnBeh)
+        if (weapon)
         {
-            _sideWpn1 = wpnBeh.GetComponent<BowBehaviour>();
+            _sideWpn1 = weapon.GetComponent<BowBehaviour>();
         }
     }
 
-    public void setSideWeapon2(GameObject wpnBeh)
+    public void setSideWeapon2(GameObject weapon)
     {
-        if (wpnBeh)
+        if (weapon)
         {
-            _sideWpn2 = wpnBeh.GetComponent<BowBehaviour>();
+            _sideWpn2 = weapon.GetComponent<BowBehaviour>();
         }
     }
 
