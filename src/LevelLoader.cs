@@ -186,7 +186,6 @@ public class LevelLoader : MonobehaviourSingleton<LevelLoader> {
             int maxLevel = sets._levelSettings.Count -1;
             _replayAmount = levelSelect/(maxLevel+1);
             if(_replayAmount > 0){
-                _replayAmount = levelSelect/(maxLevel+1);
                 levelSelect %= maxLevel+1;
             }
             foreach(OneLevelSetting lev in sets._levelSettings) {

@@ -24,7 +24,6 @@ public class ShowProgressBehaviour : MonoBehaviour {
         int numberOfLevelsDone = gameProgress / (maxLevelIndex + 1);
         if (numberOfLevelsDone > 0)
         {
-            numberOfLevelsDone = gameProgress / (maxLevelIndex + 1);
             gameProgress %= (maxLevelIndex + 1);
             _outroButton.SetActive(true);
         }

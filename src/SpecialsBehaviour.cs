@@ -31,17 +31,14 @@ public class SpecialsBehaviour : MonobehaviourSingleton<SpecialsBehaviour>
 		yield return new WaitForSeconds(minSpawnProp._minionSpawnTime);
 		while (MonobehaviourSingleton<LevelLoader>.Instance().IsPaused()) yield return null; // spawned once the game goes on
 
-		if (!MonobehaviourSingleton<LevelLoader>.Instance().IsPaused())
+		if (minSpawnProp._minionId >= 0)
 		{
-			if (minSpawnProp._minionId >= 0)
-			{
-				var spawnPosition = minSpawnProp._minionSpawnSlot.transform.position;
-				GameObject minion = (GameObject) Instantiate(_specials[minSpawnProp._minionId], spawnPosition, Quaternion.identity);
+			var spawnPosition = minSpawnProp._minionSpawnSlot.transform.position;
+			GameObject minion = (GameObject) Instantiate(_specials[minSpawnProp._minionId], spawnPosition, Quaternion.identity);
 
-				if (minion.GetComponent<EnemyBehaviour>() != null)
-				{
-					minion.GetComponent<EnemyBehaviour>().SetEnemiesWalkTarget(_levelLoader._enemiesWalkTarget);
-				}
+			if (minion.GetComponent<EnemyBehaviour>() != null)
+			{
+				minion.GetComponent<EnemyBehaviour>().SetEnemiesWalkTarget(_levelLoader._enemiesWalkTarget);
 			}
 		}
 	}
